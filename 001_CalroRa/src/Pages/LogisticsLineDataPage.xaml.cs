@@ -1,0 +1,59 @@
+using CalroRa.Helpers;
+using CalroRa.Interfaces;
+using CalroRa.Models.DataEntities;
+using CalroRa.Models.PostObjects;
+using CalroRa.Models.Tables;
+using CalroRa.Services;
+using CalroRa.ViewModels;
+using Microsoft.AppCenter.Analytics;
+using Microsoft.AppCenter.Crashes;
+using Newtonsoft.Json;
+using System;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using Plugin.Connectivity;
+using Plugin.DeviceInfo;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Position = Plugin.Geolocator.Abstractions.Position;
+using Task = System.Threading.Tasks.Task;
+
+namespace CalroRa.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class LogisticsLineDataPage : ContentPage
+	{
+        public SYTATIAActivityLineLogisticsLine SYTATIAActivityLineLogisticsLine { get; set; }
+
+        public LogisticsLineDataPage(SYTATIAActivity activity, SYTATIAActivityLineLogisticsLine line)
+		{
+			this.InitializeComponent ();
+            ToolBarHelper.AddCancelButton(this);
+            // The page title is the activity's ID, not the line's.
+            this.Title = activity.ActivityID;
+            SYTATIAActivityLineLogisticsLine = line;
+        }
+
+        /// <summary>
+        /// OnAppearing runs again each time the page returns to view, and nothing clears
+        /// logisticsOrders, so every appearance appends another full set of order nodes.
+        /// </summary>
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("LoadingMsg"));
+
+            // The loading indicator stays up while the nodes are built; if this await throws,
+            // HideLoading is never reached.
+            var nodes = await UIHelper.GenerateLogisticOrderNodes(SYTATIAActivityLineLogisticsLine);
+            // Each node is cast to StackLayout, so any other element type throws here.
+            foreach (StackLayout n in nodes)
+                logisticsOrders.Children.Add(n);
+
+            UserDialogs.Instance.HideLoading();
+        }
+    }
+}
