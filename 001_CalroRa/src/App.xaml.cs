@@ -93,7 +93,7 @@ namespace CalroRa
                     if (!ProcessingCacheData)
                     {
                         ProcessingCacheData = true;
-                        List<string> lstResults = await AXLEService.SyncCache(DBType.All);
+                        List<GenericObjectCacheDB> lstResults = await AXLEService.SyncCache(DBType.All);
                         // An empty result means nothing was processed, so a reconnect with nothing
                         // stored offline shows only the "Connected" notice.
                         if (lstResults.Count > 0)

@@ -3,11 +3,9 @@ using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Services;
 
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
-using CalroRa.Models.Interfaces;
 using System.Collections.Generic;
 using CalroRa.Controls;
 using CalroRa.Models.DTOs;

@@ -1,7 +1,7 @@
 using Acr.UserDialogs;
 using CalroRa.Helpers;
 using CalroRa.Models.DTOs;
-using CalroRa.Models.Settings;
+using static CalroRa.Models.Settings;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
 using Rg.Plugins.Popup.Extensions;

@@ -1,5 +1,5 @@
 using CalroRa.Helpers;
-using CalroRa.Models.Settings;
+using static CalroRa.Models.Settings;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
 using System;

@@ -6,7 +6,6 @@ using CalroRa.Helpers;
 using CalroRa.Models;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
-using MvvmHelpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Extensions;

@@ -27,6 +27,7 @@ using Xamarin.Forms.Xaml;
 using Constants = CalroRa.Utils.Constants;
 using Pin = Xamarin.Forms.GoogleMaps.Pin;
 using PinType = Xamarin.Forms.GoogleMaps.PinType;
+using Map = Xamarin.Forms.GoogleMaps.Map;
 
 namespace CalroRa.Pages
 {

@@ -1,7 +1,6 @@
 using System;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
-using FFImageLoading.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -5,15 +5,12 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using CalroRa.Helpers;
 using CalroRa.Models.DTOs;
-using CalroRa.Models.DTOs.REST_DTOs;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
 using Flex.Controls;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
-using Xamarin.Forms.StyleSheets;
 using Xamarin.Forms.Xaml;
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 
 namespace CalroRa.Pages

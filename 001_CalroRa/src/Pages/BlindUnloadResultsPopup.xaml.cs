@@ -1,14 +1,10 @@
-using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using CalroRa.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using CalroRa.Helpers;
-using Xamarin.Forms.Internals;
-using Rg.Plugins.Popup.Animations;
 using System;
-using Flex.Controls;
 
 namespace CalroRa.Pages
 {

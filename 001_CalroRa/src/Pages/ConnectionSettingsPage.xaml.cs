@@ -1,4 +1,3 @@
-using CalroRa.Enums.VM;
 using CalroRa.Helpers;
 using CalroRa.Models.DB;
 using CalroRa.ViewModels;
@@ -9,9 +8,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalroRa.Pages.Extended;
-using CalroRa.Enums.Enum;
 using CalroRa.Utils;
-using Toasts.Forms.Plugin.Abstractions;
 using ZXing.Net.Mobile.Forms;
 
 namespace CalroRa.Pages

@@ -2,16 +2,13 @@ using System;
 using System.Threading.Tasks;
 using CalroRa.Enums;
 using CalroRa.Helpers;
-using CalroRa.Helpers.DB;
 using CalroRa.Models.DB;
-using CalroRa.Models.Entities;
 using CalroRa.Pages.Extended;
 using CalroRa.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using System.Collections.Generic;
-using CalroRa.Helpers.VMHelper;
-using Acr.UserDialogs;
+using static CalroRa.Helpers.VMHelper;
 using static CalroRa.Enums.Enum;
 using CalroRa.Models;
 

@@ -5,8 +5,6 @@ using CalroRa.Models;
 using CalroRa.Models.DTOs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZXing;
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 using Acr.UserDialogs;
 using CalroRa.ViewModels;

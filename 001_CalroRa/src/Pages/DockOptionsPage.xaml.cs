@@ -1,6 +1,5 @@
 using CalroRa.Helpers;
 using CalroRa.ViewModels;
-using FormsToolkit;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using CalroRa.Helpers;
 using CalroRa.Models.DTOs;
 using CalroRa.Models.Tables;
-using CalroRa.Services.Service_Interfaces;
 using CalroRa.ViewModels;
 using Acr.UserDialogs;
 using System;

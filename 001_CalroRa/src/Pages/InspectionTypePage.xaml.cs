@@ -3,13 +3,10 @@ using CalroRa.Helpers;
 using CalroRa.Models.DTOs;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
-using Flex.Controls;
 using Acr.UserDialogs;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
-using ZXing.Mobile;
 
 namespace CalroRa.Pages
 {

@@ -1,24 +1,14 @@
 using CalroRa.Helpers;
 using CalroRa.Interfaces;
-using CalroRa.Models.DataEntities;
-using CalroRa.Models.PostObjects;
 using CalroRa.Models.Tables;
 using CalroRa.Services;
 using CalroRa.ViewModels;
-using Microsoft.AppCenter.Analytics;
-using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using Plugin.Connectivity;
-using Plugin.DeviceInfo;
-using Plugin.Geolocator;
-using Plugin.Geolocator.Abstractions;
-using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Position = Plugin.Geolocator.Abstractions.Position;
 using Task = System.Threading.Tasks.Task;
 
 namespace CalroRa.Pages

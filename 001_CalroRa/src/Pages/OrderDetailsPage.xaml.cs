@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using CalroRa.Helpers;
 using CalroRa.Models.DTOs;
 using CalroRa.Models.Tables;
-using CalroRa.Models.Settings;
+using static CalroRa.Models.Settings;
 using CalroRa.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Plugin.Settings;
 using System.Runtime.CompilerServices;
-using Rg.Plugins.Popup.Pages;
 
 namespace CalroRa.Pages
 {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Flex.Extensions;
-using Flex.Controls;
 
 using CalroRa.Models.DTOs;
 using CalroRa.Helpers;
-using CalroRa.Models.Settings;
 using CalroRa.Models.Tables;
 using CalroRa.Models;
 

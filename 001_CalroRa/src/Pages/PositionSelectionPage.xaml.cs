@@ -1,13 +1,12 @@
 using Acr.UserDialogs;
 using CalroRa.Helpers;
-using CalroRa.Helpers.VMHelper;
+using static CalroRa.Helpers.VMHelper;
 using CalroRa.Models;
 using CalroRa.Models.DTOs;
 using CalroRa.Models.Tables;
 using CalroRa.ViewModels;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Pages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -237,10 +236,10 @@ namespace CalroRa.Pages
             transferLPNToPosDTO.SYTATIAFacilityRefRecId = Settings.ActiveWorkerFacility;
             transferLPNToPosDTO.HcmWorkerRecId = Settings.ActiveWorkerId;
 
-            WSODataObject externalDeviceResponse = await App.AXLEService.transferHandlingUnitToPositionAsyncThread(JsonConvert.SerializeObject(transferLPNToPosDTO));
+            TransferHandlingUnitToPositionDTO externalDeviceResponse = await App.AXLEService.transferHandlingUnitToPositionAsyncThread(JsonConvert.SerializeObject(transferLPNToPosDTO), true);
 
-            // When the response reports an error, the page stays on the current unit and nothing
-            // tells the driver; only the loading dialog is closed.
+            // When the response reports an error, the page stays on the current unit; the service
+            // toasts the error and only the loading dialog is closed.
             if (!externalDeviceResponse.HasError)
             {
                 if(VM.SelectedHandlingUnits != null)

@@ -1,6 +1,6 @@
 using CalroRa.Helpers;
 using CalroRa.Models;
-using CalroRa.Models.Settings;
+using static CalroRa.Models.Settings;
 using CalroRa.Pages.Extended;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;

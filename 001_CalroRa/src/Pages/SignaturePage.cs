@@ -5,16 +5,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalroRa.ViewModels;
 using Acr.UserDialogs;
-using SignaturePad.Forms;
 using CalroRa.Helpers;
-using CalroRa.DataObjects.GenericObject;
 using CalroRa.Models.DTOs;
 using CalroRa.Models.Tables;
-using CalroRa.Views;
 using System.Net.Http;
-using CalroRa.Settings;
-using Plugin.Settings.Abstractions;
-using Plugin.Settings;
 using CalroRa.Enums;
 
 namespace CalroRa.Pages

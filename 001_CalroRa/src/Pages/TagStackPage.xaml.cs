@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using CalroRa.Controls;
 using CalroRa.Enums;
 using CalroRa.Helpers;
-using CalroRa.Helpers.VMHelper;
+using static CalroRa.Helpers.VMHelper;
 using CalroRa.Models;
 using CalroRa.Models.DTOs;
 using CalroRa.Models.Tables;
