@@ -1,6 +1,7 @@
 // Stand-in for CrossSettings of Xam.Plugins.Settings (assembly Plugin.Settings), which is not served. On Android the
-// plugin keeps the settings in the app's shared preferences; here they are kept in a small JSON file in the
-// personal folder, so they survive a restart and a run with its own HOME starts clean.
+// plugin keeps the settings in the app's shared preferences; here they are kept in a small JSON file in the home
+// folder (on .NET 8 and later SpecialFolder.Personal is $HOME/Documents), so they survive a restart and a run with
+// its own HOME starts clean.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,7 +21,7 @@ namespace Plugin.Settings
         /// Gets the settings store.
         /// </summary>
         public static ISettings Current { get; } = new SettingsImplementation(
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Plugin.Settings.json"));
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Plugin.Settings.json"));
     }
 
     /// <summary>
@@ -64,7 +65,6 @@ namespace Plugin.Settings
             lock (fileLock)
             {
                 Load()[key] = text;
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
                 File.WriteAllText(path, JsonSerializer.Serialize(values));
                 return true;
             }
