@@ -25,8 +25,6 @@ using CalroRa.Data;
 using DBType = CalroRa.Enums.Enum.DBType;
 using ActionType = CalroRa.Enums.Enum.ActionType;
 using System.Threading;
-using Toasts.Forms.Plugin.Abstractions;
-using Acr.UserDialogs;
 
 namespace CalroRa.Services
 {
@@ -83,9 +81,9 @@ namespace CalroRa.Services
         #region Data Service Calls
         
        
-        public async Task<LEXActivity> GetLEXActivity(long activityRecId, bool setAsActive = false)
+        public async Task<SYTATIAActivity> GetSYTATIAActivity(long activityRecId, bool setAsActive = false)
         {
-            LEXActivity leXActivity = null;
+            SYTATIAActivity leXActivity = null;
 
             try
             {
@@ -97,14 +95,14 @@ namespace CalroRa.Services
                     #region Server Call
 
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXActivityTableMobiles?$filter=ActivityRecId eq {activityRecId}");
+                    var responseStr = await client.GetStringAsync($"SYTATIAActivityTableMobiles?$filter=ActivityRecId eq {activityRecId}");
 
                     var serializerSettings = new JsonSerializerSettings
                     {
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<LEXActivity>>(responseStr, serializerSettings);
+                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivity>>(responseStr, serializerSettings);
                     leXActivity = jsonOut?.Value?.FirstOrDefault();
 
                     // Only one activity is kept active locally. The previous one is cleared before
@@ -113,7 +111,7 @@ namespace CalroRa.Services
                     if (setAsActive)
                     {
                         //get current active activity and make it inactive
-                        LEXActivity activeActivity = LEXActivity.GetActiveActivity();
+                        SYTATIAActivity activeActivity = SYTATIAActivity.GetActiveActivity();
                         if (activeActivity != null)
                         {
                             activeActivity.ActiveActivity = false;
@@ -124,28 +122,28 @@ namespace CalroRa.Services
                     }
 
                     // Insert-or-replace keeps any other cached activities, unlike
-                    // GetLEXActivities, which resets the table.
+                    // GetSYTATIAActivities, which resets the table.
                     App.Database.InsertOrReplace(leXActivity);
 
                     #endregion
                 }
                 else
                 {
-                    leXActivity = LEXActivity.GetLEXActivity(activityRecId);
+                    leXActivity = SYTATIAActivity.GetSYTATIAActivity(activityRecId);
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                leXActivity = LEXActivity.GetLEXActivity(activityRecId);
+                leXActivity = SYTATIAActivity.GetSYTATIAActivity(activityRecId);
             }
 
             return leXActivity;
         }
 
-        public async Task<List<LEXActivity>> GetLEXActivities(bool hideUnavailableActivites = false, bool showAllDriverActivities = false, long activeWorkerId = 0)
+        public async Task<List<SYTATIAActivity>> GetSYTATIAActivities(bool hideUnavailableActivites = false, bool showAllDriverActivities = false, long activeWorkerId = 0)
         {
-            var vehicleActivitiesData = new List<LEXActivity>();
+            var vehicleActivitiesData = new List<SYTATIAActivity>();
 
             try
             {
@@ -157,7 +155,7 @@ namespace CalroRa.Services
 
                     var client = await GenerateD365HttpClient();
 
-                    var urlStr = $"LEXActivityTableMobiles";
+                    var urlStr = $"SYTATIAActivityTableMobiles";
 
                     // With no worker id (0 or less), no filter is applied and every activity is
                     // fetched.
@@ -176,7 +174,7 @@ namespace CalroRa.Services
 
                         if (hideUnavailableActivites)
                         {
-                            urlStr += $" and State ne Microsoft.Dynamics.DataEntities.LEXState'Unavailable'";
+                            urlStr += $" and State ne Microsoft.Dynamics.DataEntities.SYTATIAState'Unavailable'";
                         }
                     }
 
@@ -186,10 +184,10 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    vehicleActivitiesData = JsonConvert.DeserializeObject<DataEntityJson<LEXActivity>>(responseStr, serializerSettings).Value;
+                    vehicleActivitiesData = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivity>>(responseStr, serializerSettings).Value;
 
                     //insert the data into the database
-                    App.Database.ResetTable<LEXActivity>(); //clear LEXActivity table
+                    App.Database.ResetTable<SYTATIAActivity>(); //clear SYTATIAActivity table
                     App.Database.InsertOrReplaceMultiple(vehicleActivitiesData);
 
                     #endregion
@@ -197,7 +195,7 @@ namespace CalroRa.Services
                 else
                 {
                     // The offline result contains at most the single active activity.
-                    LEXActivity activeActivity = LEXActivity.GetActiveActivity();
+                    SYTATIAActivity activeActivity = SYTATIAActivity.GetActiveActivity();
                     if (activeActivity != null)
                     {
                         vehicleActivitiesData.Add(activeActivity);
@@ -212,11 +210,11 @@ namespace CalroRa.Services
             return vehicleActivitiesData;
         }
 
-        public async Task<List<LEXActivity>> GetLEXDockModeActivities(long activeWorkerFacility)
+        public async Task<List<SYTATIAActivity>> GetSYTATIADockModeActivities(long activeWorkerFacility)
         {
-            // Stays null when offline or on failure. Unlike GetLEXActivities, there is no cached
+            // Stays null when offline or on failure. Unlike GetSYTATIAActivities, there is no cached
             // fallback.
-            List<LEXActivity> vehicleActivitiesData = null;
+            List<SYTATIAActivity> vehicleActivitiesData = null;
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
@@ -227,22 +225,22 @@ namespace CalroRa.Services
 
                     var client = await GenerateD365HttpClient();
 
-                    var urlStr = $"LEXMobileActivityDockModes";
+                    var urlStr = $"SYTATIAMobileActivityDockModes";
                     // The string is built so the filter is always valid. With a facility,
                     // "Facility eq N and " comes first; without one, only the State condition
                     // follows "?$filter=".
                     urlStr += (activeWorkerFacility > 0) ? $"?$filter=Facility eq {activeWorkerFacility} and " : "?$filter=";
-                    urlStr +=  $"State ne Microsoft.Dynamics.DataEntities.LEXState'Unavailable'";
+                    urlStr +=  $"State ne Microsoft.Dynamics.DataEntities.SYTATIAState'Unavailable'";
                     var responseStr = await client.GetStringAsync($"{urlStr}");
                     var serializerSettings = new JsonSerializerSettings
                     {
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    vehicleActivitiesData = JsonConvert.DeserializeObject<DataEntityJson<LEXActivity>>(responseStr, serializerSettings).Value;
+                    vehicleActivitiesData = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivity>>(responseStr, serializerSettings).Value;
 
                     //insert the data into the database
-                    App.Database.ResetTable<LEXActivity>(); //clear LEXActivity table
+                    App.Database.ResetTable<SYTATIAActivity>(); //clear SYTATIAActivity table
                     App.Database.InsertOrReplaceMultiple(vehicleActivitiesData);
 
                     #endregion
@@ -256,9 +254,9 @@ namespace CalroRa.Services
             return vehicleActivitiesData;
         }
 
-        public async Task<LEXActivity> GetLEXDockModeActivity(long activityRecId)
+        public async Task<SYTATIAActivity> GetSYTATIADockModeActivity(long activityRecId)
         {
-            LEXActivity leXActivity = null;
+            SYTATIAActivity leXActivity = null;
 
             try
             {
@@ -268,7 +266,7 @@ namespace CalroRa.Services
 
                     var client = await GenerateD365HttpClient();
 
-                    var urlFilter = $"LEXMobileActivityDockModes?$filter=ActivityRecId eq {activityRecId}";
+                    var urlFilter = $"SYTATIAMobileActivityDockModes?$filter=ActivityRecId eq {activityRecId}";
                     var responseStr = await client.GetStringAsync(urlFilter);
 
                     var serializerSettings = new JsonSerializerSettings
@@ -276,36 +274,36 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<LEXActivity>>(responseStr, serializerSettings);
+                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivity>>(responseStr, serializerSettings);
                     leXActivity = jsonOut?.Value?.FirstOrDefault();
                     // Dock-mode reads upsert into the shared activity cache. Offline reads come
-                    // back through LEXActivity.GetLEXActivity.
+                    // back through SYTATIAActivity.GetSYTATIAActivity.
                     App.Database.InsertOrReplace(leXActivity);
 
                     #endregion
                 }
                 else
                 {
-                    leXActivity = LEXActivity.GetLEXActivity(activityRecId);
+                    leXActivity = SYTATIAActivity.GetSYTATIAActivity(activityRecId);
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex, false);
-                leXActivity = LEXActivity.GetLEXActivity(activityRecId);
+                leXActivity = SYTATIAActivity.GetSYTATIAActivity(activityRecId);
             }
 
             return leXActivity;
         }
 
-        public async Task<List<LEXTagStackDTO>> GetTagStackData(long refRecId)
+        public async Task<List<SYTATIATagStackDTO>> GetTagStackData(long refRecId)
         {
-            List<LEXTagStackDTO> tagStack = null;
+            List<SYTATIATagStackDTO> tagStack = null;
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
-                    var filterStr = $"LEXTagStacks?$filter=RefRecId eq {refRecId} and LEXTagOrigin eq Microsoft.Dynamics.DataEntities.LEXTagOrigin'HandlingUnit'";
+                    var filterStr = $"SYTATIATagStacks?$filter=RefRecId eq {refRecId} and SYTATIATagOrigin eq Microsoft.Dynamics.DataEntities.SYTATIATagOrigin'HandlingUnit'";
 
                     var client = await GenerateD365HttpClient();
                     var responseStr = await client.GetStringAsync(filterStr);
@@ -315,7 +313,7 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var tags = JsonConvert.DeserializeObject<DataEntityJson<LEXTagStackDTO>>(responseStr, serializerSettings)?.Value;
+                    var tags = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATagStackDTO>>(responseStr, serializerSettings)?.Value;
 
                     tagStack = tags;
                 }
@@ -327,23 +325,23 @@ namespace CalroRa.Services
             return tagStack;
         }
 
-        public async Task<List<LEXTagDTO>> GetTagData()
+        public async Task<List<SYTATIATagDTO>> GetTagData()
         {
-            List<LEXTagDTO> tag = null;
+            List<SYTATIATagDTO> tag = null;
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
 
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync("LEXTags?$filter=LEXTagType eq Microsoft.Dynamics.DataEntities.LEXTagType'HandlingUnit'");
+                    var responseStr = await client.GetStringAsync("SYTATIATags?$filter=SYTATIATagType eq Microsoft.Dynamics.DataEntities.SYTATIATagType'HandlingUnit'");
 
                     var serializerSettings = new JsonSerializerSettings
                     {
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var tags = JsonConvert.DeserializeObject<DataEntityJson<LEXTagDTO>>(responseStr, serializerSettings)?.Value;
+                    var tags = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATagDTO>>(responseStr, serializerSettings)?.Value;
 
                     tag = tags;
                 }
@@ -355,23 +353,23 @@ namespace CalroRa.Services
             return tag;
         }
 
-        public async Task<List<LEXObjectTypeDTO>> GetObjectTypeData()
+        public async Task<List<SYTATIAObjectTypeDTO>> GetObjectTypeData()
         {
-            List<LEXObjectTypeDTO> objectType = null;
+            List<SYTATIAObjectTypeDTO> objectType = null;
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
 
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync("LEXObjectTypeDatas?$filter=LogisticsTypeCategory eq Microsoft.Dynamics.DataEntities.LEXObjectTypeCategory'LogisticsOrder'");
+                    var responseStr = await client.GetStringAsync("SYTATIAObjectTypeDatas?$filter=LogisticsTypeCategory eq Microsoft.Dynamics.DataEntities.SYTATIAObjectTypeCategory'LogisticsOrder'");
 
                     var serializerSettings = new JsonSerializerSettings
                     {
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var objectTypes = JsonConvert.DeserializeObject<DataEntityJson<LEXObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
+                    var objectTypes = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
 
                     objectType = objectTypes;
 
@@ -384,23 +382,23 @@ namespace CalroRa.Services
             return objectType;
         }
 
-        public async Task<List<LEXObjectTypeDTO>> GetHandlingUnitObjectTypeData()
+        public async Task<List<SYTATIAObjectTypeDTO>> GetHandlingUnitObjectTypeData()
         {
-            List<LEXObjectTypeDTO> objectType = null;
+            List<SYTATIAObjectTypeDTO> objectType = null;
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
 
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync("LEXObjectTypeDatas?$filter=LogisticsTypeCategory eq Microsoft.Dynamics.DataEntities.LEXObjectTypeCategory'HandlingUnit'");
+                    var responseStr = await client.GetStringAsync("SYTATIAObjectTypeDatas?$filter=LogisticsTypeCategory eq Microsoft.Dynamics.DataEntities.SYTATIAObjectTypeCategory'HandlingUnit'");
 
                     var serializerSettings = new JsonSerializerSettings
                     {
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var objectTypes = JsonConvert.DeserializeObject<DataEntityJson<LEXObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
+                    var objectTypes = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
 
                     objectType = objectTypes;
 
@@ -413,9 +411,9 @@ namespace CalroRa.Services
             return objectType;
         }        
 
-        public async Task<List<LEXActivityHandlingUnit>> GetLEXActivityHandlingUnits(long activityRecId, int activitySequence = 0, bool parentOnly = false)
+        public async Task<List<SYTATIAActivityHandlingUnit>> GetSYTATIAActivityHandlingUnits(long activityRecId, int activitySequence = 0, bool parentOnly = false)
         {
-            var activityHandlingUnitData = new List<LEXActivityHandlingUnit>();
+            var activityHandlingUnitData = new List<SYTATIAActivityHandlingUnit>();
 
             try
             {
@@ -435,8 +433,8 @@ namespace CalroRa.Services
 
                     if (parentOnly)
                     {
-                        // LEXParentHandlingUnit eq 0 selects top-level units only.
-                        urlFilter += " and LEXParentHandlingUnit eq 0";
+                        // SYTATIAParentHandlingUnit eq 0 selects top-level units only.
+                        urlFilter += " and SYTATIAParentHandlingUnit eq 0";
                     }
 
                     responseStr = await client.GetStringAsync(urlFilter);
@@ -447,10 +445,10 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    activityHandlingUnitData = JsonConvert.DeserializeObject<DataEntityJson<LEXActivityHandlingUnit>>(responseStr, serializerSettings)?.Value;
+                    activityHandlingUnitData = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivityHandlingUnit>>(responseStr, serializerSettings)?.Value;
 
                     //insert the data into the database
-                    App.Database.ResetTable<LEXActivityHandlingUnit>();
+                    App.Database.ResetTable<SYTATIAActivityHandlingUnit>();
                     foreach(var hu in activityHandlingUnitData)
                     {
                         // Each row gets a new local Guid key before insert, so rows are stored as
@@ -461,9 +459,9 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXActivityHandlingUnit>())
+                    if (App.Database.TableExists<SYTATIAActivityHandlingUnit>())
                     {
-                        activityHandlingUnitData = App.Database.GetData<LEXActivityHandlingUnit>();
+                        activityHandlingUnitData = App.Database.GetData<SYTATIAActivityHandlingUnit>();
                     }
                 }
             }
@@ -471,29 +469,29 @@ namespace CalroRa.Services
             {
                 LogHelper.Exception(ex);
 
-                if (App.Database.TableExists<LEXActivityHandlingUnit>())
+                if (App.Database.TableExists<SYTATIAActivityHandlingUnit>())
                 {
-                    activityHandlingUnitData = App.Database.GetData<LEXActivityHandlingUnit>();
+                    activityHandlingUnitData = App.Database.GetData<SYTATIAActivityHandlingUnit>();
                 }
             }
 
             return activityHandlingUnitData;
         }
         
-        public async Task<List<LEXActivityLineLogisticsLine>> GetLEXActivityLineLogisticsLines(long activityRecId)
+        public async Task<List<SYTATIAActivityLineLogisticsLine>> GetSYTATIAActivityLineLogisticsLines(long activityRecId)
         {
-            var logisticsLines = new List<LEXActivityLineLogisticsLine>();
+            var logisticsLines = new List<SYTATIAActivityLineLogisticsLine>();
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXActivityLineLogisticsLines?$filter=Activity eq {activityRecId}&$orderby=Sequence");
+                    var responseStr = await client.GetStringAsync($"SYTATIAActivityLineLogisticsLines?$filter=Activity eq {activityRecId}&$orderby=Sequence");
 
-                    logisticsLines = JsonConvert.DeserializeObject<DataEntityJson<LEXActivityLineLogisticsLine>>(responseStr)?.Value;
+                    logisticsLines = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivityLineLogisticsLine>>(responseStr)?.Value;
 
-                    App.Database.ResetTable<LEXActivityLineLogisticsLine>(); //clear LEXActivityLineLogisticsLine table
+                    App.Database.ResetTable<SYTATIAActivityLineLogisticsLine>(); //clear SYTATIAActivityLineLogisticsLine table
                     foreach (var logisticsLine in logisticsLines)
                     {
                         // MinDate marks an unset time. A real arrival or departure time from the
@@ -509,9 +507,9 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXActivityLineLogisticsLine>())
+                    if (App.Database.TableExists<SYTATIAActivityLineLogisticsLine>())
                     {
-                        logisticsLines = App.Database.GetData<LEXActivityLineLogisticsLine>();
+                        logisticsLines = App.Database.GetData<SYTATIAActivityLineLogisticsLine>();
                     }
                 }
             }
@@ -523,7 +521,7 @@ namespace CalroRa.Services
             // Rows that describe the same stop, with every listed field equal, collapse into one
             // entry. The first row's ActivityLineRecId represents the group. Contact fields are
             // not in the key, so differing contacts do not split a stop.
-            var groupedLogistics = logisticsLines.OrderBy(o => o.Sequence).GroupBy(o => new {o.Latitude, o.Longitude, o.Sequence, o.Activity, o.LocationName, o.City, o.State, o.Street, o.ZipCode, o.DepartDateTime, o.ArrivalDateTime, o.ArrivalWtihConnection, o.DepartWithConnection, o.Complete, o.ActivityLineTableId}).Select(grp => new LEXActivityLineLogisticsLine
+            var groupedLogistics = logisticsLines.OrderBy(o => o.Sequence).GroupBy(o => new {o.Latitude, o.Longitude, o.Sequence, o.Activity, o.LocationName, o.City, o.State, o.Street, o.ZipCode, o.DepartDateTime, o.ArrivalDateTime, o.ArrivalWtihConnection, o.DepartWithConnection, o.Complete, o.ActivityLineTableId}).Select(grp => new SYTATIAActivityLineLogisticsLine
             {
                 Latitude = grp.Key.Latitude, Longitude = grp.Key.Longitude, Sequence = grp.Key.Sequence, ActivityLineRecId = grp.Select(x => x.ActivityLineRecId).First(),
                 Activity = grp.Key.Activity, LocationName = grp.Key.LocationName, City = grp.Key.City, State = grp.Key.State, ZipCode = grp.Key.ZipCode, Street = grp.Key.Street, DepartDateTime = grp.Key.DepartDateTime,
@@ -537,7 +535,7 @@ namespace CalroRa.Services
                 // never empty, because each lg came from logisticsLines.
                 var group = logisticsLines.Where(d => d.Latitude == lg.Latitude && d.Longitude == lg.Longitude && d.Sequence == lg.Sequence).ToList();
 
-                lg.LEXActivityLineLogisticsLineGrouped = group;
+                lg.SYTATIAActivityLineLogisticsLineGrouped = group;
                 lg.PrimaryContactName = group[0].PrimaryContactName;
                 lg.PrimaryContactPhone = group[0].PrimaryContactPhone;
                 lg.PrimaryContactEmail = group[0].PrimaryContactEmail;
@@ -547,24 +545,24 @@ namespace CalroRa.Services
             return groupedLogistics;
         }
 
-        public async Task<LEXActivityLineLogisticsLine> GetLEXActivityLineLogisticsLinesBySequence(long activityRecId, int sequence)
+        public async Task<SYTATIAActivityLineLogisticsLine> GetSYTATIAActivityLineLogisticsLinesBySequence(long activityRecId, int sequence)
         {
-            var logisticsLines = new List<LEXActivityLineLogisticsLine>();
-            var activityLine = new LEXActivityLineLogisticsLine();
+            var logisticsLines = new List<SYTATIAActivityLineLogisticsLine>();
+            var activityLine = new SYTATIAActivityLineLogisticsLine();
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXActivityLineLogisticsLines?$filter=Activity eq {activityRecId} and ActivityLineSequence eq {sequence}&$orderby=Sequence");
+                    var responseStr = await client.GetStringAsync($"SYTATIAActivityLineLogisticsLines?$filter=Activity eq {activityRecId} and ActivityLineSequence eq {sequence}&$orderby=Sequence");
 
-                    logisticsLines = JsonConvert.DeserializeObject<DataEntityJson<LEXActivityLineLogisticsLine>>(responseStr)?.Value;
+                    logisticsLines = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivityLineLogisticsLine>>(responseStr)?.Value;
                     
                     // An empty result makes [0] throw. The catch then returns the blank
-                    // LEXActivityLineLogisticsLine created above rather than null.
+                    // SYTATIAActivityLineLogisticsLine created above rather than null.
                     activityLine = logisticsLines[0];
-                    activityLine.LEXActivityLineLogisticsLineGrouped = logisticsLines;
+                    activityLine.SYTATIAActivityLineLogisticsLineGrouped = logisticsLines;
                 }
             }
             catch (Exception ex)
@@ -575,9 +573,9 @@ namespace CalroRa.Services
             return activityLine;
         }
 
-        public async Task<LEXLogisticsLine> GetLEXLogisticsLine(long logisticsLineRecId)
+        public async Task<SYTATIALogisticsLine> GetSYTATIALogisticsLine(long logisticsLineRecId)
         {
-            var logisticsLine = new LEXLogisticsLine();
+            var logisticsLine = new SYTATIALogisticsLine();
 
             try
             {
@@ -586,54 +584,54 @@ namespace CalroRa.Services
                     var client = await GenerateD365HttpClient();
                     // Only the three selected fields are returned; other properties of the cached
                     // row stay at their defaults.
-                    var responseStr = await client.GetStringAsync($"LEXLogisticsLines?$select=LogisticsOrder,LEXLogisticsTable_LEXLogisticsId,LogisticsLineRecId&$filter=LogisticsLineRecId eq {logisticsLineRecId}");
+                    var responseStr = await client.GetStringAsync($"SYTATIALogisticsLines?$select=LogisticsOrder,SYTATIALogisticsTable_SYTATIALogisticsId,LogisticsLineRecId&$filter=LogisticsLineRecId eq {logisticsLineRecId}");
 
-                    logisticsLine = JsonConvert.DeserializeObject<DataEntityJson<LEXLogisticsLine>>(responseStr)?.Value?.FirstOrDefault();
+                    logisticsLine = JsonConvert.DeserializeObject<DataEntityJson<SYTATIALogisticsLine>>(responseStr)?.Value?.FirstOrDefault();
 
                     App.Database.InsertOrReplace(logisticsLine);
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXLogisticsLine>())
+                    if (App.Database.TableExists<SYTATIALogisticsLine>())
                     {
-                        logisticsLine = LEXLogisticsLine.GetLEXLogisticsLine(logisticsLineRecId);
+                        logisticsLine = SYTATIALogisticsLine.GetSYTATIALogisticsLine(logisticsLineRecId);
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXLogisticsLine>())
+                if (App.Database.TableExists<SYTATIALogisticsLine>())
                 {
-                    logisticsLine = LEXLogisticsLine.GetLEXLogisticsLine(logisticsLineRecId);
+                    logisticsLine = SYTATIALogisticsLine.GetSYTATIALogisticsLine(logisticsLineRecId);
                 }
             }
 
             return logisticsLine;
         }
 
-        public async Task<LEXLogisticsTable> GetLEXLogisticsTable(string logisticsOrderId)
+        public async Task<SYTATIALogisticsTable> GetSYTATIALogisticsTable(string logisticsOrderId)
         {
-            var logisticsTable = new LEXLogisticsTable();
+            var logisticsTable = new SYTATIALogisticsTable();
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXLogisticsTables?$select=LogisticsOrderID,StartLogisticsAddress,EndLogisticsAddress,ReferenceID1,ReferenceID2&$filter=LogisticsOrderID eq '{ODataString(logisticsOrderId)}'");
+                    var responseStr = await client.GetStringAsync($"SYTATIALogisticsTables?$select=LogisticsOrderID,StartLogisticsAddress,EndLogisticsAddress,ReferenceID1,ReferenceID2&$filter=LogisticsOrderID eq '{ODataString(logisticsOrderId)}'");
 
-                    logisticsTable = JsonConvert.DeserializeObject<DataEntityJson<LEXLogisticsTable>>(responseStr)?.Value?.FirstOrDefault();
+                    logisticsTable = JsonConvert.DeserializeObject<DataEntityJson<SYTATIALogisticsTable>>(responseStr)?.Value?.FirstOrDefault();
 
                     App.Database.InsertOrReplace(logisticsTable);
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXLogisticsTable>())
+                    if (App.Database.TableExists<SYTATIALogisticsTable>())
                     {
                         // SingleOrDefault throws if the cache holds two rows with this id. In the
                         // catch path that exception is not handled.
-                        logisticsTable = App.Database.GetData<LEXLogisticsTable>().SingleOrDefault(x => x.LogisticsOrderID == logisticsOrderId);
+                        logisticsTable = App.Database.GetData<SYTATIALogisticsTable>().SingleOrDefault(x => x.LogisticsOrderID == logisticsOrderId);
                     }
                 }
             }
@@ -641,9 +639,9 @@ namespace CalroRa.Services
             {
                 LogHelper.Exception(ex);
 
-                if (App.Database.TableExists<LEXLogisticsTable>())
+                if (App.Database.TableExists<SYTATIALogisticsTable>())
                 {
-                    logisticsTable = App.Database.GetData<LEXLogisticsTable>().SingleOrDefault(x => x.LogisticsOrderID == logisticsOrderId);
+                    logisticsTable = App.Database.GetData<SYTATIALogisticsTable>().SingleOrDefault(x => x.LogisticsOrderID == logisticsOrderId);
                 }
             }
 
@@ -733,9 +731,9 @@ namespace CalroRa.Services
             return result;
         }
 
-        public async Task<List<LEXActivityAction>> GetActivityActions()
+        public async Task<List<SYTATIAActivityAction>> GetActivityActions()
         {
-            List<LEXActivityAction> activityActionData = new List<LEXActivityAction>();
+            List<SYTATIAActivityAction> activityActionData = new List<SYTATIAActivityAction>();
 
             try
             {
@@ -747,32 +745,32 @@ namespace CalroRa.Services
                     var client = await GenerateD365HttpClient();
                     string responseStr = "";
                     // Only these five action types are fetched; the cache is replaced with them.
-                    string filterStr = "LEXActions?$filter=LEXActionType eq Microsoft.Dynamics.DataEntities.LEXActionType'Start' or LEXActionType eq Microsoft.Dynamics.DataEntities.LEXActionType'Arrive' or LEXActionType eq Microsoft.Dynamics.DataEntities.LEXActionType'Depart' or LEXActionType eq Microsoft.Dynamics.DataEntities.LEXActionType'End' or LEXActionType eq Microsoft.Dynamics.DataEntities.LEXActionType'Generic'";
+                    string filterStr = "SYTATIAActions?$filter=SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'Start' or SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'Arrive' or SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'Depart' or SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'End' or SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'Generic'";
                     responseStr = await client.GetStringAsync($"{filterStr}");
 
 
-                    activityActionData = JsonConvert.DeserializeObject<DataEntityJson<LEXActivityAction>>(responseStr)?.Value;
-                    App.Database.ResetTable<LEXActivityAction>(); //clear LEXActivityAction table
+                    activityActionData = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivityAction>>(responseStr)?.Value;
+                    App.Database.ResetTable<SYTATIAActivityAction>(); //clear SYTATIAActivityAction table
                     App.Database.InsertOrReplaceMultiple(activityActionData);
                     #endregion
 
                 }
                 else
                 {
-                    activityActionData = App.Database.GetData<LEXActivityAction>();
+                    activityActionData = App.Database.GetData<SYTATIAActivityAction>();
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                activityActionData = App.Database.GetData<LEXActivityAction>();
+                activityActionData = App.Database.GetData<SYTATIAActivityAction>();
             }
             return activityActionData;
         }
 
-        public async Task<List<LEXActivityAction>> GetSingleAction(string action)
+        public async Task<List<SYTATIAActivityAction>> GetSingleAction(string action)
         {
-            List<LEXActivityAction> activityActionData = new List<LEXActivityAction>();
+            List<SYTATIAActivityAction> activityActionData = new List<SYTATIAActivityAction>();
 
             try
             {
@@ -783,76 +781,76 @@ namespace CalroRa.Services
                     //gets new access token if previous has expired
                     var client = await GenerateD365HttpClient();
                     string responseStr = "";
-                    string filterStr = $"LEXActions?$filter=LEXActionType eq Microsoft.Dynamics.DataEntities.LEXActionType'{ODataString(action)}'";
+                    string filterStr = $"SYTATIAActions?$filter=SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'{ODataString(action)}'";
                     responseStr = await client.GetStringAsync($"{filterStr}");
 
 
-                    activityActionData = JsonConvert.DeserializeObject<DataEntityJson<LEXActivityAction>>(responseStr)?.Value;
+                    activityActionData = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAActivityAction>>(responseStr)?.Value;
                     // This replaces the whole action cache with just this one type. Offline reads
                     // afterwards see only it, and GetActivityActions offline sees the same reduced
                     // set.
-                    App.Database.ResetTable<LEXActivityAction>(); //clear LEXActivityAction table
+                    App.Database.ResetTable<SYTATIAActivityAction>(); //clear SYTATIAActivityAction table
                     App.Database.InsertOrReplaceMultiple(activityActionData);
                     #endregion
 
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXActivityAction>())
+                    if (App.Database.TableExists<SYTATIAActivityAction>())
                     {
-                        activityActionData = App.Database.GetData<LEXActivityAction>();
+                        activityActionData = App.Database.GetData<SYTATIAActivityAction>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXActivityAction>())
+                if (App.Database.TableExists<SYTATIAActivityAction>())
                 {
-                    activityActionData = App.Database.GetData<LEXActivityAction>();
+                    activityActionData = App.Database.GetData<SYTATIAActivityAction>();
                 }
             }
             return activityActionData;
         }
 
-        public async Task<List<LEXHandlingUnit>> GetLEXHandlingUnits(string logisticsOrderId)
+        public async Task<List<SYTATIAHandlingUnit>> GetSYTATIAHandlingUnits(string logisticsOrderId)
         {
-            List<LEXHandlingUnit> data = new List<LEXHandlingUnit>();
+            List<SYTATIAHandlingUnit> data = new List<SYTATIAHandlingUnit>();
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXHandlingUnits?$filter=LEXLogisticsTable_LEXLogisticsId eq '{ODataString(logisticsOrderId)}'");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXHandlingUnit>>(responseStr)?.Value;
+                    var responseStr = await client.GetStringAsync($"SYTATIAHandlingUnits?$filter=SYTATIALogisticsTable_SYTATIALogisticsId eq '{ODataString(logisticsOrderId)}'");
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAHandlingUnit>>(responseStr)?.Value;
 
-                    App.Database.ResetTable<LEXHandlingUnit>();
+                    App.Database.ResetTable<SYTATIAHandlingUnit>();
                     App.Database.InsertOrReplaceMultiple(data);
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXHandlingUnit>())
+                    if (App.Database.TableExists<SYTATIAHandlingUnit>())
                     {
-                        data = App.Database.GetData<LEXHandlingUnit>();
+                        data = App.Database.GetData<SYTATIAHandlingUnit>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex); 
-                if (App.Database.TableExists<LEXHandlingUnit>())
+                if (App.Database.TableExists<SYTATIAHandlingUnit>())
                 {
-                    data = App.Database.GetData<LEXHandlingUnit>();
+                    data = App.Database.GetData<SYTATIAHandlingUnit>();
                 }
             }
 
             return data;
         }
 
-        public async Task<List<LEXHandlingUnit>> GetSingleHandlingUnit(long handlingUnitRecId)
+        public async Task<List<SYTATIAHandlingUnit>> GetSingleHandlingUnit(long handlingUnitRecId)
         {
-            List<LEXHandlingUnit> formattedData = new List<LEXHandlingUnit>();
+            List<SYTATIAHandlingUnit> formattedData = new List<SYTATIAHandlingUnit>();
 
             try
             {
@@ -862,12 +860,12 @@ namespace CalroRa.Services
                     if (handlingUnitRecId != 0)
                     {
                         var client = await GenerateD365HttpClient();
-                        var responseStr = await client.GetStringAsync($"LEXHandlingUnits?$filter=HandlingUnit eq {handlingUnitRecId}");
+                        var responseStr = await client.GetStringAsync($"SYTATIAHandlingUnits?$filter=HandlingUnit eq {handlingUnitRecId}");
 
                         if (!string.IsNullOrEmpty(responseStr))
                         {
                             // Find rechecks the id on the returned rows and keeps the exact match.
-                            var data = JsonConvert.DeserializeObject<DataEntityJson<LEXHandlingUnit>>(responseStr)?.Value?.Find(x => x.HandlingUnit == handlingUnitRecId);
+                            var data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAHandlingUnit>>(responseStr)?.Value?.Find(x => x.HandlingUnit == handlingUnitRecId);
                             if (data != null)
                             {
                                 // These fields arrive as JSON strings and are expanded into lists
@@ -878,7 +876,7 @@ namespace CalroRa.Services
                                 data.ChildHandlingUnitList = JsonConvert.DeserializeObject<ChildHandlingUnitsJson>(data.ChildHandlingUnits).childHandlingUnits;
                                 formattedData.Add(data);
                                 // The cache is reset to hold only this single unit.
-                                App.Database.ResetTable<LEXHandlingUnit>();
+                                App.Database.ResetTable<SYTATIAHandlingUnit>();
                                 App.Database.Insert(data);
                             }
                         }
@@ -886,35 +884,35 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXHandlingUnit>())
+                    if (App.Database.TableExists<SYTATIAHandlingUnit>())
                     {
-                        formattedData = App.Database.GetData<LEXHandlingUnit>();
+                        formattedData = App.Database.GetData<SYTATIAHandlingUnit>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXHandlingUnit>())
+                if (App.Database.TableExists<SYTATIAHandlingUnit>())
                 {
-                    formattedData = App.Database.GetData<LEXHandlingUnit>();
+                    formattedData = App.Database.GetData<SYTATIAHandlingUnit>();
                 }
 
             }
 
             return formattedData;
         }
-        public async Task<List<LEXHandlingUnit>> GetHandlingUnitLogisticsOrderLicensePlate(string logisticsOrderId, string licensePlateId)
+        public async Task<List<SYTATIAHandlingUnit>> GetHandlingUnitLogisticsOrderLicensePlate(string logisticsOrderId, string licensePlateId)
         {
-            List<LEXHandlingUnit> data = new List<LEXHandlingUnit>();
+            List<SYTATIAHandlingUnit> data = new List<SYTATIAHandlingUnit>();
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXHandlingUnits?$filter=LEXLogisticsTable_LEXLogisticsId eq '{ODataString(logisticsOrderId)}' and WHSLicensePlateId eq '{ODataString(licensePlateId)}'");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXHandlingUnit>>(responseStr)?.Value;
+                    var responseStr = await client.GetStringAsync($"SYTATIAHandlingUnits?$filter=SYTATIALogisticsTable_SYTATIALogisticsId eq '{ODataString(logisticsOrderId)}' and WHSLicensePlateId eq '{ODataString(licensePlateId)}'");
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAHandlingUnit>>(responseStr)?.Value;
 
                 }
 
@@ -927,25 +925,25 @@ namespace CalroRa.Services
             return data;
         }
 
-        public async Task<LEXParameter> GetLEXParameter()
+        public async Task<SYTATIAParameter> GetSYTATIAParameter()
         {
-            LEXParameter data = null;
+            SYTATIAParameter data = null;
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync("LEXParameters");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXParameter>>(responseStr)?.Value?.FirstOrDefault();
+                    var responseStr = await client.GetStringAsync("SYTATIAParameters");
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAParameter>>(responseStr)?.Value?.FirstOrDefault();
 
                     // The map keys are set globally before the cache write. The "MapKeysSet"
                     // message tells listeners they can now build map views. A missing parameter
                     // row makes this throw, and the catch falls back to the cached row.
-                    BingMapsKey = data.LEXMobileBingKey;
-                    GoogleDirectionsKey = data.LEXMobileGoogleDirectionsKey;
+                    BingMapsKey = data.SYTATIAMobileBingKey;
+                    GoogleDirectionsKey = data.SYTATIAMobileGoogleDirectionsKey;
 
-                    App.Database.ResetTable<LEXParameter>();
+                    App.Database.ResetTable<SYTATIAParameter>();
                     App.Database.InsertOrReplace(data);
                     MessagingService.Current.SendMessage("MapKeysSet");
                 }
@@ -953,29 +951,29 @@ namespace CalroRa.Services
                 {
                     // SingleOrDefault assumes at most one cached parameter row; the reset before
                     // each insert keeps it that way.
-                    data = App.Database.GetData<LEXParameter>().SingleOrDefault();
+                    data = App.Database.GetData<SYTATIAParameter>().SingleOrDefault();
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                data = App.Database.GetData<LEXParameter>().SingleOrDefault();
+                data = App.Database.GetData<SYTATIAParameter>().SingleOrDefault();
             }
 
             return data;
         }
 
-        public async Task<LEXOperationParametersDTO> GetLEXOperationParameters(long operation)
+        public async Task<SYTATIAOperationParametersDTO> GetSYTATIAOperationParameters(long operation)
         {
-            LEXOperationParametersDTO data = null;
+            SYTATIAOperationParametersDTO data = null;
 
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     var client = await GenerateD365HttpClient();
-                    var responseStr = await client.GetStringAsync($"LEXOperationParameters?$filter=Operation eq {operation}");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXOperationParametersDTO>>(responseStr)?.Value?.FirstOrDefault();
+                    var responseStr = await client.GetStringAsync($"SYTATIAOperationParameters?$filter=Operation eq {operation}");
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAOperationParametersDTO>>(responseStr)?.Value?.FirstOrDefault();
 
                 }
             }
@@ -993,14 +991,14 @@ namespace CalroRa.Services
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            workerByUserDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-            workerByUserDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-            workerByUserDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-            // LEXVersion is the version string with its dots removed: "1.2.3" gives 123 and
+            workerByUserDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            workerByUserDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            workerByUserDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            // SYTATIAVersion is the version string with its dots removed: "1.2.3" gives 123 and
             // "1.10.3" gives 1103. The three parts are also sent separately. The string must have
             // at least three numeric parts; otherwise indexing or Convert throws. That code sits
             // outside the try, so the exception reaches the caller.
-            workerByUserDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            workerByUserDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
             workerByUserDTO.Email = AzureADUserInfo.DisplayableId;
 
             var returnDTO = new GetWorkerByUserDTO();
@@ -1078,7 +1076,7 @@ namespace CalroRa.Services
         /// This runs the caller's action inside an authenticated SOAP scope. The action must both
         /// attach its Completed handler and start the call, because the scope ends when it returns.
         /// </summary>
-        private async Task ExecuteInboundTransactionSetup(Action<LEXServices.LEXExternalDeviceDataServiceClient> action)
+        private async Task ExecuteInboundTransactionSetup(Action<SYTATIAServices.SYTATIAExternalDeviceDataServiceClient> action)
         {
             var client = D365SoapHelper.GenerateD365SOAPClient();
 
@@ -1100,7 +1098,7 @@ namespace CalroRa.Services
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
                 {
                     // This pattern is shared by the Execute* methods. Offline, or on any
-                    // exception, they never throw. They return a DTO with LEXHasError "Yes" and a
+                    // exception, they never throw. They return a DTO with SYTATIAHasError "Yes" and a
                     // message, and SyncCache reads that message to decide on retries.
                     await ExecuteInboundTransactionSetup((axClient) =>
                     {
@@ -1126,15 +1124,15 @@ namespace CalroRa.Services
                 {
                     // "Not Connected." is compared literally in SyncCache to decide that a queued
                     // item may be resent.
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1172,15 +1170,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1217,15 +1215,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1262,15 +1260,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1308,15 +1306,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1353,15 +1351,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1398,15 +1396,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1454,8 +1452,8 @@ namespace CalroRa.Services
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -1469,12 +1467,12 @@ namespace CalroRa.Services
             string[] version = versionStr.Split('.');
             // The same version breakdown as in GetWorkerByAuthenticatedAzureADUser. It also runs
             // before the try, so a malformed version string throws to the caller.
-            requestSuggestedPositionDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-            requestSuggestedPositionDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-            requestSuggestedPositionDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-            requestSuggestedPositionDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            requestSuggestedPositionDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            requestSuggestedPositionDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            requestSuggestedPositionDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            requestSuggestedPositionDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
 
-            requestSuggestedPositionDTO.LEXExternalDemandId = demandId;
+            requestSuggestedPositionDTO.SYTATIAExternalDemandId = demandId;
             requestSuggestedPositionDTO.HcmWorkerRecId = ActiveWorkerId;
 
             var returnDTO = new RequestSuggestedPositionDTO();
@@ -1522,12 +1520,12 @@ namespace CalroRa.Services
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            activeAssetDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-            activeAssetDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-            activeAssetDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-            activeAssetDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            activeAssetDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            activeAssetDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            activeAssetDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            activeAssetDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
 
-            activeAssetDTO.LEXActivityId = activityId;
+            activeAssetDTO.SYTATIAActivityId = activityId;
 
             var returnDTO = new RetrieveActiveAssetDTO();
             try
@@ -1568,9 +1566,9 @@ namespace CalroRa.Services
             return returnDTO;
         }
 
-        public async Task<List<LEXInspectionType>> GetInspectionTypes()
+        public async Task<List<SYTATIAInspectionType>> GetInspectionTypes()
         {
-            List<LEXInspectionType> data = new List<LEXInspectionType>();
+            List<SYTATIAInspectionType> data = new List<SYTATIAInspectionType>();
 
             try
             {
@@ -1578,36 +1576,36 @@ namespace CalroRa.Services
                 {
                     var client = await GenerateD365HttpClient();
                     var responseStr = await client.GetStringAsync("InspectionTypes");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXInspectionType>>(responseStr)?.Value;
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAInspectionType>>(responseStr)?.Value;
 
-                    App.Database.ResetTable<LEXInspectionType>();
+                    App.Database.ResetTable<SYTATIAInspectionType>();
                     // InsertAll, not insert-or-replace. The reset just before it keeps duplicate
                     // keys from the server response from meeting existing rows.
                     App.Database.InsertAll(data);
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXInspectionType>())
+                    if (App.Database.TableExists<SYTATIAInspectionType>())
                     {
-                        data = App.Database.GetData<LEXInspectionType>();
+                        data = App.Database.GetData<SYTATIAInspectionType>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXInspectionType>())
+                if (App.Database.TableExists<SYTATIAInspectionType>())
                 {
-                    data = App.Database.GetData<LEXInspectionType>();
+                    data = App.Database.GetData<SYTATIAInspectionType>();
                 }
             }
 
             return data;
         }
 
-        public async Task<List<LEXInspectionTypeCode>> GetInspectionTypeCodes(string inspectionType = "")
+        public async Task<List<SYTATIAInspectionTypeCode>> GetInspectionTypeCodes(string inspectionType = "")
         {
-            List<LEXInspectionTypeCode> data = new List<LEXInspectionTypeCode>();
+            List<SYTATIAInspectionTypeCode> data = new List<SYTATIAInspectionTypeCode>();
 
             try
             {
@@ -1615,25 +1613,25 @@ namespace CalroRa.Services
                 {
                     var client = await GenerateD365HttpClient();
                     var responseStr = await client.GetStringAsync("InspectionTypeCodes");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXInspectionTypeCode>>(responseStr)?.Value;
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAInspectionTypeCode>>(responseStr)?.Value;
 
-                    App.Database.ResetTable<LEXInspectionTypeCode>();
+                    App.Database.ResetTable<SYTATIAInspectionTypeCode>();
                     App.Database.InsertAll(data);
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXInspectionTypeCode>())
+                    if (App.Database.TableExists<SYTATIAInspectionTypeCode>())
                     {
-                        data = App.Database.GetData<LEXInspectionTypeCode>();
+                        data = App.Database.GetData<SYTATIAInspectionTypeCode>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXInspectionTypeCode>())
+                if (App.Database.TableExists<SYTATIAInspectionTypeCode>())
                 {
-                    data = App.Database.GetData<LEXInspectionTypeCode>();
+                    data = App.Database.GetData<SYTATIAInspectionTypeCode>();
                 }
             }
 
@@ -1641,15 +1639,15 @@ namespace CalroRa.Services
             // filter can be served offline.
             if(data.Count > 0 && !string.IsNullOrEmpty(inspectionType))
             {
-                data = data.Where(x => x.LEXInspectionTypeId == inspectionType).ToList();
+                data = data.Where(x => x.SYTATIAInspectionTypeId == inspectionType).ToList();
             }
 
             return data;
         }
 
-        public async Task<List<LEXInspectionCodes>> GetInspectionCodes(string inspectionCode = "")
+        public async Task<List<SYTATIAInspectionCodes>> GetInspectionCodes(string inspectionCode = "")
         {
-            List<LEXInspectionCodes> data = new List<LEXInspectionCodes>();
+            List<SYTATIAInspectionCodes> data = new List<SYTATIAInspectionCodes>();
 
             try
             {
@@ -1657,39 +1655,39 @@ namespace CalroRa.Services
                 {
                     var client = await GenerateD365HttpClient();
                     var responseStr = await client.GetStringAsync("InspectionCodes");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXInspectionCodes>>(responseStr)?.Value;
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAInspectionCodes>>(responseStr)?.Value;
 
-                    App.Database.ResetTable<LEXInspectionCodes>();
+                    App.Database.ResetTable<SYTATIAInspectionCodes>();
                     App.Database.InsertAll(data);
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXInspectionCodes>())
+                    if (App.Database.TableExists<SYTATIAInspectionCodes>())
                     {
-                        data = App.Database.GetData<LEXInspectionCodes>();
+                        data = App.Database.GetData<SYTATIAInspectionCodes>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXInspectionCodes>())
+                if (App.Database.TableExists<SYTATIAInspectionCodes>())
                 {
-                    data = App.Database.GetData<LEXInspectionCodes>();
+                    data = App.Database.GetData<SYTATIAInspectionCodes>();
                 }
             }
 
             if (data.Count > 0 && !string.IsNullOrEmpty(inspectionCode))
             {
-                data = data.Where(x => x.LEXInspectionCode == inspectionCode).ToList();
+                data = data.Where(x => x.SYTATIAInspectionCode == inspectionCode).ToList();
             }
 
             return data;
         }
 
-        public async Task<List<LEXInspectionCodeOptions>> GetInspectionCodeOptions(string inspectionCode = "")
+        public async Task<List<SYTATIAInspectionCodeOptions>> GetInspectionCodeOptions(string inspectionCode = "")
         {
-            List<LEXInspectionCodeOptions> data = new List<LEXInspectionCodeOptions>();
+            List<SYTATIAInspectionCodeOptions> data = new List<SYTATIAInspectionCodeOptions>();
 
             try
             {
@@ -1697,32 +1695,32 @@ namespace CalroRa.Services
                 {
                     var client = await GenerateD365HttpClient();
                     var responseStr = await client.GetStringAsync("InspectionCodeOptions");
-                    data = JsonConvert.DeserializeObject<DataEntityJson<LEXInspectionCodeOptions>>(responseStr)?.Value;
+                    data = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAInspectionCodeOptions>>(responseStr)?.Value;
 
-                    App.Database.ResetTable<LEXInspectionCodeOptions>();
+                    App.Database.ResetTable<SYTATIAInspectionCodeOptions>();
                     App.Database.InsertAll(data);
 
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXInspectionCodeOptions>())
+                    if (App.Database.TableExists<SYTATIAInspectionCodeOptions>())
                     {
-                        data = App.Database.GetData<LEXInspectionCodeOptions>();
+                        data = App.Database.GetData<SYTATIAInspectionCodeOptions>();
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXInspectionCodeOptions>())
+                if (App.Database.TableExists<SYTATIAInspectionCodeOptions>())
                 {
-                    data = App.Database.GetData<LEXInspectionCodeOptions>();
+                    data = App.Database.GetData<SYTATIAInspectionCodeOptions>();
                 }
             }
 
             if (data.Count > 0 && !string.IsNullOrEmpty(inspectionCode))
             {
-                data = data.Where(x => x.LEXInspectionCode == inspectionCode).ToList();
+                data = data.Where(x => x.SYTATIAInspectionCode == inspectionCode).ToList();
             }
 
             return data;
@@ -1779,7 +1777,7 @@ namespace CalroRa.Services
                         {
                             // Toasts are UI work and this code runs on a pool thread, so they are
                             // posted to the main thread.
-                            Device.BeginInvokeOnMainThread(async () => await ToastHelper.Error($"{AppHelper.getCurLngLbl("TransferFailed")} {returnDTO.LEXMessage}", 2));
+                            Device.BeginInvokeOnMainThread(async () => await ToastHelper.Error($"{AppHelper.getCurLngLbl("TransferFailed")} {returnDTO.SYTATIAMessage}", 2));
                         }
                         else
                         {
@@ -1802,10 +1800,10 @@ namespace CalroRa.Services
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            dto.LEXMajorVersion = Convert.ToInt32(version[0]);
-            dto.LEXMinorVersion = Convert.ToInt32(version[1]);
-            dto.LEXBuildVersion = Convert.ToInt32(version[2]);
-            dto.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            dto.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            dto.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            dto.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            dto.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
             dto.HandlingUnitRecId = handlingUnitRecId;
             dto.HcmWorkerRecId = ActiveWorkerId;
 
@@ -1842,8 +1840,8 @@ namespace CalroRa.Services
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                returnDTO.LEXHasError = "Yes";
-                returnDTO.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                returnDTO.SYTATIAHasError = "Yes";
+                returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return returnDTO;
@@ -1855,10 +1853,10 @@ namespace CalroRa.Services
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            dto.LEXMajorVersion = Convert.ToInt32(version[0]);
-            dto.LEXMinorVersion = Convert.ToInt32(version[1]);
-            dto.LEXBuildVersion = Convert.ToInt32(version[2]);
-            dto.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            dto.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            dto.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            dto.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            dto.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
             dto.LogisticsTableRefRecId = logisticsOrderRecId;
             dto.HcmWorkerRecId = ActiveWorkerId;
 
@@ -1895,8 +1893,8 @@ namespace CalroRa.Services
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                returnDTO.LEXHasError = "Yes";
-                returnDTO.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                returnDTO.SYTATIAHasError = "Yes";
+                returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return returnDTO;
@@ -1938,8 +1936,8 @@ namespace CalroRa.Services
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                dto.LEXHasError = "Yes";
-                dto.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                dto.SYTATIAHasError = "Yes";
+                dto.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return dto;
@@ -1981,8 +1979,8 @@ namespace CalroRa.Services
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                dto.LEXHasError = "Yes";
-                dto.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                dto.SYTATIAHasError = "Yes";
+                dto.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return dto;
@@ -2051,18 +2049,18 @@ namespace CalroRa.Services
                 {
                     var client = await GenerateD365HttpClient();
 
-                    var responseStr = await client.GetStringAsync("/Resources/Labels/LEXMobile.js/?lng=" + language);
+                    var responseStr = await client.GetStringAsync("/Resources/Labels/SYTATIAMobile.js/?lng=" + language);
 
                     // This is the fallback order when a language returns nothing: the requested
                     // language, then the device culture, then "en-US".
                     if (string.IsNullOrEmpty(responseStr))
                     {
-                        responseStr = await client.GetStringAsync("/Resources/Labels/LEXMobile.js/?lng=" + CultureInfo.CurrentCulture.Name);
+                        responseStr = await client.GetStringAsync("/Resources/Labels/SYTATIAMobile.js/?lng=" + CultureInfo.CurrentCulture.Name);
                     }
 
                     if (string.IsNullOrEmpty(responseStr))
                     {
-                        responseStr = await client.GetStringAsync("/Resources/Labels/LEXMobile.js/?lng=" + "en-US");
+                        responseStr = await client.GetStringAsync("/Resources/Labels/SYTATIAMobile.js/?lng=" + "en-US");
                     }
 
                     // The response is a script, not pure JSON. The last '{' to the last '}' is
@@ -2176,22 +2174,22 @@ namespace CalroRa.Services
 
                                 var gpsData = JsonConvert.DeserializeObject<InboundGPSDTO>(subData.JSONObject);
                                 var dto = new InboundGPSTransactionDTO();
-                                dto.LEXMajorVersion = Convert.ToInt32(version[0]);
-                                dto.LEXMinorVersion = Convert.ToInt32(version[1]);
-                                dto.LEXBuildVersion = Convert.ToInt32(version[2]);
-                                dto.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
-                                dto.LEXActivityTableRefRecId = gpsData.ActivityRecId;
-                                dto.LEXLatitude = gpsData.Latitude;
-                                dto.LEXLongitude = gpsData.Longitude;
-                                dto.LEXSpeed = gpsData.Speed;
-                                dto.LEXExternalWorkerId = ActiveWorkerId.ToString();
+                                dto.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+                                dto.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+                                dto.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+                                dto.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+                                dto.SYTATIAActivityTableRefRecId = gpsData.ActivityRecId;
+                                dto.SYTATIALatitude = gpsData.Latitude;
+                                dto.SYTATIALongitude = gpsData.Longitude;
+                                dto.SYTATIASpeed = gpsData.Speed;
+                                dto.SYTATIAExternalWorkerId = ActiveWorkerId.ToString();
                                 // Timestamps use the "/Date(ms)" form the service expects. The
                                 // value comes from the queued row's CreatedOn, so the server
                                 // receives the time the item was captured, not the time it was
                                 // sent. DateTimeOffset(DateTime) honours the DateTime's Kind, so a
                                 // Local CreatedOn is converted to UTC milliseconds using the
                                 // device offset.
-                                dto.LEXActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";
+                                dto.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";
 
                                 returnDTO = await MarkInboundGPS(JsonConvert.SerializeObject(dto));
 
@@ -2200,14 +2198,14 @@ namespace CalroRa.Services
 
                                 var aaDTO = JsonConvert.DeserializeObject<ActivityActionDTO>(subData.JSONObject);
                                 var newActiveActionDTO = new ExecuteActionDTO();
-                                newActiveActionDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-                                newActiveActionDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-                                newActiveActionDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-                                newActiveActionDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
-                                newActiveActionDTO.LEXActionRefRecId = aaDTO.ActivityActionRecId;
-                                newActiveActionDTO.LEXActivityTableRefRecId = aaDTO.ActivityTableRecId;
+                                newActiveActionDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+                                newActiveActionDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+                                newActiveActionDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+                                newActiveActionDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+                                newActiveActionDTO.SYTATIAActionRefRecId = aaDTO.ActivityActionRecId;
+                                newActiveActionDTO.SYTATIAActivityTableRefRecId = aaDTO.ActivityTableRecId;
 
-                                newActiveActionDTO.LEXActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";// our datetime needs to be enclosed in /Date() to work.
+                                newActiveActionDTO.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";// our datetime needs to be enclosed in /Date() to work.
                                 
                                 newActiveActionDTO.HcmWorkerRecId = ActiveWorkerId;
                                 newActiveActionDTO.Process = true;
@@ -2215,7 +2213,7 @@ namespace CalroRa.Services
                                 // An action type string that does not parse to an ActionType (the
                                 // match is case-sensitive) falls through to the generic endpoint,
                                 // the same as an unlisted enum value.
-                                if (Enum.TryParse<ActionType>(aaDTO.LEXActionType, out ActionType actionType))
+                                if (Enum.TryParse<ActionType>(aaDTO.SYTATIAActionType, out ActionType actionType))
                                 {
                                     switch (actionType)
                                     {
@@ -2229,7 +2227,7 @@ namespace CalroRa.Services
                                             // Only Arrive carries the stop (activity line
                                             // logistics line) reference. The other action types
                                             // send without it.
-                                            newActiveActionDTO.LEXActivityLineLogisticsLineRefRecId = aaDTO.ActivityLineLogisticsLineRecId;
+                                            newActiveActionDTO.SYTATIAActivityLineLogisticsLineRefRecId = aaDTO.ActivityLineLogisticsLineRecId;
                                             returnDTO = await ExecuteInboundTransactionArrive(JsonConvert.SerializeObject(newActiveActionDTO));
                                             break;
                                         case ActionType.Depart:
@@ -2253,14 +2251,14 @@ namespace CalroRa.Services
                                 if (docRefDTO != null)
                                 {
                                     var newActiveActionDTODocRef = new ExecuteActionDTO();
-                                    newActiveActionDTODocRef.LEXMajorVersion = Convert.ToInt32(version[0]);
-                                    newActiveActionDTODocRef.LEXMinorVersion = Convert.ToInt32(version[1]);
-                                    newActiveActionDTODocRef.LEXBuildVersion = Convert.ToInt32(version[2]);
-                                    newActiveActionDTODocRef.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
-                                    newActiveActionDTODocRef.LEXActionRefRecId = docRefDTO.ActivityActionRecId;
+                                    newActiveActionDTODocRef.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+                                    newActiveActionDTODocRef.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+                                    newActiveActionDTODocRef.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+                                    newActiveActionDTODocRef.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+                                    newActiveActionDTODocRef.SYTATIAActionRefRecId = docRefDTO.ActivityActionRecId;
                                     newActiveActionDTODocRef.RefTableId = docRefDTO.RefTableId;
                                     newActiveActionDTODocRef.RefRecId = docRefDTO.RefRecId;
-                                    newActiveActionDTODocRef.LEXActivityTableRefRecId = docRefDTO.ActivityTableRecId;
+                                    newActiveActionDTODocRef.SYTATIAActivityTableRefRecId = docRefDTO.ActivityTableRecId;
                                     newActiveActionDTODocRef.DocuTypeId = docRefDTO.DocumentType;
                                     // The attachment name is built from the sync time, not the
                                     // capture time, with one-second resolution. Two photos synced
@@ -2270,11 +2268,11 @@ namespace CalroRa.Services
 
                                     if (docRefDTO.Image != null)
                                     {
-                                        newActiveActionDTODocRef.LEXImageBase64 = Convert.ToBase64String(docRefDTO.Image);
+                                        newActiveActionDTODocRef.SYTATIAImageBase64 = Convert.ToBase64String(docRefDTO.Image);
                                     }
 
                                     newActiveActionDTODocRef.Notes = docRefDTO.Note;
-                                    newActiveActionDTODocRef.LEXActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";
+                                    newActiveActionDTODocRef.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";
                                     newActiveActionDTODocRef.HcmWorkerRecId = ActiveWorkerId;
                                     newActiveActionDTODocRef.Process = true;
                                     returnDTO = await ExecuteDocumentRefAction(JsonConvert.SerializeObject(newActiveActionDTODocRef));
@@ -2290,22 +2288,22 @@ namespace CalroRa.Services
                                 // non-zero.
                                 if(colData.ActivityTableRefRecId != 0)
                                 {
-                                    var dtoHeader = new LEXActivityCollectionOutboundDTO()
+                                    var dtoHeader = new SYTATIAActivityCollectionOutboundDTO()
                                     {
-                                        LEXActivityTableRefRecId = colData.ActivityTableRefRecId,
-                                        LEXHcmWorkerRefRecId = colData.WorkerRefRecId,
-                                        LEXSubmittedDateTime = colData.SubmittedDateTime,
+                                        SYTATIAActivityTableRefRecId = colData.ActivityTableRefRecId,
+                                        SYTATIAHcmWorkerRefRecId = colData.WorkerRefRecId,
+                                        SYTATIASubmittedDateTime = colData.SubmittedDateTime,
                                         CollectionData = colData.CollectionData
                                     };
                                     returnDTO = await updateActivityHeaderCollectionData(JsonConvert.SerializeObject(dtoHeader));
 
                                 } else if (colData.ActivityLineLogisticsLineRefRecId != 0)
                                 {
-                                    var dtoStop = new LEXStopCollectionOutboundDTO()
+                                    var dtoStop = new SYTATIAStopCollectionOutboundDTO()
                                     {
-                                        LEXActivityLineLogisticsLineRefRecId = colData.ActivityLineLogisticsLineRefRecId,
-                                        LEXHcmWorkerRefRecId = colData.WorkerRefRecId,
-                                        LEXSubmittedDateTime = colData.SubmittedDateTime,
+                                        SYTATIAActivityLineLogisticsLineRefRecId = colData.ActivityLineLogisticsLineRefRecId,
+                                        SYTATIAHcmWorkerRefRecId = colData.WorkerRefRecId,
+                                        SYTATIASubmittedDateTime = colData.SubmittedDateTime,
                                         CollectionData = colData.CollectionData
                                     };
                                     returnDTO = await updateActivityStopCollectionData(JsonConvert.SerializeObject(dtoStop));
@@ -2366,13 +2364,13 @@ namespace CalroRa.Services
                                 if (subData.DBType == DBType.ActivityActionDB && returnDTO?.ProcessIPQSuccessful == false)
                                 //Process IPQ Error.
                                 {
-                                    if (string.IsNullOrWhiteSpace(returnDTO.LEXMessage))
+                                    if (string.IsNullOrWhiteSpace(returnDTO.SYTATIAMessage))
                                     {
                                         subData.ErrorMsg = $"{AppHelper.getCurLngLbl("ServerErrorContactAdmin")}";
                                     }
                                     else
                                     {
-                                        subData.ErrorMsg = returnDTO.LEXMessage;
+                                        subData.ErrorMsg = returnDTO.SYTATIAMessage;
                                     }
                                 }
                                 else
@@ -2386,13 +2384,13 @@ namespace CalroRa.Services
                             }
                             else
                             {
-                                if (string.IsNullOrWhiteSpace(returnDTO.LEXMessage))
+                                if (string.IsNullOrWhiteSpace(returnDTO.SYTATIAMessage))
                                 {
                                     subData.ErrorMsg = $"{AppHelper.getCurLngLbl("ServerErrorContactAdmin")}";
                                 }
                                 else
                                 {
-                                    subData.ErrorMsg = returnDTO.LEXMessage;
+                                    subData.ErrorMsg = returnDTO.SYTATIAMessage;
                                 }
 
                                 App.Database.InsertOrReplace(subData);
@@ -2427,10 +2425,10 @@ namespace CalroRa.Services
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            blindUnloadDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-            blindUnloadDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-            blindUnloadDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-            blindUnloadDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            blindUnloadDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            blindUnloadDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            blindUnloadDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            blindUnloadDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
             blindUnloadDTO.ActivityTableRecId = blindUnload.Activity.ActivityRecId;
             blindUnloadDTO.ObjectTypeRecId = blindUnload.ObjectType.LogisticsTypeRecId;
             blindUnloadDTO.LicensePlateId = blindUnload.LicensePlateId;
@@ -2475,20 +2473,20 @@ namespace CalroRa.Services
             catch (Exception ex)
             {
                 LogHelper.Exception(ex, false);
-                returnDTO.LEXHasError = "Yes";
-                returnDTO.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                returnDTO.SYTATIAHasError = "Yes";
+                returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             // Success and ErrorMsg are set on the caller's object on every path, including
             // offline. Offline the returned DTO is untouched.
             blindUnload.Success = !returnDTO.HasError;
-            blindUnload.ErrorMsg = returnDTO.LEXMessage;
+            blindUnload.ErrorMsg = returnDTO.SYTATIAMessage;
             return returnDTO;
         }
 
-        public async Task<LEXActivityCollectionOutboundDTO> updateActivityHeaderCollectionData(string collectionDataJson)
+        public async Task<SYTATIAActivityCollectionOutboundDTO> updateActivityHeaderCollectionData(string collectionDataJson)
         {
-            LEXActivityCollectionOutboundDTO result = new LEXActivityCollectionOutboundDTO();
+            SYTATIAActivityCollectionOutboundDTO result = new SYTATIAActivityCollectionOutboundDTO();
             var tcs = new TaskCompletionSource<string>();
 
             try
@@ -2516,40 +2514,40 @@ namespace CalroRa.Services
                         client.updateActivityHeaderCollectionDataAsync(collectionDataJson);
                     }
                     string data = await tcs.Task;
-                    result = JsonConvert.DeserializeObject<LEXActivityCollectionOutboundDTO>(data);
+                    result = JsonConvert.DeserializeObject<SYTATIAActivityCollectionOutboundDTO>(data);
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
         }
 
-        public async Task<LEXRetrieveDemandNextActivityDTO> retrieveDemandNextActivity(string licensePlateId, long logisticsTableRecId, long facilityRecId)
+        public async Task<SYTATIARetrieveDemandNextActivityDTO> retrieveDemandNextActivity(string licensePlateId, long logisticsTableRecId, long facilityRecId)
         {
-            LEXRetrieveDemandNextActivityDTO nextActivityDTO = new LEXRetrieveDemandNextActivityDTO();
+            SYTATIARetrieveDemandNextActivityDTO nextActivityDTO = new SYTATIARetrieveDemandNextActivityDTO();
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            nextActivityDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-            nextActivityDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-            nextActivityDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-            nextActivityDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            nextActivityDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            nextActivityDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            nextActivityDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            nextActivityDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
 
             nextActivityDTO.LicensePlateId = licensePlateId;
-            nextActivityDTO.LEXLogisticsTableRecId = logisticsTableRecId;
-            nextActivityDTO.LEXFacilityRecId = facilityRecId;
+            nextActivityDTO.SYTATIALogisticsTableRecId = logisticsTableRecId;
+            nextActivityDTO.SYTATIAFacilityRecId = facilityRecId;
 
-            var returnDTO = new LEXRetrieveDemandNextActivityDTO();
+            var returnDTO = new SYTATIARetrieveDemandNextActivityDTO();
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
@@ -2577,27 +2575,27 @@ namespace CalroRa.Services
                     }
                     string data = await tcs.Task;
 
-                    returnDTO = JsonConvert.DeserializeObject<LEXRetrieveDemandNextActivityDTO>(data);
+                    returnDTO = JsonConvert.DeserializeObject<SYTATIARetrieveDemandNextActivityDTO>(data);
                 }
                 else
                 {
-                    returnDTO.LEXHasError = "Yes";
-                    returnDTO.LEXMessage = "Not Connected.";
+                    returnDTO.SYTATIAHasError = "Yes";
+                    returnDTO.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                returnDTO.LEXHasError = "Yes";
-                returnDTO.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                returnDTO.SYTATIAHasError = "Yes";
+                returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return returnDTO;
         }
 
-        public async Task<LEXStopCollectionOutboundDTO> updateActivityStopCollectionData(string collectionDataJson)
+        public async Task<SYTATIAStopCollectionOutboundDTO> updateActivityStopCollectionData(string collectionDataJson)
         {
-            LEXStopCollectionOutboundDTO result = new LEXStopCollectionOutboundDTO();
+            SYTATIAStopCollectionOutboundDTO result = new SYTATIAStopCollectionOutboundDTO();
             var tcs = new TaskCompletionSource<string>();
 
             try
@@ -2625,37 +2623,37 @@ namespace CalroRa.Services
                         client.updateActivityStopCollectionDataAsync(collectionDataJson);
                     }
                     string data = await tcs.Task;
-                    result = JsonConvert.DeserializeObject<LEXStopCollectionOutboundDTO>(data);
+                    result = JsonConvert.DeserializeObject<SYTATIAStopCollectionOutboundDTO>(data);
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
         }
 
-        public async Task<LEXMobilePermissionsDTO> getMobilePermissions(long workerRecId)
+        public async Task<SYTATIAMobilePermissionsDTO> getMobilePermissions(long workerRecId)
         {
-            LEXMobilePermissionsDTO mobilePermissionsDTO = new LEXMobilePermissionsDTO();
+            SYTATIAMobilePermissionsDTO mobilePermissionsDTO = new SYTATIAMobilePermissionsDTO();
 
             var versionStr = AppInfo.VersionString;
             string[] version = versionStr.Split('.');
-            mobilePermissionsDTO.LEXMajorVersion = Convert.ToInt32(version[0]);
-            mobilePermissionsDTO.LEXMinorVersion = Convert.ToInt32(version[1]);
-            mobilePermissionsDTO.LEXBuildVersion = Convert.ToInt32(version[2]);
-            mobilePermissionsDTO.LEXVersion = Convert.ToInt32(versionStr.Replace(".", ""));
+            mobilePermissionsDTO.SYTATIAMajorVersion = Convert.ToInt32(version[0]);
+            mobilePermissionsDTO.SYTATIAMinorVersion = Convert.ToInt32(version[1]);
+            mobilePermissionsDTO.SYTATIABuildVersion = Convert.ToInt32(version[2]);
+            mobilePermissionsDTO.SYTATIAVersion = Convert.ToInt32(versionStr.Replace(".", ""));
             mobilePermissionsDTO.HcmWorkerRecId = ActiveWorkerId;
 
-            var returnDTO = new LEXMobilePermissionsDTO();
+            var returnDTO = new SYTATIAMobilePermissionsDTO();
             try
             {
                 if (await AppHelper.IsConnected() && await AppHelper.VerifyAuthentication())
@@ -2684,17 +2682,17 @@ namespace CalroRa.Services
                     }
                     string data = await tcs.Task;
 
-                    returnDTO = JsonConvert.DeserializeObject<LEXMobilePermissionsDTO>(data);
+                    returnDTO = JsonConvert.DeserializeObject<SYTATIAMobilePermissionsDTO>(data);
                     // Permissions are stored globally only on success. On failure the previous
                     // permissions stay in effect.
-                    Permissions = returnDTO;
+                    Models.Settings.Permissions = returnDTO;
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                returnDTO.LEXHasError = "Yes";
-                returnDTO.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                returnDTO.SYTATIAHasError = "Yes";
+                returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return returnDTO;
@@ -2735,15 +2733,15 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
@@ -2783,23 +2781,23 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    result.LEXHasError = "Yes";
-                    result.LEXMessage = "Not Connected.";
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                result.LEXHasError = "Yes";
-                result.LEXMessage = LogHelper.GetExceptionMessage(ex.Message);
+                result.SYTATIAHasError = "Yes";
+                result.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
             return result;
         }
 
-        public async Task<List<LEXTask>> GetLEXActivityTasks (string activityId)
+        public async Task<List<SYTATIATask>> GetSYTATIAActivityTasks (string activityId)
         {
-            var tasks = new List<LEXTask>();
+            var tasks = new List<SYTATIATask>();
 
             try
             {
@@ -2809,7 +2807,7 @@ namespace CalroRa.Services
 
                     var responseStr = "";
                     var client = await GenerateD365HttpClient();
-                    var filterStr = $"ActivityTasks?$filter=LEXActivityId eq '{ODataString(activityId)}'";
+                    var filterStr = $"ActivityTasks?$filter=SYTATIAActivityId eq '{ODataString(activityId)}'";
                     responseStr = await client.GetStringAsync($"{filterStr}");
 
                     var serializerSettings = new JsonSerializerSettings
@@ -2817,7 +2815,7 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<LEXTask>>(responseStr, serializerSettings);
+                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATask>>(responseStr, serializerSettings);
                     tasks = jsonOut?.Value?.ToList();
 
                     // setLabels runs before caching so the stored rows already carry their labels.
@@ -2829,9 +2827,9 @@ namespace CalroRa.Services
 
                     // The task table is created on demand and never reset, so tasks from earlier
                     // activities stay cached and rows with the same key are replaced.
-                    if (!App.Database.TableExists<LEXTask>())
+                    if (!App.Database.TableExists<SYTATIATask>())
                     {
-                        App.Database.CreateTable<LEXTask>();
+                        App.Database.CreateTable<SYTATIATask>();
                     }
 
                     App.Database.InsertOrReplaceMultiple(tasks);
@@ -2839,27 +2837,27 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXTask>())
+                    if (App.Database.TableExists<SYTATIATask>())
                     {
-                        tasks = LEXTask.GetActivityTasks(activityId);
+                        tasks = SYTATIATask.GetActivityTasks(activityId);
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXTask>())
+                if (App.Database.TableExists<SYTATIATask>())
                 {
-                    tasks = LEXTask.GetActivityTasks(activityId);
+                    tasks = SYTATIATask.GetActivityTasks(activityId);
                 }
             }
 
             return tasks;
         }
 
-        public async Task<LEXTask> GetLEXActivityTask(string activityId, string logisticsId, string taskId)
+        public async Task<SYTATIATask> GetSYTATIAActivityTask(string activityId, string logisticsId, string taskId)
         {
-            var task = new LEXTask();
+            var task = new SYTATIATask();
 
             try
             {
@@ -2869,7 +2867,7 @@ namespace CalroRa.Services
 
                     var responseStr = "";
                     var client = await GenerateD365HttpClient();
-                    var filterStr = $"ActivityTasks?$filter=LEXActivityId eq '{ODataString(activityId)}' and LEXLogisticsId eq '{ODataString(logisticsId)}' and LEXTaskId eq '{ODataString(taskId)}'";
+                    var filterStr = $"ActivityTasks?$filter=SYTATIAActivityId eq '{ODataString(activityId)}' and SYTATIALogisticsId eq '{ODataString(logisticsId)}' and SYTATIATaskId eq '{ODataString(taskId)}'";
                     responseStr = await client.GetStringAsync($"{filterStr}");
 
                     var serializerSettings = new JsonSerializerSettings
@@ -2877,16 +2875,16 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<LEXTask>>(responseStr, serializerSettings);
+                    var jsonOut = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATask>>(responseStr, serializerSettings);
                     // First throws on an empty result, and the catch then returns the cached task.
-                    // If there is no cache, a blank LEXTask is returned.
+                    // If there is no cache, a blank SYTATIATask is returned.
                     task = jsonOut?.Value?.ToList().First();
 
                     task.setLabels();
 
-                    if (!App.Database.TableExists<LEXTask>())
+                    if (!App.Database.TableExists<SYTATIATask>())
                     {
-                        App.Database.CreateTable<LEXTask>();
+                        App.Database.CreateTable<SYTATIATask>();
                     }
 
                     App.Database.InsertOrReplace(task);
@@ -2894,18 +2892,18 @@ namespace CalroRa.Services
                 }
                 else
                 {
-                    if (App.Database.TableExists<LEXTask>())
+                    if (App.Database.TableExists<SYTATIATask>())
                     {
-                        task = LEXTask.GetActivityTask(activityId, logisticsId, taskId);
+                        task = SYTATIATask.GetActivityTask(activityId, logisticsId, taskId);
                     }
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.Exception(ex);
-                if (App.Database.TableExists<LEXTask>())
+                if (App.Database.TableExists<SYTATIATask>())
                 {
-                    task = LEXTask.GetActivityTask(activityId, logisticsId, taskId);
+                    task = SYTATIATask.GetActivityTask(activityId, logisticsId, taskId);
                 }
             }
 

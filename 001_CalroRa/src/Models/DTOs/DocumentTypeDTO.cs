@@ -1,4 +1,3 @@
-using FormsToolkit;
 using System;
 using CalroRa.Models.DB;
 using CalroRa.Utils;
