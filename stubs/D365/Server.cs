@@ -99,7 +99,9 @@ namespace D365
         static X509Certificate2 MakeCertificate(int port)
         {
             using var key = RSA.Create(2048);
-            var request = new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            // The O keeps the subject apart from the system's snakeoil certificate for localhost, whose hash link in
+            // /etc/ssl/certs would otherwise hide this one.
+            var request = new CertificateRequest("CN=localhost, O=D365 stand-in", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             var names = new SubjectAlternativeNameBuilder();
             names.AddDnsName("localhost");
             names.AddIpAddress(IPAddress.Loopback);
