@@ -11,7 +11,6 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -83,11 +82,10 @@ namespace D365
             var text = new StringBuilder();
             lock (store)
             {
-                if (store.Data["Labels"]?[language] is JsonObject labels)
+                if (store.Labels(language) is JsonObject labels)
                 {
-                    var prefixed = new JsonObject(labels.Select(l => new System.Collections.Generic.KeyValuePair<string, JsonNode>("SYTATIA_Mobile_" + l.Key, l.Value?.DeepClone())));
                     text.Append("var SYTATIAMobileLabels = SYTATIAMobileLabels || {};\n");
-                    text.Append($"SYTATIAMobileLabels[\"{language}\"] = {prefixed.ToJsonString()};\n");
+                    text.Append($"SYTATIAMobileLabels[\"{language}\"] = {labels.ToJsonString()};\n");
                 }
             }
             return Results.Text(text.ToString(), "application/javascript", Encoding.UTF8);

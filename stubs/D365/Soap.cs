@@ -122,13 +122,12 @@ namespace D365
         }
 
         /// <summary>
-        /// The labels of LanguageId (quoted or not) as the object MobileLabels, keyed as the app looks them up.
+        /// The labels of LanguageId (quoted or not) as the JSON text MobileLabels, keyed as in the label script.
         /// </summary>
         static void LoadMobileLabels(Store store, JsonObject input, JsonObject answer)
         {
             var language = Str(input, "LanguageId")?.Trim('"') ?? "en-US";
-            var labels = store.Data["Labels"]?[language] ?? throw new Refusal($"No labels for language '{language}'.");
-            answer["MobileLabels"] = labels.DeepClone();
+            answer["MobileLabels"] = (store.Labels(language) ?? throw new Refusal($"No labels for language '{language}'.")).ToJsonString();
         }
 
         static void GetMobilePermissions(Store store, JsonObject input, JsonObject answer)
@@ -300,6 +299,7 @@ namespace D365
                 ["Worker"] = Long(input, "HcmWorkerRecId"),
                 ["DateTime"] = Date(Submitted(input, "SYTATIAActionSubmittedDateTime")),
             });
+            answer.Remove("SYTATIAImageBase64");
         }
 
         static void UpdateActivityHeaderCollectionData(Store store, JsonObject input, JsonObject answer)
@@ -662,8 +662,6 @@ namespace D365
             answer["LogisticsTableRefRecId"] = Long(order, "LogisticsOrderRecId");
             answer["OrderReferenceId"] = Str(order, "ReferenceID1") ?? "";
             answer["CustomerName"] = Str(order, "CustName") ?? "";
-            answer["OriginAddress"] = Address(order, "Origin");
-            answer["DestinationAddress"] = Address(order, "Destination");
             foreach (var part in new[] { "Name", "Street", "City", "State", "ZipCode" })
             {
                 answer["Origin" + part] = Str(order, "Origin" + part) ?? "";

@@ -85,6 +85,16 @@ namespace D365
         }
 
         /// <summary>
+        /// The labels of a language keyed as the server sends them ("SYTATIA_Mobile_&lt;key&gt;"), or null.
+        /// </summary>
+        public JsonObject Labels(string language)
+        {
+            return Data["Labels"]?[language] is JsonObject labels
+                ? new JsonObject(labels.Select(l => new KeyValuePair<string, JsonNode>("SYTATIA_Mobile_" + l.Key, l.Value?.DeepClone())))
+                : null;
+        }
+
+        /// <summary>
         /// The stops of an activity by sequence.
         /// </summary>
         public List<JsonObject> Stops(long activityRecId)
