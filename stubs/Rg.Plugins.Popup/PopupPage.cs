@@ -14,11 +14,12 @@ namespace Rg.Plugins.Popup.Pages
     public class PopupPage : ContentPage
     {
         /// <summary>
-        /// Bindable, as in the package: App.xaml's "PopupAnimation" resource is a Style, and a bindable
-        /// property rejects it without an error where a plain property would throw.
+        /// Takes any value and drops what is no animation: six popups assign App.xaml's "PopupAnimation"
+        /// resource, which is a Style, and a property typed IPopupAnimation fails the XAML loaded at run time.
         /// </summary>
         public static readonly BindableProperty AnimationProperty =
-            BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage));
+            BindableProperty.Create(nameof(Animation), typeof(object), typeof(PopupPage),
+                coerceValue: (bindable, value) => value as IPopupAnimation);
 
         public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty =
             BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
