@@ -122,7 +122,9 @@ namespace D365
         }
 
         /// <summary>
-        /// The Azure AD sign-in: authorization codes, access and refresh tokens it issued.
+        /// The Azure AD sign-in: authorization codes, access and refresh tokens it issued. Any tenant path is served,
+        /// but ADAL asks login.microsoftonline.com about every authority except https://host/adfs, so the app's
+        /// authority is https://localhost:&lt;port&gt;/adfs.
         /// </summary>
         sealed class SignIn
         {
