@@ -3,6 +3,7 @@
 // one, and does its work on the store; errors come back as SYTATIAHasError "Yes" with SYTATIAMessage.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -675,7 +676,7 @@ namespace D365
         static bool IsSet(JsonObject row, string field)
         {
             var text = Str(row, field);
-            return !string.IsNullOrEmpty(text) && DateTimeOffset.TryParse(text, out var date) && date.Year > 1900;
+            return !string.IsNullOrEmpty(text) && DateTimeOffset.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var date) && date.Year > 1900;
         }
 
         /// <summary>
