@@ -59,6 +59,16 @@ namespace CalroRa.Data
         }
 
         /// <summary>
+        /// Creates the table of the row's type when it does not exist yet, since rows are also
+        /// written before their table was ever reset. A null row (or empty list) is skipped.
+        /// </summary>
+        static void EnsureTable(SQLiteConnection connection, object item)
+        {
+            if (item != null)
+                connection.CreateTable(item.GetType());
+        }
+
+        /// <summary>
         /// Inserts the row; an auto-increment key is filled back into the object.
         /// </summary>
         public int Insert(object item)
@@ -67,6 +77,7 @@ namespace CalroRa.Data
             {
                 using (var connection = Open())
                 {
+                    EnsureTable(connection, item);
                     return connection.Insert(item);
                 }
             }
@@ -81,6 +92,7 @@ namespace CalroRa.Data
             {
                 using (var connection = Open())
                 {
+                    EnsureTable(connection, items.Cast<object>().FirstOrDefault());
                     return connection.InsertAll(items);
                 }
             }
@@ -95,6 +107,7 @@ namespace CalroRa.Data
             {
                 using (var connection = Open())
                 {
+                    EnsureTable(connection, item);
                     return connection.InsertOrReplace(item);
                 }
             }
@@ -113,6 +126,7 @@ namespace CalroRa.Data
             {
                 using (var connection = Open())
                 {
+                    EnsureTable(connection, items.Cast<object>().FirstOrDefault());
                     connection.RunInTransaction(() =>
                     {
                         foreach (var item in items)
