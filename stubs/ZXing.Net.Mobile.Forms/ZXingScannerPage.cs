@@ -16,7 +16,7 @@ namespace ZXing.Net.Mobile.Forms
     public class ZXingScannerPage : ContentPage
     {
         /// <summary>
-        /// Raised for each barcode read while IsScanning; it may be raised again before the handler stops scanning.
+        /// Raised for each barcode read while IsScanning.
         /// </summary>
         public event ScanResultDelegate OnScanResult;
 
