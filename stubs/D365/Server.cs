@@ -97,9 +97,13 @@ namespace D365
         static X509Certificate2 MakeCertificate(int port)
         {
             using var key = RSA.Create(2048);
-            // The O keeps the subject apart from the system's snakeoil certificate for localhost, whose hash link in
-            // /etc/ssl/certs would otherwise hide this one.
-            var request = new CertificateRequest("CN=localhost, O=D365 stand-in", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            // A subject of its own (the system's snakeoil certificate for localhost, or one of an earlier run left in
+            // the folder, would otherwise share its hash link), and key ids, so that OpenSSL picks this one.
+            var subject = $"CN=localhost, O=D365 stand-in, OU={Convert.ToHexString(RandomNumberGenerator.GetBytes(4))}";
+            var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var keyId = new X509SubjectKeyIdentifierExtension(request.PublicKey, false);
+            request.CertificateExtensions.Add(keyId);
+            request.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromSubjectKeyIdentifier(keyId));
             var names = new SubjectAlternativeNameBuilder();
             names.AddDnsName("localhost");
             names.AddIpAddress(IPAddress.Loopback);
