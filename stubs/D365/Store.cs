@@ -118,7 +118,7 @@ namespace D365
             var next = Long(Data, "NextRecId");
             if (next == 0)
             {
-                next = 5637200000;
+                next = 5637300000;
             }
             Data["NextRecId"] = next + 1;
             return next;
