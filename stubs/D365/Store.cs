@@ -289,7 +289,7 @@ namespace D365
         /// <summary>
         /// "Name, Street, City, State ZipCode" of an order's origin or destination.
         /// </summary>
-        public static string Address(JsonObject order, string which)
+        static string Address(JsonObject order, string which)
         {
             return $"{Str(order, which + "Name")}, {Str(order, which + "Street")}, {Str(order, which + "City")}, {Str(order, which + "State")} {Str(order, which + "ZipCode")}";
         }
