@@ -1,7 +1,5 @@
 using CalroRa.Helpers;
 using CalroRa.Models.Tables;
-using FormsToolkit;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace CalroRa.Controls

@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FormsToolkit;
-using FFImageLoading.Forms;
 using CalroRa.ViewModels;
 
 namespace CalroRa.Controls

@@ -1,4 +1,3 @@
-using FormsToolkit;
 using System;
 using Xamarin.Forms;
 namespace CalroRa.Controls

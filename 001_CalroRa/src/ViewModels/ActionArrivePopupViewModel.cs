@@ -4,7 +4,6 @@ using MvvmHelpers;
 using MvvmHelpers.Commands;
 //AXLE
 using CalroRa.Models;
-using CalroRa.Views;
 using Xamarin.Forms;
 using CalroRa.Helpers;
 using CalroRa.Models.DTOs;

@@ -4,8 +4,6 @@ using CalroRa.Models.Tables;
 using CalroRa.Models.Wrappers;
 using CalroRa.Services;
 using CalroRa.Utils;
-using CalroRa.Views;
-using FormsToolkit;
 using MvvmHelpers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -14,7 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static CalroRa.Models.DTOs.PackingSlipDTO;
 
 namespace CalroRa.ViewModels
 {

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Collections.Specialized;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -325,10 +324,9 @@ namespace CalroRa.ViewModels
                 if (validActivityActions.AvailableActionIds.Count > 0)
                 {
                     var activityActions = (await App.AXLEService.GetActivityActions()).Where(x => validActivityActions.AvailableActionIds.Contains(x.SYTATIAActionRecId)).ToList();
-                    // The list is cleared first, so the range add replaces the previous actions
-                    // instead of appending to them.
-                    ActivityActions.Clear();
-                    ActivityActions.AddRange(activityActions, NotifyCollectionChangedAction.Add);
+                    // One Reset event replaces the previous actions; the page redraws its buttons
+                    // only on Reset.
+                    ActivityActions.ReplaceRange(activityActions);
                 }
                 else
                 {

@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using CalroRa.Helpers;
 using CalroRa.Models;
 using CalroRa.Models.DTOs;
-using CalroRa.Models.Service_Adapters;
 using CalroRa.Models.Tables;
 using CalroRa.Utils;
 using MvvmHelpers;
