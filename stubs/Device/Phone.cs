@@ -63,6 +63,7 @@ namespace Device
             Launcher.Opened += OnOpened;
             MediaPicker.PhotoCaptured += OnPhoto;
             DeviceHost.Crashed += OnCrash;
+            DeviceHost.SetScreen(() => DeviceHost.Invoke(() => Render(false)));
             DeviceHost.Launch(launcher);
             Settle();
             return Screen();
@@ -94,9 +95,9 @@ namespace Device
         }
 
         /// <summary>
-        /// The screen as text: see Render.
+        /// The screen as text, with the passing messages since the last screen: see Render.
         /// </summary>
-        public string Screen() => DeviceHost.Invoke(() => Render(out _));
+        public string Screen() => DeviceHost.Invoke(() => Render(true));
 
         public void Dispose()
         {
@@ -104,6 +105,7 @@ namespace Device
             Launcher.Opened -= OnOpened;
             MediaPicker.PhotoCaptured -= OnPhoto;
             DeviceHost.Crashed -= OnCrash;
+            DeviceHost.SetScreen(null);
         }
 
         string Execute(string verb, string rest)

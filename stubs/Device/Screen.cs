@@ -73,9 +73,12 @@ namespace Device
             return page;
         }
 
-        string Render(out List<Item> items)
+        /// <summary>
+        /// The screen as text; the passing messages are shown once when consumed.
+        /// </summary>
+        string Render(bool consumeNotices)
         {
-            items = new List<Item>();
+            var items = new List<Item>();
             var screen = new StringBuilder();
             var activity = DeviceHost.CurrentActivity;
             if (activity == null)
@@ -101,7 +104,8 @@ namespace Device
             {
                 foreach (var notice in notices)
                     screen.AppendLine(notice);
-                notices.Clear();
+                if (consumeNotices)
+                    notices.Clear();
             }
             if (UserDialogs.LoadingText != null)
                 screen.AppendLine("loading: " + UserDialogs.LoadingText);

@@ -18,6 +18,7 @@ namespace Android
     public static class DeviceHost
     {
         static MainLooper looper;
+        static Func<string> screen;
 
         /// <summary>
         /// Activities that were started and not finished; the last one is in front.
@@ -62,6 +63,17 @@ namespace Android
         /// How long the main thread has had nothing to do; zero while an item runs or waits in the queue.
         /// </summary>
         public static TimeSpan IdleTime => looper?.IdleTime ?? TimeSpan.Zero;
+
+        /// <summary>
+        /// The device's screen as text (the head's screenshot service draws it); empty until the device gives it with
+        /// SetScreen.
+        /// </summary>
+        public static string ScreenText() => screen?.Invoke() ?? string.Empty;
+
+        /// <summary>
+        /// Gives where ScreenText comes from: the device's screen, or null when no device shows one.
+        /// </summary>
+        public static void SetScreen(Func<string> source) => screen = source;
 
         /// <summary>
         /// Starts the app as the launcher does: a new main thread and an empty back stack, then creates the activity
