@@ -15,7 +15,8 @@ namespace CalroRa.MockData
 
         /// <summary>
         /// Builds the "Loon" profile: the local server stand-in and its sign-in, active, not
-        /// stored in the database.
+        /// stored in the database. The authority is an /adfs one, the kind ADAL uses without
+        /// asking Azure AD's instance discovery first.
         /// </summary>
         public void buildLoonMockData()
         {
@@ -23,7 +24,7 @@ namespace CalroRa.MockData
             {
                 ConnectionName = "Loon",
                 ConnectionURL = "https://localhost:44365",
-                AzureADAuthority = "https://localhost:44365/common",
+                AzureADAuthority = "https://localhost:44365/adfs",
                 AzureADClientId = "6f1c2a3e-4b5d-4e6f-8a9b-0c1d2e3f4a5b",
                 AzureADReturnURI = "calrora://auth",
                 ConnectionColorTheme = Constants.DefaultThemeColor,
