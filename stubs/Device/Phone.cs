@@ -235,7 +235,7 @@ namespace Device
             var (item, text) = FindNamed(rest, e => e is InputView || e is SearchBar);
             var view = (VisualElement)item.Element;
             if (!view.IsEnabled || (view as InputView)?.IsReadOnly == true)
-                throw new InvalidOperationException(item.Names.First() + " is disabled");
+                throw new InvalidOperationException(rest + ": disabled");
             switch (view)
             {
                 case Entry entry:
@@ -278,7 +278,7 @@ namespace Device
                 if (index < 0)
                     index = picker.Items.ToList().FindIndex(i => string.Equals(i, choice, StringComparison.OrdinalIgnoreCase));
                 if (index < 0)
-                    throw new ArgumentException(item.Names.First() + " has no item " + choice);
+                    throw new ArgumentException("no item " + choice);
                 ((IElementController)picker).SetValueFromRenderer(Picker.SelectedIndexProperty, index);
             }
             else

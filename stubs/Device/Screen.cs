@@ -180,8 +180,8 @@ namespace Device
             var tap = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
             if (tap != null)
                 tappable = new Item { Element = element, Tap = () => tap.SendTapped((View)element), Enabled = enabled };
-            var name = element.StyleId ?? element.AutomationId ?? names.GetValueOrDefault(element);
-            var item = new Item { Element = element, Names = { name } };
+            var name = names.GetValueOrDefault(element) ?? element.StyleId ?? element.AutomationId;
+            var item = new Item { Element = element, Names = { name, element.StyleId, element.AutomationId } };
             switch (element)
             {
                 case Label label:
@@ -204,33 +204,33 @@ namespace Device
                 case SearchBar searchBar:
                     item.Names.Add(searchBar.Placeholder);
                     item.Short = searchBar.Text;
-                    item.Line = "search " + Label(name, searchBar.Placeholder) + ": " + searchBar.Text;
+                    item.Line = Line("search", name, searchBar.Placeholder) + searchBar.Text;
                     break;
                 case InputView input:
                     var placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
                     item.Names.Add(placeholder);
                     item.Short = (input as Entry)?.IsPassword == true ? new string('*', input.Text?.Length ?? 0) : input.Text;
-                    item.Line = (input is Editor ? "editor " : "entry ") + Label(name, placeholder) + ": " + item.Short + (enabled ? string.Empty : " (disabled)");
+                    item.Line = Line(input is Editor ? "editor" : "entry", name, placeholder) + item.Short + (enabled ? string.Empty : " (disabled)");
                     break;
                 case Switch toggle:
                     item.Names.Add(LabelBefore(toggle));
                     item.Short = toggle.IsToggled ? "on" : "off";
-                    item.Line = "switch " + Label(name, LabelBefore(toggle)) + ": " + item.Short;
+                    item.Line = Line("switch", name, LabelBefore(toggle)) + item.Short;
                     break;
                 case CheckBox checkBox:
                     item.Names.Add(LabelBefore(checkBox));
                     item.Short = checkBox.IsChecked ? "checked" : "unchecked";
-                    item.Line = "checkbox " + Label(name, LabelBefore(checkBox)) + ": " + item.Short;
+                    item.Line = Line("checkbox", name, LabelBefore(checkBox)) + item.Short;
                     break;
                 case Picker picker:
                     item.Names.Add(picker.Title);
                     item.Names.Add(LabelBefore(picker));
                     item.Short = picker.SelectedItem?.ToString() ?? (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : string.Empty);
-                    item.Line = "picker " + Label(name, picker.Title) + ": " + item.Short + " of " + string.Join(", ", picker.Items);
+                    item.Line = Line("picker", name, picker.Title) + item.Short + " of " + string.Join(", ", picker.Items);
                     break;
                 case ColorPicker colorPicker:
                     item.Short = colorPicker.PickedColor.ToHex();
-                    item.Line = "color picker " + Label(name, null) + ": " + item.Short;
+                    item.Line = Line("color picker", name, null) + item.Short;
                     break;
                 case ActivityIndicator indicator:
                     if (!indicator.IsRunning)
@@ -255,8 +255,13 @@ namespace Device
             items.Add(item);
         }
 
-        static string Label(string name, string caption) =>
-            (name ?? string.Empty) + (string.IsNullOrEmpty(caption) ? string.Empty : " (" + caption + ")");
+        /// <summary>
+        /// The start of an element's line: its kind, name and caption (placeholder, title or label), e.g.
+        /// <c>entry UserName (User name): </c>.
+        /// </summary>
+        static string Line(string kind, string name, string caption) =>
+            kind + (string.IsNullOrEmpty(name) ? string.Empty : " " + name)
+            + (string.IsNullOrEmpty(caption) ? string.Empty : " (" + caption + ")") + ": ";
 
         /// <summary>
         /// The text of the label just before the view in its layout, which usually names it.
@@ -275,7 +280,7 @@ namespace Device
             {
                 Element = list,
                 Names = { name },
-                Line = "list " + (name ?? string.Empty) + (list.IsRefreshing ? " (refreshing)" : string.Empty) + ":"
+                Line = Line("list", name, list.IsRefreshing ? "refreshing" : null).TrimEnd()
             });
             if (list.HeaderElement != null)
                 Add(list.HeaderElement, null, list.IsEnabled, names, items);
@@ -293,7 +298,7 @@ namespace Device
         /// </summary>
         void AddCollection(CollectionView collection, string name, Dictionary<Element, string> names, List<Item> items)
         {
-            items.Add(new Item { Element = collection, Names = { name }, Line = "collection " + (name ?? string.Empty) + ":" });
+            items.Add(new Item { Element = collection, Names = { name }, Line = Line("collection", name, null).TrimEnd() });
             var views = collectionViews.GetOrCreateValue(collection);
             foreach (var data in collection.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
             {
@@ -326,18 +331,26 @@ namespace Device
             if (cell is TextCell textCell)
                 inner.AddRange(new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t))
                     .Select(t => new Item { Element = textCell, Short = t, Texts = { t } }));
-            var row = new Item
+            var inputs = inner.Where(i => i.Element is InputView || i.Element is SearchBar || i.Element is Switch || i.Element is CheckBox || i.Element is Picker || i.Element is ColorPicker).ToList();
+            var texts = inner.Where(i => i.Tap == null && i.Element is Label || i.Element is TextCell).SelectMany(i => i.Texts).ToList();
+            items.Add(new Item
             {
                 Element = (Element)cell ?? view,
-                Line = "  row: " + string.Join(" | ", inner.Where(i => i.Short != null).Select(i => i.Short)),
-                Texts = inner.Where(i => i.Tap == null && i.Element is Label || i.Element is TextCell).SelectMany(i => i.Texts).ToList(),
+                Line = "  row: " + string.Join(" | ", inner.Except(inputs).Where(i => i.Short != null).Select(i => i.Short)),
+                Texts = texts,
                 Tap = tapRow,
                 Enabled = enabled
-            };
-            items.Add(row);
-            foreach (var item in inner.Where(i => i.Tap != null || i.Names.Count > 1 || i.Element is InputView || i.Element is Switch || i.Element is CheckBox || i.Element is Picker))
+            });
+            foreach (var item in inner.Where(i => i.Tap != null || inputs.Contains(i)))
             {
-                item.Line = null;
+                // An input of a row is also named by the row's texts.
+                if (inputs.Contains(item))
+                {
+                    item.Names.AddRange(texts);
+                    item.Line = "    " + item.Line;
+                }
+                else
+                    item.Line = null;
                 items.Add(item);
             }
         }
