@@ -97,7 +97,17 @@ namespace Device
         /// <summary>
         /// The screen as text, with the passing messages since the last screen: see Render.
         /// </summary>
-        public string Screen() => DeviceHost.Invoke(() => Render(true));
+        public string Screen()
+        {
+            try
+            {
+                return DeviceHost.Invoke(() => Render(true));
+            }
+            catch (Exception ex)
+            {
+                return "screen error: " + ex.Message;
+            }
+        }
 
         public void Dispose()
         {
@@ -127,7 +137,8 @@ namespace Device
                 case "refresh":
                     return DeviceHost.Invoke(Refresh);
                 case "back":
-                    DeviceHost.PressBack();
+                    if (!DeviceHost.Invoke(CancelDialog))
+                        DeviceHost.PressBack();
                     return null;
                 case "scan":
                     return Scan(rest);
@@ -169,10 +180,43 @@ namespace Device
             }
         }
 
+        /// <summary>
+        /// Whether a dialog or the scanner waits for the user. Read off the main thread, so a page change under way
+        /// counts as not waiting.
+        /// </summary>
         bool WaitsForUser()
         {
-            var platform = (DeviceHost.CurrentActivity as FormsAppCompatActivity)?.Platform;
-            return platform != null && (platform.Dialogs.Count > 0 || platform.CurrentPage is ZXingScannerPage);
+            try
+            {
+                var platform = Platform;
+                return platform != null && (platform.Dialogs.Count > 0 || platform.CurrentPage is ZXingScannerPage);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Back on an open dialog cancels it, as on Android: an alert answers false, an action sheet and a prompt
+        /// nothing. False when no dialog is open.
+        /// </summary>
+        bool CancelDialog()
+        {
+            switch (Platform?.Dialogs.LastOrDefault())
+            {
+                case AlertArguments alert:
+                    Platform.Answer(alert, false);
+                    return true;
+                case ActionSheetArguments sheet:
+                    Platform.Answer(sheet, null);
+                    return true;
+                case PromptArguments prompt:
+                    Platform.Answer(prompt, null);
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         /// <summary>

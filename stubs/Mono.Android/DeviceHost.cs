@@ -21,10 +21,10 @@ namespace Android
         static Func<string> screen;
 
         /// <summary>
-        /// Activities that were started and not finished; the last one is in front.
-        /// Touched only on the main thread.
+        /// Activities that were started and not finished; the last one is in front. Changed on the main thread,
+        /// under its own lock so that the device can read it from its thread.
         /// </summary>
-        internal static readonly List<Activity> BackStack = new List<Activity>();
+        static readonly List<Activity> backStack = new List<Activity>();
 
         /// <summary>
         /// Raised on the main thread when a posted item throws, where Android would stop the app.
@@ -51,7 +51,14 @@ namespace Android
         /// <summary>
         /// The activity in front, or null once the last one has finished (the app is closed).
         /// </summary>
-        public static Activity CurrentActivity => Invoke(() => BackStack.LastOrDefault());
+        public static Activity CurrentActivity
+        {
+            get
+            {
+                lock (backStack)
+                    return backStack.LastOrDefault();
+            }
+        }
 
         /// <summary>
         /// Items posted to the main thread that have started and not completed (async void handlers in page code);
@@ -86,17 +93,13 @@ namespace Android
             {
                 Invoke(() =>
                 {
-                    while (BackStack.Count > 0)
-                        BackStack[BackStack.Count - 1].Finish();
+                    while (CurrentActivity is Activity activity)
+                        activity.Finish();
                 });
                 looper.Quit();
             }
             looper = new MainLooper();
-            Invoke(() =>
-            {
-                BackStack.Clear();
-                Start(activityType, null);
-            });
+            Invoke(() => Start(activityType, null));
         }
 
         /// <summary>
@@ -148,7 +151,7 @@ namespace Android
         /// <summary>
         /// Presses the back button: calls OnBackPressed of the activity in front.
         /// </summary>
-        public static void PressBack() => Invoke(() => BackStack.LastOrDefault()?.OnBackPressed());
+        public static void PressBack() => Invoke(() => CurrentActivity?.OnBackPressed());
 
         /// <summary>
         /// Reports a position, as the location provider does; LocationChanged is raised on the main thread.
@@ -163,12 +166,22 @@ namespace Android
         internal static void Start(Type activityType, Activity caller)
         {
             var activity = (Activity)Activator.CreateInstance(activityType);
-            BackStack.Add(activity);
+            lock (backStack)
+                backStack.Add(activity);
             activity.OnCreate(null);
             activity.OnStart();
             var attribute = (ActivityAttribute)Attribute.GetCustomAttribute(caller?.GetType() ?? typeof(object), typeof(ActivityAttribute));
             if (attribute != null && attribute.NoHistory)
                 caller.Finish();
+        }
+
+        /// <summary>
+        /// Takes a finished activity off the back stack; false when it was not on it.
+        /// </summary>
+        internal static bool Remove(Activity activity)
+        {
+            lock (backStack)
+                return backStack.Remove(activity);
         }
 
         /// <summary>

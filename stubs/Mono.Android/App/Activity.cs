@@ -48,7 +48,7 @@ namespace Android.App
         /// </summary>
         public virtual void Finish()
         {
-            if (DeviceHost.BackStack.Remove(this))
+            if (DeviceHost.Remove(this))
                 OnDestroy();
         }
 
