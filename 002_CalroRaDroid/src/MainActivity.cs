@@ -111,6 +111,7 @@ namespace CalroRa.Droid
             active_test_connections_data.buildLoonMockData();
 
             App.ActiveConnection = active_test_connections_data.loonMockConnection; 
+            App.AXLEService = new AXLEMockService();
 
         }
         [Java.Interop.Export("SetupMockCacheData")]
@@ -156,14 +157,13 @@ namespace CalroRa.Droid
 
         public override void OnBackPressed()
         {
-            // SendBackPressed returns true when no popup consumed the press, falling back to the
-            // base handler; otherwise the top popup is closed.
+            // SendBackPressed returns true when a popup consumed the press and closed the top
+            // popup; otherwise it has already fallen back to the base handler.
             if (Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed))
             {
             }
             else
             {
-                 PopupNavigation.Instance.PopAsync();
             }
         }
     }
