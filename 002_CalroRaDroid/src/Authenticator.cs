@@ -43,7 +43,6 @@ namespace CalroRa.Droid
         /// <summary>
         /// No cached token for the user is an expected outcome here, so it comes back as ErrorMsg.
         /// </summary>
-
         public async Task<AuthenticationResultRespDTO> AuthenticateSilent(string authority, string resource, string clientId)
         {
             var respDTO = new AuthenticationResultRespDTO();
