@@ -13,6 +13,7 @@ using Android;
 using Android.App;
 using Java.Interop;
 using Plugin.Connectivity;
+using Plugin.Messaging;
 using Plugin.Toasts;
 using Udara.Plugin.XFColorPickerControl;
 using Xamarin.Essentials;
@@ -62,6 +63,7 @@ namespace Device
             ToastNotificatorImplementation.Shown += OnToast;
             Launcher.Opened += OnOpened;
             MediaPicker.PhotoCaptured += OnPhoto;
+            CrossMessaging.Requested += OnMessaging;
             DeviceHost.Crashed += OnCrash;
             DeviceHost.SetScreen(() => DeviceHost.Invoke(() => Render(false)));
             DeviceHost.Launch(launcher);
@@ -114,6 +116,7 @@ namespace Device
             ToastNotificatorImplementation.Shown -= OnToast;
             Launcher.Opened -= OnOpened;
             MediaPicker.PhotoCaptured -= OnPhoto;
+            CrossMessaging.Requested -= OnMessaging;
             DeviceHost.Crashed -= OnCrash;
             DeviceHost.SetScreen(null);
         }
@@ -221,14 +224,18 @@ namespace Device
 
         /// <summary>
         /// Taps the first element shown with that text: a dialog's button, else on the top popup or the page a
-        /// toolbar item, button, tappable label or view, or list row.
+        /// toolbar item, button, tappable label or view, or list row; else the first one of that name.
         /// </summary>
         string Tap(string text)
         {
             var items = Layer(out var dialog);
+            if (dialog is PromptArguments prompt && text != prompt.Accept && text != prompt.Cancel)
+                throw new InvalidOperationException("a prompt is open: answer it");
             if (dialog != null)
                 return Answer(text);
-            var item = Find(items.Where(i => i.Tap != null), i => i.Texts, text);
+            var tappable = items.Where(i => i.Tap != null).ToList();
+            var item = Find(tappable, i => i.Texts, text) ?? Find(tappable, i => i.Names, text)
+                ?? throw new ArgumentException("nothing to tap: " + text);
             if (!item.Enabled)
                 throw new InvalidOperationException(text + " is disabled");
             item.Tap();
@@ -394,8 +401,7 @@ namespace Device
         {
             var list = items.ToList();
             return list.FirstOrDefault(i => texts(i).Contains(text))
-                ?? list.FirstOrDefault(i => texts(i).Any(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase)))
-                ?? throw new ArgumentException("nothing to tap: " + text);
+                ?? list.FirstOrDefault(i => texts(i).Any(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase)));
         }
 
         void OnToast(string title, string description) => Notice("toast: " + title + ": " + description);
@@ -404,10 +410,12 @@ namespace Device
 
         void OnPhoto(string path) => Notice("photo: " + path);
 
+        void OnMessaging(string request) => Notice("messaging: " + request);
+
         void OnCrash(Exception ex) => Notice("crash: " + ex.GetType().Name + ": " + ex.Message);
 
         /// <summary>
-        /// Keeps a passing message (toast, opened URI, photo, crash) for the next screen.
+        /// Keeps a passing message (toast, opened URI, photo, call, SMS or e-mail, crash) for the next screen.
         /// </summary>
         void Notice(string text)
         {

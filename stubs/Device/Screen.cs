@@ -195,8 +195,10 @@ namespace Device
                     item.Enabled = tappable?.Enabled ?? true;
                     break;
                 case Button button:
-                    item.Short = "[" + button.Text + "]" + (enabled ? string.Empty : " (disabled)");
-                    item.Line = "button: " + item.Short;
+                    // An icon font glyph (private use characters) reads as nothing; such a button shows its name.
+                    var caption = button.Text?.All(c => c >= '\uE000' && c <= '\uF8FF') == false ? button.Text : string.Empty;
+                    item.Short = "[" + caption + "]" + (enabled ? string.Empty : " (disabled)");
+                    item.Line = Line("button", caption.Length == 0 ? name : null, null) + item.Short;
                     item.Texts.Add(button.Text);
                     item.Tap = ((IButtonController)button).SendClicked;
                     item.Enabled = enabled;
