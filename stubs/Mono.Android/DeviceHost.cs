@@ -208,10 +208,18 @@ namespace Android
                 Thread.Start();
             }
 
+            /// <summary>
+            /// Queues an item; after Quit (a new run of the app has started) items of the old run are dropped.
+            /// </summary>
             public override void Post(SendOrPostCallback d, object state)
             {
-                if (!queue.IsAddingCompleted)
+                try
+                {
                     queue.Add((d, state));
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
 
             public override void Send(SendOrPostCallback d, object state) => Invoke(() => d(state));
