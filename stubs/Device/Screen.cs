@@ -291,7 +291,8 @@ namespace Device
             {
                 var index = i;
                 var cell = cells[i];
-                AddRow(cell, cell is ViewCell viewCell ? viewCell.View : null, () => list.NotifyRowTapped(index, cell), list.IsEnabled && cell.IsEnabled, names, items);
+                AddRow(cell, cell is ViewCell viewCell ? viewCell.View : null, () => list.NotifyRowTapped(index, cell), list.IsEnabled && cell.IsEnabled,
+                    list.SelectedItem != null && list.SelectedItem == cell.BindingContext, names, items);
             }
         }
 
@@ -317,15 +318,16 @@ namespace Device
                     select = () => collection.SelectedItem = data;
                 else if (collection.SelectionMode == SelectionMode.Multiple)
                     select = () => collection.SelectedItems.Add(data);
-                AddRow(null, view, select, collection.IsEnabled, names, items);
+                AddRow(null, view, select, collection.IsEnabled,
+                    data.Equals(collection.SelectedItem) || collection.SelectedItems?.Contains(data) == true, names, items);
             }
         }
 
         /// <summary>
-        /// Adds a row of a list on one line. A tap on one of its label texts taps the row; its buttons and inputs
-        /// work as elsewhere.
+        /// Adds a row of a list on one line, marked when selected. A tap on one of its label texts taps the row;
+        /// its buttons and inputs work as elsewhere.
         /// </summary>
-        void AddRow(Cell cell, View view, Action tapRow, bool enabled, Dictionary<Element, string> names, List<Item> items)
+        void AddRow(Cell cell, View view, Action tapRow, bool enabled, bool selected, Dictionary<Element, string> names, List<Item> items)
         {
             var inner = new List<Item>();
             if (view != null)
@@ -338,7 +340,7 @@ namespace Device
             items.Add(new Item
             {
                 Element = (Element)cell ?? view,
-                Line = "  row: " + string.Join(" | ", inner.Except(inputs).Where(i => i.Short != null).Select(i => i.Short)),
+                Line = "  row: " + string.Join(" | ", inner.Except(inputs).Where(i => i.Short != null).Select(i => i.Short)) + (selected ? " (selected)" : string.Empty),
                 Texts = texts,
                 Tap = tapRow,
                 Enabled = enabled
