@@ -383,14 +383,16 @@ namespace Device
         }
 
         /// <summary>
-        /// Finds an item whose name starts the text; the longest name wins and the rest of the text is returned.
+        /// Finds an item whose name (in any case) starts the text; the longest name wins, then the one in the same
+        /// case, and the rest of the text is returned.
         /// </summary>
         (Item, string) FindNamed(string text, Func<Element, bool> kind)
         {
             var found = Layer(out _).Where(i => kind(i.Element))
                 .SelectMany(i => i.Names.Where(n => !string.IsNullOrEmpty(n)).Select(n => (item: i, name: n)))
-                .Where(c => text == c.name || text.StartsWith(c.name + " ", StringComparison.Ordinal))
+                .Where(c => text.Equals(c.name, StringComparison.OrdinalIgnoreCase) || text.StartsWith(c.name + " ", StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(c => c.name.Length)
+                .ThenByDescending(c => text.StartsWith(c.name, StringComparison.Ordinal))
                 .FirstOrDefault();
             if (found.item == null)
                 throw new ArgumentException("nothing named " + text);
