@@ -35,10 +35,11 @@ namespace Device
         static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(50);
 
         /// <summary>
-        /// How long the phone waits for page code that has not finished while nothing happens (it may wait for
-        /// the user), and at most for the app to settle.
+        /// How long the phone waits, while nothing happens on the main thread, for page code that has not finished
+        /// (it may wait for the user), for a loading overlay to go, and at most for the app to settle.
         /// </summary>
         static readonly TimeSpan Stalled = TimeSpan.FromSeconds(2);
+        static readonly TimeSpan StalledLoading = TimeSpan.FromSeconds(10);
         static readonly TimeSpan MaxSettle = TimeSpan.FromSeconds(30);
 
         readonly string headAssembly;
@@ -177,8 +178,8 @@ namespace Device
                 var idle = DeviceHost.IdleTime;
                 if (idle < Quiet)
                     continue;
-                var busy = DeviceHost.PendingOperations > 0 || UserDialogs.LoadingText != null;
-                if (!busy || idle > Stalled || WaitsForUser())
+                var loading = UserDialogs.LoadingText != null;
+                if (!loading && DeviceHost.PendingOperations == 0 || idle > (loading ? StalledLoading : Stalled) || WaitsForUser())
                     return;
             }
         }

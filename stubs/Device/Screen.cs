@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using Acr.UserDialogs;
 using Android;
-using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Udara.Plugin.XFColorPickerControl;
 using Xamarin.Forms;
