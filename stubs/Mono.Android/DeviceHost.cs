@@ -61,8 +61,8 @@ namespace Android
         }
 
         /// <summary>
-        /// Items posted to the main thread that have started and not completed (async void handlers in page code);
-        /// the device waits for them to settle.
+        /// Async void methods (page event handlers) started on the main thread and not completed yet; the device
+        /// waits for them to settle.
         /// </summary>
         public static int PendingOperations => looper?.PendingOperations ?? 0;
 
