@@ -193,7 +193,7 @@ namespace Device
             try
             {
                 var platform = Platform;
-                return platform != null && (platform.Dialogs.Count > 0 || platform.CurrentPage is ZXingScannerPage);
+                return platform != null && (platform.Dialogs.Count > 0 || Page(out _) is ZXingScannerPage);
             }
             catch (Exception)
             {
@@ -352,11 +352,11 @@ namespace Device
         }
 
         /// <summary>
-        /// Shows the code to the scanner page in front; the result arrives off the main thread, as from the camera.
+        /// Shows the code to the scanner page shown; the result arrives off the main thread, as from the camera.
         /// </summary>
         string Scan(string code)
         {
-            var scanner = DeviceHost.Invoke(() => Platform?.CurrentPage as ZXingScannerPage)
+            var scanner = DeviceHost.Invoke(() => Page(out _) as ZXingScannerPage)
                 ?? throw new InvalidOperationException("no scanner is open");
             if (!Task.Run(() => scanner.RaiseScanResult(code)).Result)
                 throw new InvalidOperationException("the scanner is not scanning");

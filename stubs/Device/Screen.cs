@@ -184,7 +184,7 @@ namespace Device
             switch (element)
             {
                 case Label label:
-                    var text = label.Text ?? label.FormattedText?.ToString();
+                    var text = Readable(label.Text ?? label.FormattedText?.ToString());
                     if (string.IsNullOrEmpty(text))
                         return;
                     item.Short = text;
@@ -194,11 +194,15 @@ namespace Device
                     item.Enabled = tappable?.Enabled ?? true;
                     break;
                 case Button button:
-                    // An icon font glyph (private use characters) reads as nothing; such a button shows its name.
-                    var caption = button.Text?.All(c => c >= '\uE000' && c <= '\uF8FF') == false ? button.Text : string.Empty;
+                    // A button without words (an icon) is also named by its Clicked handlers, and shows a name.
+                    var caption = Readable(button.Text);
+                    var wordless = caption == string.Empty || caption.StartsWith("icon ");
+                    var handlers = wordless ? Handlers(button).ToList() : new List<string>();
+                    item.Names.AddRange(handlers);
                     item.Short = "[" + caption + "]" + (enabled ? string.Empty : " (disabled)");
-                    item.Line = Line("button", caption.Length == 0 ? name : null, null) + item.Short;
+                    item.Line = Line("button", wordless ? name ?? handlers.FirstOrDefault() : null, null) + item.Short;
                     item.Texts.Add(button.Text);
+                    item.Texts.Add(caption);
                     item.Tap = ((IButtonController)button).SendClicked;
                     item.Enabled = enabled;
                     break;
@@ -255,6 +259,24 @@ namespace Device
             }
             items.Add(item);
         }
+
+        /// <summary>
+        /// Text as read: a glyph of an icon font (private use characters) reads as <c>icon</c> and its code, e.g.
+        /// <c>icon f030</c>.
+        /// </summary>
+        static string Readable(string text)
+        {
+            if (string.IsNullOrEmpty(text) || !text.All(c => c >= '\uE000' && c <= '\uF8FF'))
+                return text ?? string.Empty;
+            return "icon " + string.Join(" ", text.Select(c => ((int)c).ToString("x4")));
+        }
+
+        /// <summary>
+        /// The names of the methods handling the button's Clicked event.
+        /// </summary>
+        static IEnumerable<string> Handlers(Button button) =>
+            (typeof(Button).GetField(nameof(Button.Clicked), BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(button) as Delegate)
+                ?.GetInvocationList().Select(d => d.Method.Name).Where(n => !n.Contains('<')) ?? Enumerable.Empty<string>();
 
         /// <summary>
         /// The start of an element's line: its kind, name and caption (placeholder, title or label), e.g.
