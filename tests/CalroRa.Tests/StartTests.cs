@@ -1,0 +1,35 @@
+using Xunit;
+
+namespace CalroRa.Tests
+{
+    /// <summary>
+    /// The start through the head's launcher activity, and the back button (N5).
+    /// </summary>
+    public class StartTests
+    {
+        [Fact]
+        public void FreshStartShowsConnectionsOverSignInWithKeys()
+        {
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run("back");
+                Assert.Contains("== Connections (ConnectionsPage, modal) ==\ntoolbar: [Cancel] [Save] [Options]\nlabel: NoConnections", output);
+                Assert.Contains("(AuthenticationPage) ==\ntoolbar: [SignOut] [Connections]\nlabel: AuthADUsr (tap)", DeviceRun.Last(output));
+            }
+        }
+
+        [Fact]
+        public void BackClosesOnlyTheOpenPopup()
+        {
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run("tap Options", "back");
+                Assert.Contains("-- popup QuickNavigationPopup --", output);
+                var last = DeviceRun.Last(output);
+                Assert.Contains("(ConnectionsPage, modal)", last);
+                Assert.DoesNotContain("popup", last);
+                Assert.DoesNotContain("rror", output);
+            }
+        }
+    }
+}
