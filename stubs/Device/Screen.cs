@@ -352,7 +352,13 @@ namespace Device
         {
             var inner = new List<Item>();
             if (view != null)
-                Add(view, null, enabled, names, inner);
+            {
+                // A cell or item view of its own class names its elements with its own fields.
+                var rowNames = new Dictionary<Element, string>(names);
+                foreach (var field in FieldNames((Element)cell ?? view))
+                    rowNames[field.Key] = field.Value;
+                Add(view, null, enabled, rowNames, inner);
+            }
             if (cell is TextCell textCell)
                 inner.AddRange(new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t))
                     .Select(t => new Item { Element = textCell, Short = t, Texts = { t } }));
