@@ -80,11 +80,13 @@ namespace Device
             var items = new List<Item>();
             var screen = new StringBuilder();
             var activity = DeviceHost.CurrentActivity;
+            NavigationPage bar = null;
             if (activity == null)
                 screen.AppendLine("(app closed)");
             else if (Page(out var front) is Page page)
             {
                 var modal = Platform.ModalStack.Contains(front);
+                bar = front as NavigationPage;
                 screen.AppendLine("== " + page.Title + " (" + page.GetType().Name + (modal ? ", modal" : string.Empty) + ") ==");
                 AddPage(page, items, screen);
                 if (page is ZXingScannerPage scanner)
@@ -108,6 +110,8 @@ namespace Device
             }
             if (UserDialogs.LoadingText != null)
                 screen.AppendLine("loading: " + UserDialogs.LoadingText);
+            if (bar != null)
+                screen.AppendLine("bar: " + bar.BarBackgroundColor.ToHex());
             return screen.ToString().TrimEnd();
         }
 
