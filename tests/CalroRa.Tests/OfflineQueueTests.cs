@@ -1,0 +1,124 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using CalroRa.Models.Tables;
+using SQLite;
+using Xunit;
+
+namespace CalroRa.Tests
+{
+    /// <summary>
+    /// The offline queue: the Cache page (J8), the sync on reconnecting (N1), the test hooks (N4) and the rules of
+    /// SyncCache.
+    /// </summary>
+    public class OfflineQueueTests
+    {
+        const string Activity = "5637150001";
+
+        /// <summary>
+        /// The queue as the GetCacheData hook prints it, read from the last invoke of the output.
+        /// </summary>
+        static JsonArray CacheData(string output)
+        {
+            var at = output.LastIndexOf("\n=> [");
+            return JsonNode.Parse(output.Substring(at + 4, output.IndexOf('\n', at + 1) - at - 4)).AsArray();
+        }
+
+        static int ActionsLogged(string type)
+        {
+            lock (DeviceRun.Store)
+                return DeviceRun.Store.Rows("ActionLog").Count(a => (string)a["Type"] == type && a["Activity"].ToString() == Activity);
+        }
+
+        [Fact]
+        public void CachePageShowsResendsAndPurgesTheQueue()
+        {
+            DeviceRun.ResetServer();
+            using (var device = new DeviceRun())
+            {
+                // The queued action goes out before Start, so the server refuses it and it stays with its message.
+                var output = device.Run(DeviceRun.SignIn().Concat(new[]
+                {
+                    "tap ACT-1001", "invoke SetupMockCacheData 1", "tap Start",
+                    "tap Options", "tap Connections", "tap Local", "tap Options", "tap Cache", "tap ActivityActionDB", "answer OK",
+                    "tap Sync", "wait 5000", "invoke SetupMockCacheData 2", "refresh", "tap Delete", "answer Yes", "invoke GetCacheData"
+                }).ToArray());
+                Assert.Contains("alert: Data: Error: Activity ACT-1001 is not started.", output);
+                Assert.Contains("toast: Success: 1 / 1 items synced.", output);
+                Assert.Contains("\n  row: ActivityActionDB", output.Substring(output.IndexOf("> refresh")));
+                Assert.Contains("alert: Delete: Delete all queued data? [Yes] [Cancel]", output);
+                Assert.Empty(CacheData(output));
+                Assert.DoesNotContain("row:", DeviceRun.Last(output));
+                Assert.Equal(1, ActionsLogged("Generic"));
+            }
+        }
+
+        [Fact]
+        public void ReconnectSendsWhatWasQueuedOffline()
+        {
+            DeviceRun.ResetServer();
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(DeviceRun.SignIn().Concat(new[]
+                {
+                    "tap ACT-1001", "network off", "tap Start", "gps 33.77 -118.19", "invoke GetCacheData", "network on", "invoke GetCacheData"
+                }).ToArray());
+                var queued = output.Substring(0, output.IndexOf("> network on"));
+                Assert.Equal(new[] { "1", "3" }, CacheData(queued).Select(r => r["DBType"].ToString()));
+                var reconnected = output.Substring(queued.Length);
+                Assert.Contains("toast: Info: Connected", reconnected);
+                Assert.Contains("toast: Success: Processed Data.", reconnected);
+                Assert.Empty(CacheData(reconnected));
+                Assert.Equal(1, ActionsLogged("Start"));
+                lock (DeviceRun.Store)
+                    Assert.Contains(DeviceRun.Store.Rows("GpsFixes"), f => f["Activity"].ToString() == Activity);
+            }
+        }
+
+        [Fact]
+        public void TestHooksSeedReadAndSwitchTheConnection()
+        {
+            DeviceRun.ResetServer();
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(DeviceRun.SignIn().Concat(new[]
+                {
+                    "tap ACT-1001", "invoke SetupMockData", "invoke SetupMockCacheData 3", "invoke GetCacheData",
+                    "invoke ChangeConnectionState false", "tap Start", "invoke ChangeConnectionState true", "invoke GetActivityLines " + Activity
+                }).ToArray());
+                Assert.DoesNotContain("error:", output);
+                var rows = CacheData(output.Substring(0, output.IndexOf("> invoke ChangeConnectionState false")));
+                Assert.Equal(3, rows.Count);
+                Assert.All(rows, r => Assert.Equal(Activity, r["ActivityRecId"].ToString()));
+                // Offline by the switch, Start stays queued although the network is on.
+                Assert.Contains("toast: Info: Action queued.", output);
+                Assert.Equal(0, ActionsLogged("Start"));
+                var lines = CacheData(output);
+                Assert.Equal(new[] { "LO-0001", "LO-0002", "LO-0001", "LO-0002" }, lines.Select(l => (string)l["LogisticsOrderID"]));
+                Assert.All(lines, l => Assert.Equal(Activity, l["Activity"].ToString()));
+            }
+        }
+
+        [Fact]
+        public void SyncSendsNewAndNotConnectedRowsAndKeepsRefusedOnes()
+        {
+            DeviceRun.ResetServer();
+            using (var device = new DeviceRun())
+            {
+                device.Run(DeviceRun.SignIn().Concat(new[] { "tap ACT-1001", "tap Start", "invoke SetupMockCacheData 3" }).ToArray());
+                using (var db = new SQLiteConnection(Path.Combine(device.Home, "DBSQLite.db3"), storeDateTimeAsTicks: true))
+                {
+                    var rows = db.Table<GenericObjectCacheDB>().OrderBy(r => r.Id).ToList();
+                    rows[0].ErrorMsg = "Not Connected.";
+                    rows[1].ErrorMsg = "Refused before.";
+                    db.Update(rows[0]);
+                    db.Update(rows[1]);
+                }
+                // The sign-in at start sends the queue without forcing it.
+                var left = CacheData(device.Run("invoke GetCacheData"));
+                Assert.Equal("Refused before.", (string)Assert.Single(left)["ErrorMsg"]);
+                Assert.Equal(2, ActionsLogged("Generic"));
+            }
+        }
+    }
+}
