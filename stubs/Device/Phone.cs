@@ -42,6 +42,20 @@ namespace Device
         static readonly TimeSpan StalledLoading = TimeSpan.FromSeconds(10);
         static readonly TimeSpan MaxSettle = TimeSpan.FromSeconds(30);
 
+        /// <summary>
+        /// The app's HTTP requests under way, and when one last started or ended: page code waiting for a server has
+        /// not stalled.
+        /// </summary>
+        static int requests;
+        static long lastRequest = Environment.TickCount64;
+        static readonly System.Diagnostics.ActivityListener http = new System.Diagnostics.ActivityListener
+        {
+            ShouldListenTo = source => source.Name == "System.Net.Http",
+            Sample = (ref System.Diagnostics.ActivityCreationOptions<System.Diagnostics.ActivityContext> _) => System.Diagnostics.ActivitySamplingResult.AllData,
+            ActivityStarted = _ => Request(1),
+            ActivityStopped = _ => Request(-1),
+        };
+
         readonly string headAssembly;
         readonly List<string> notices = new List<string>();
 
@@ -66,6 +80,7 @@ namespace Device
             MediaPicker.PhotoCaptured += OnPhoto;
             CrossMessaging.Requested += OnMessaging;
             DeviceHost.Crashed += OnCrash;
+            System.Diagnostics.ActivitySource.AddActivityListener(http);
             DeviceHost.SetScreen(() => DeviceHost.Invoke(() => Render(false)));
             DeviceHost.Launch(launcher);
             Settle();
@@ -179,9 +194,17 @@ namespace Device
                 if (idle < Quiet)
                     continue;
                 var loading = UserDialogs.LoadingText != null;
-                if (!loading && DeviceHost.PendingOperations == 0 || idle > (loading ? StalledLoading : Stalled) || WaitsForUser())
+                var waited = TimeSpan.FromMilliseconds(Math.Min(idle.TotalMilliseconds, Environment.TickCount64 - Interlocked.Read(ref lastRequest)));
+                var stalled = Volatile.Read(ref requests) == 0 && waited > (loading ? StalledLoading : Stalled);
+                if (!loading && DeviceHost.PendingOperations == 0 || stalled || WaitsForUser())
                     return;
             }
+        }
+
+        static void Request(int change)
+        {
+            Interlocked.Add(ref requests, change);
+            Interlocked.Exchange(ref lastRequest, Environment.TickCount64);
         }
 
         /// <summary>

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using CalroRa.Interfaces;
 using CalroRa.Models;
@@ -60,15 +63,35 @@ namespace CalroRa.Helpers
         }
 
         /// <summary>
-        /// Whether the device has a network connection. While the test service AXLEMockService is
-        /// installed, its IsConnected switch must be on as well.
+        /// Whether the device has a network connection and the active connection's server takes a
+        /// connection within its ping timeout (in seconds; 0 sets none). While the test service
+        /// AXLEMockService is installed, its IsConnected switch must be on as well.
         /// </summary>
-        public static Task<bool> IsConnected()
+        public static async Task<bool> IsConnected()
         {
             if (App.AXLEService is AXLEMockService mockService && !mockService.IsConnected)
-                return Task.FromResult(false);
+                return false;
 
-            return Task.FromResult(CrossConnectivity.Current.IsConnected);
+            var connection = App.ActiveConnection;
+            if (!CrossConnectivity.Current.IsConnected || connection == null || !Uri.TryCreate(connection.ConnectionURL?.Trim(), UriKind.Absolute, out Uri server))
+                return CrossConnectivity.Current.IsConnected;
+
+            using (var client = new TcpClient())
+            using (var timeout = new CancellationTokenSource())
+            {
+                if (connection.ConnectionPingTimeout > 0)
+                    timeout.CancelAfter(TimeSpan.FromSeconds(connection.ConnectionPingTimeout));
+
+                try
+                {
+                    await client.ConnectAsync(server.Host, server.Port, timeout.Token);
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
         }
 
         /// <summary>
