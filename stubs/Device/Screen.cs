@@ -234,7 +234,7 @@ namespace Device
                 case Picker picker:
                     item.Names.Add(picker.Title);
                     item.Names.Add(LabelBefore(picker));
-                    item.Short = picker.SelectedItem?.ToString() ?? (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : string.Empty);
+                    item.Short = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : picker.SelectedItem?.ToString() ?? string.Empty;
                     item.Line = Line("picker", name, picker.Title) + item.Short + " of " + string.Join(", ", picker.Items);
                     break;
                 case ColorPicker colorPicker:
@@ -349,8 +349,8 @@ namespace Device
         }
 
         /// <summary>
-        /// Adds a row of a list on one line, marked when selected. A tap on one of its label texts taps the row;
-        /// its buttons and inputs work as elsewhere.
+        /// Adds a row of a list on one line, marked when selected and with its background colour when it has one. A
+        /// tap on one of its label texts taps the row; its buttons and inputs work as elsewhere.
         /// </summary>
         void AddRow(Cell cell, View view, Action tapRow, bool enabled, bool selected, Dictionary<Element, string> names, List<Item> items)
         {
@@ -371,7 +371,8 @@ namespace Device
             items.Add(new Item
             {
                 Element = (Element)cell ?? view,
-                Line = "  row: " + string.Join(" | ", inner.Except(inputs).Where(i => i.Short != null).Select(i => i.Short)) + (selected ? " (selected)" : string.Empty),
+                Line = "  row: " + string.Join(" | ", inner.Except(inputs).Where(i => i.Short != null).Select(i => i.Short)) + (selected ? " (selected)" : string.Empty)
+                    + (view == null || view.BackgroundColor.IsDefault ? string.Empty : " (background " + view.BackgroundColor.ToHex() + ")"),
                 Texts = texts,
                 Tap = tapRow,
                 Enabled = enabled

@@ -43,9 +43,13 @@ namespace CalroRa.Tests
                     "tap Options", "tap Connections", "tap Local", "tap Options", "tap Cache", "tap ActivityActionDB", "answer OK",
                     "tap Sync", "wait 5000", "invoke SetupMockCacheData 2", "refresh", "tap Delete", "answer Yes", "invoke GetCacheData"
                 }).ToArray());
+                var cache = output.Substring(output.IndexOf("> tap Cache"));
+                Assert.Matches(@"^  row: ActivityActionDB \| .* \(background #FF8B0000\)$", cache.Split('\n').First(l => l.Contains("row:")));
                 Assert.Contains("alert: Data: Error: Activity ACT-1001 is not started.", output);
                 Assert.Contains("toast: Success: 1 / 1 items synced.", output);
-                Assert.Contains("\n  row: ActivityActionDB", output.Substring(output.IndexOf("> refresh")));
+                var refreshed = output.Substring(output.IndexOf("> refresh"));
+                Assert.Contains("\n  row: ActivityActionDB", refreshed);
+                Assert.DoesNotContain("(background", refreshed);
                 Assert.Contains("alert: Delete: Delete all queued data? [Yes] [Cancel]", output);
                 Assert.Empty(CacheData(output));
                 Assert.DoesNotContain("row:", DeviceRun.Last(output));
