@@ -186,6 +186,8 @@ namespace CalroRa.Pages
             }
 
             ConnectionSettings selectedConnection = e.SelectedItem as ConnectionSettings;
+            // Cleared before the password check, so the row can be tapped again after a wrong one.
+            ((ListView)sender).SelectedItem = null;
             //Ask for a connection password
             String settingsPassword = selectedConnection.Password;
             // A connection with a blank or whitespace password opens for editing straight away.
@@ -207,8 +209,6 @@ namespace CalroRa.Pages
             ConnectionSettingsViewModel connVM = new ConnectionSettingsViewModel(selectedConnection);
 
             await Navigation.PushModalAsync(new AXLENavigationPage(new ConnectionSettingsPage(connVM)));
-
-            ((ListView)sender).SelectedItem = null;
         }
         #endregion
 

@@ -29,13 +29,16 @@ namespace CalroRa.Models.DTOs
         public long HcmWorkerRecId { get; set; }
 
         /// <summary>
-        /// An empty navigation list grants every role. A null list throws.
+        /// An empty navigation list grants every role; a null one (nothing loaded before the first sign-in)
+        /// grants none.
         /// </summary>
         public bool DriverEnabled()
         {
             var enabled = false;
 
-            if (NavigationPermissions.Count == 0)
+            if (NavigationPermissions == null)
+                enabled = false;
+            else if (NavigationPermissions.Count == 0)
                 enabled = true;
             else
             {
@@ -59,7 +62,9 @@ namespace CalroRa.Models.DTOs
         {
             var enabled = false;
 
-            if (NavigationPermissions.Count == 0)
+            if (NavigationPermissions == null)
+                enabled = false;
+            else if (NavigationPermissions.Count == 0)
                 enabled = true;
             else
             {
