@@ -5,8 +5,10 @@ using Android;
 using Xamarin.Forms;
 
 using CalroRa.Droid;
+using CalroRa.Helpers;
 using CalroRa.Interfaces;
 using CalroRa.Models.DB;
+using static CalroRa.Enums.Enum;
 
 [assembly: Dependency(typeof(GPS))]
 namespace CalroRa.Droid
@@ -45,9 +47,10 @@ namespace CalroRa.Droid
         }
 
         /// <summary>
-        /// A fix outside an activity has nothing to belong to and is dropped.
+        /// A fix outside an activity has nothing to belong to and is dropped; a queued one is sent with the
+        /// activity's other queued fixes.
         /// </summary>
-        private void OnLocationChanged(double latitude, double longitude)
+        private async void OnLocationChanged(double latitude, double longitude)
         {
             if (App.CurrentActivity == null)
                 return;
@@ -59,6 +62,15 @@ namespace CalroRa.Droid
                 CreatedOn = DateTime.Now,
                 ActivityRecId = App.CurrentActivity.ActivityRecId
             }.SaveInboundGPS();
+
+            try
+            {
+                await App.AXLEService.SyncCache(DBType.InboundGPS, App.CurrentActivity.ActivityRecId);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Exception(ex);
+            }
         }
     }
 }
