@@ -99,7 +99,8 @@ namespace D365
             using var key = RSA.Create(2048);
             // A subject of its own (the system's snakeoil certificate for localhost, or one of an earlier run left in
             // the folder, would otherwise share its hash link), and key ids, so that OpenSSL picks this one.
-            var subject = $"CN=localhost, O=D365 stand-in, OU={Convert.ToHexString(RandomNumberGenerator.GetBytes(4))}";
+            var id = Convert.ToHexString(RandomNumberGenerator.GetBytes(4));
+            var subject = $"CN=localhost, O=D365 stand-in, OU={id}";
             var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             var keyId = new X509SubjectKeyIdentifierExtension(request.PublicKey, false);
             request.CertificateExtensions.Add(keyId);
@@ -112,7 +113,8 @@ namespace D365
             var certificate = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
 
             Directory.CreateDirectory(CertificateFolder);
-            File.WriteAllText(Path.Combine(CertificateFolder, $"d365-localhost-{port}.pem"), certificate.ExportCertificatePem() + "\n");
+            // Servers on a free port (0, as the tests start them) would share one file name, so theirs is named by the subject.
+            File.WriteAllText(Path.Combine(CertificateFolder, $"d365-localhost-{(port == 0 ? id : port.ToString())}.pem"), certificate.ExportCertificatePem() + "\n");
             try
             {
                 Process.Start(new ProcessStartInfo("openssl", $"rehash \"{CertificateFolder}\"") { RedirectStandardError = true, RedirectStandardOutput = true })?.WaitForExit();
