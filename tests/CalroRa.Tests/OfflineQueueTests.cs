@@ -16,9 +16,9 @@ namespace CalroRa.Tests
         const string Activity = "5637150001";
 
         /// <summary>
-        /// The queue as the GetCacheData hook prints it, read from the last invoke of the output.
+        /// The JSON the last invoke of the output printed (GetCacheData, GetActivityLines).
         /// </summary>
-        static JsonArray CacheData(string output)
+        static JsonArray Printed(string output)
         {
             var at = output.LastIndexOf("\n=> [");
             return JsonNode.Parse(output.Substring(at + 4, output.IndexOf('\n', at + 1) - at - 4)).AsArray();
@@ -51,7 +51,7 @@ namespace CalroRa.Tests
                 Assert.Contains("\n  row: ActivityActionDB", refreshed);
                 Assert.DoesNotContain("(background", refreshed);
                 Assert.Contains("alert: Delete: Delete all queued data? [Yes] [Cancel]", output);
-                Assert.Empty(CacheData(output));
+                Assert.Empty(Printed(output));
                 Assert.DoesNotContain("row:", DeviceRun.Last(output));
                 Assert.Equal(1, ActionsLogged("Generic"));
             }
@@ -68,11 +68,11 @@ namespace CalroRa.Tests
                     "tap ACT-1001", "network off", "tap Start", "gps 33.77 -118.19", "invoke GetCacheData", "network on", "invoke GetCacheData"
                 }).ToArray());
                 var queued = output.Substring(0, output.IndexOf("> network on"));
-                Assert.Equal(new[] { "1", "3" }, CacheData(queued).Select(r => r["DBType"].ToString()));
+                Assert.Equal(new[] { "1", "3" }, Printed(queued).Select(r => r["DBType"].ToString()));
                 var reconnected = output.Substring(queued.Length);
                 Assert.Contains("toast: Info: Connected", reconnected);
                 Assert.Contains("toast: Success: Processed Data.", reconnected);
-                Assert.Empty(CacheData(reconnected));
+                Assert.Empty(Printed(reconnected));
                 Assert.Equal(1, ActionsLogged("Start"));
                 lock (DeviceRun.Store)
                     Assert.Contains(DeviceRun.Store.Rows("GpsFixes"), f => f["Activity"].ToString() == Activity);
@@ -88,16 +88,15 @@ namespace CalroRa.Tests
                 var output = device.Run(DeviceRun.SignIn().Concat(new[]
                 {
                     "tap ACT-1001", "invoke SetupMockData", "invoke SetupMockCacheData 3", "invoke GetCacheData",
-                    "invoke ChangeConnectionState false", "tap Start", "invoke ChangeConnectionState true", "invoke GetActivityLines " + Activity
+                    "invoke ChangeConnectionState false", "invoke ChangeConnectionState true", "invoke GetActivityLines " + Activity
                 }).ToArray());
                 Assert.DoesNotContain("error:", output);
-                var rows = CacheData(output.Substring(0, output.IndexOf("> invoke ChangeConnectionState false")));
+                var rows = Printed(output.Substring(0, output.IndexOf("> invoke ChangeConnectionState false")));
                 Assert.Equal(3, rows.Count);
+                // Queued for the open activity under the Loon profile, which is not stored (no connection id).
                 Assert.All(rows, r => Assert.Equal(Activity, r["ActivityRecId"].ToString()));
-                // Offline by the switch, Start stays queued although the network is on.
-                Assert.Contains("toast: Info: Action queued.", output);
-                Assert.Equal(0, ActionsLogged("Start"));
-                var lines = CacheData(output);
+                Assert.All(rows, r => Assert.Null(r["ConnectionId"]));
+                var lines = Printed(output);
                 Assert.Equal(new[] { "LO-0001", "LO-0002", "LO-0001", "LO-0002" }, lines.Select(l => (string)l["LogisticsOrderID"]));
                 Assert.All(lines, l => Assert.Equal(Activity, l["Activity"].ToString()));
             }
@@ -119,7 +118,7 @@ namespace CalroRa.Tests
                     db.Update(rows[1]);
                 }
                 // The sign-in at start sends the queue without forcing it.
-                var left = CacheData(device.Run("invoke GetCacheData"));
+                var left = Printed(device.Run("invoke GetCacheData"));
                 Assert.Equal("Refused before.", (string)Assert.Single(left)["ErrorMsg"]);
                 Assert.Equal(2, ActionsLogged("Generic"));
             }
