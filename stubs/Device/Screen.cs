@@ -25,6 +25,12 @@ namespace Device
         readonly ConditionalWeakTable<CollectionView, Dictionary<object, View>> collectionViews = new ConditionalWeakTable<CollectionView, Dictionary<object, View>>();
 
         /// <summary>
+        /// The cells shown for the items of RecycleElement lists, whose templated items are made anew at each read: kept
+        /// so that they keep their state between screens, as the rows on screen do.
+        /// </summary>
+        readonly ConditionalWeakTable<ListView, Dictionary<object, Cell>> recycledCells = new ConditionalWeakTable<ListView, Dictionary<object, Cell>>();
+
+        /// <summary>
         /// The platform of the activity in front; null when it shows no Xamarin.Forms application.
         /// </summary>
         Platform Platform => (DeviceHost.CurrentActivity as FormsAppCompatActivity)?.Platform;
@@ -316,6 +322,11 @@ namespace Device
             {
                 var index = i;
                 var cell = cells[i];
+                if (list.CachingStrategy == ListViewCachingStrategy.RecycleElement && cell.BindingContext != null)
+                {
+                    var shown = recycledCells.GetOrCreateValue(list);
+                    cell = shown.TryGetValue(cell.BindingContext, out var kept) ? kept : shown[cell.BindingContext] = cell;
+                }
                 AddRow(cell, cell is ViewCell viewCell ? viewCell.View : null, () => list.NotifyRowTapped(index, cell), list.IsEnabled && cell.IsEnabled,
                     list.SelectedItem != null && list.SelectedItem == cell.BindingContext, names, items);
             }
