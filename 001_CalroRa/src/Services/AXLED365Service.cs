@@ -2469,6 +2469,11 @@ namespace CalroRa.Services
                     returnDTO = JsonConvert.DeserializeObject<ExecuteBlindUnloadDTO>(data);
 
                 }
+                else
+                {
+                    returnDTO.SYTATIAHasError = "Yes";
+                    returnDTO.SYTATIAMessage = AppHelper.getCurLngLbl("NotConnected");
+                }
             }
             catch (Exception ex)
             {
@@ -2477,8 +2482,8 @@ namespace CalroRa.Services
                 returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
             }
 
-            // Success and ErrorMsg are set on the caller's object on every path, including
-            // offline. Offline the returned DTO is untouched.
+            // Success and ErrorMsg are set on the caller's object on every path; offline the
+            // unload fails with the NotConnected label.
             blindUnload.Success = !returnDTO.HasError;
             blindUnload.ErrorMsg = returnDTO.SYTATIAMessage;
             return returnDTO;
