@@ -520,6 +520,7 @@ namespace D365
                 ["Complete"] = "Yes",
             });
             answer["LogisticsTableRecId"] = orderRecId;
+            answer["SYTATIAMessage"] = $"Licence plate {plate} unloaded on order BU-{orderRecId}.";
         }
 
         /// <summary>
