@@ -1,0 +1,103 @@
+using System;
+using System.Linq;
+using CalroRa.Models.DTOs;
+using CalroRa.ViewModels;
+using Xunit;
+
+namespace CalroRa.Tests
+{
+    /// <summary>
+    /// Blind unload (J30): plates unloaded into a dock activity, the success and fail counters and their lists, the
+    /// End button, and the rules they rest on.
+    /// </summary>
+    public class BlindUnloadTests
+    {
+        /// <summary>
+        /// The commands that sign the dock worker in from a fresh start and open the blind unload of DOCK-2001 with
+        /// the INBOUND order type.
+        /// </summary>
+        static string[] OpenBlindUnload(params string[] then)
+        {
+            return DeviceRun.SignIn().Concat(new[] { "tap Activity", "tap DOCK-2001", "tap Options", "tap Blind unload", "tap INBOUND" }).Concat(then).ToArray();
+        }
+
+        static string After(string output, string command)
+        {
+            var at = output.IndexOf("\n> " + command + "\n", StringComparison.Ordinal);
+            Assert.True(at >= 0, "not run: " + command);
+            var next = output.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
+            return next < 0 ? output.Substring(at) : output.Substring(at, next - at);
+        }
+
+        [Fact]
+        public void UnloadsNewPlatesCountsTheKnownOneAsFailedAndEndsTheActivity()
+        {
+            DeviceRun.ResetServer("dock@calrora.test");
+            lock (DeviceRun.Store)
+            {
+                var activity = DeviceRun.Store.Activity(5637150011);
+                activity["StartDateTime"] = D365.Store.Date(DateTimeOffset.UtcNow.AddMinutes(-5));
+                activity["State"] = "InUse";
+            }
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(OpenBlindUnload("pick picker CARTON",
+                    "type BlindDemandEntry BU-9001", "type BlindDemandEntry BU-9002", "type BlindDemandEntry LP-1001", "tap OK", "answer OK",
+                    "tap Successful unloads", "tap BU-9001", "tap Cancel", "tap Failed unloads", "tap LP-1001", "tap Cancel", "tap End"));
+                Assert.Contains("label: INBOUND\nbutton: [End]", After(output, "tap INBOUND"));
+                Assert.Contains("alert: Alert: Enter a licence plate. [OK]", After(output, "tap OK"));
+                Assert.Contains("label: Successful unloads (tap)\nlabel: 2 (tap)\nlabel: Failed unloads (tap)\nlabel: 1 (tap)", After(output, "answer OK"));
+                Assert.Contains("row: BU-9001 | icon f106 | Licence plate BU-9001 unloaded on order BU-", After(output, "tap BU-9001"));
+                Assert.Contains("row: LP-1001 | icon f106 | Licence plate LP-1001 already exists.", After(output, "tap LP-1001"));
+                var end = DeviceRun.Last(output);
+                Assert.Contains("toast: Success: Activity ended.", end);
+                Assert.DoesNotContain("[End]", end);
+                lock (DeviceRun.Store)
+                {
+                    var store = DeviceRun.Store;
+                    Assert.Equal("Completed", D365.Store.Str(store.Activity(5637150011), "StatusId"));
+                    foreach (var plate in new[] { "BU-9001", "BU-9002" })
+                    {
+                        var unit = store.Rows("SYTATIAHandlingUnits").Single(h => D365.Store.Str(h, "WHSLicensePlateId") == plate);
+                        Assert.Equal("CARTON", D365.Store.Str(unit, "SYTATIAObjectType_SYTATIAObjectTypeId"));
+                        Assert.Contains(store.Rows("ActivityLogisticsHandlingUnits"), l => D365.Store.Long(l, "ActivityTableRecId") == 5637150011 && D365.Store.Long(l, "HandlingUnitRecId") == D365.Store.Long(unit, "HandlingUnit"));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Offline nothing reaches the server, so the plate counts as failed with the reason; an activity that is not
+        /// started offers no End, and the first unit type is picked for the user.
+        /// </summary>
+        [Fact]
+        public void OfflinePlateFailsWithoutEndForAnActivityNotStarted()
+        {
+            DeviceRun.ResetServer("dock@calrora.test");
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(OpenBlindUnload("network off", "type BlindDemandEntry BU-9001", "tap Failed unloads", "tap BU-9001"));
+                var page = After(output, "tap INBOUND");
+                Assert.Contains("picker picker (Select handling unit type): PALLET of PALLET, CARTON", page);
+                Assert.DoesNotContain("[End]", page);
+                Assert.Contains("row: BU-9001 | icon f106 | Not connected.", DeviceRun.Last(output));
+                lock (DeviceRun.Store)
+                    Assert.DoesNotContain(DeviceRun.Store.Rows("SYTATIAHandlingUnits"), h => D365.Store.Str(h, "WHSLicensePlateId") == "BU-9001");
+            }
+        }
+
+        [Fact]
+        public void CountersCountEachListAndShowOnlyWhenAboveZero()
+        {
+            var vm = new BlindUnloadViewModel();
+            Assert.False(vm.ShowSuccessCount || vm.ShowFailCount);
+            vm.addBlindUnloadResult(new BlindUnloadResultDTO { LicensePlateId = "A", Success = false, ErrorMsg = "known" });
+            vm.addBlindUnloadResult(new BlindUnloadResultDTO { LicensePlateId = "B", Success = false });
+            Assert.Equal((0, 2, false, true), (vm.SuccessCount, vm.FailCount, vm.ShowSuccessCount, vm.ShowFailCount));
+            vm.addBlindUnloadResult(new BlindUnloadResultDTO { LicensePlateId = "C", Success = true });
+            Assert.Equal((1, 2, true, true), (vm.SuccessCount, vm.FailCount, vm.ShowSuccessCount, vm.ShowFailCount));
+            Assert.Equal(new[] { "C" }, vm.BlindUnloadSuccessList.Select(r => r.LicensePlateId));
+            Assert.Equal(new[] { "A", "B" }, vm.BlindUnloadFailList.Select(r => r.LicensePlateId));
+        }
+    }
+}
