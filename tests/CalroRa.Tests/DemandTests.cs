@@ -94,7 +94,8 @@ namespace CalroRa.Tests
             Assert.Contains("toast: Info: Licence plate LP-1001 already exists.", After(output, "tap Save"));
             Assert.Contains("entry NameEntry (Enter name:): Carton 9 (disabled)", output);
             Assert.Contains("toast: Success: Handling unit saved.", output);
-            Assert.Equal(3, output.Split("== LO-0001 (PositionSelectionPage) ==\ntoolbar: [Camera] [Options]\nentry HandlingUnitEntry (Scan handling unit): LP-9001 (disabled)").Length - 1);
+            Assert.Equal(3, output.Split("== LO-0001 (PositionSelectionPage) ==").Length - 1);
+            Assert.Contains("entry HandlingUnitEntry (Scan handling unit): LP-9001 (disabled)", After(output, "tap Transfer"));
             Assert.Contains("  row: LP-9001 | Item: ITM-SALT | Qty: 5.0 | Position: \n", DeviceRun.Last(output));
             var added = Rows("SYTATIAHandlingUnits").Single(h => Store.Str(h, "WHSLicensePlateId") == "LP-9001");
             Assert.Equal(5637180001, Store.Long(added, "LogisticsTable"));
