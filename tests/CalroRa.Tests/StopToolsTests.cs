@@ -147,6 +147,22 @@ namespace CalroRa.Tests
         }
 
         [Fact]
+        public void DockPopupOffersActivityAndSelectedStopCollectionData()
+        {
+            DeviceRun.ResetServer("dock@calrora.test");
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(DeviceRun.SignIn().Concat(new[]
+                {
+                    "tap Activity", "tap DOCK-2001", "tap Dock Door 3", "tap Options", "tap Collection data", "tap Stop 1 - Dock Door 3", "toggle SealOk", "tap OK"
+                }).ToArray());
+                Assert.Contains("-- popup CollectionDataPopup --\nlabel: Select collection data\nbutton: [Activity DOCK-2001]\nbutton: [Stop 1 - Dock Door 3]\nbutton: [Cancel]", output);
+                Assert.Contains("toast: Success: Collection data saved.", DeviceRun.Last(output));
+                Assert.Equal(new[] { "SealOk=Yes" }, CollectionValues(DeviceRun.Store.StopOfLine(5637160041)));
+            }
+        }
+
+        [Fact]
         public void RequiredEntriesNeedAValueOfTheirTypeAndChangesAreTrackedFromTheSnapshot()
         {
             SYTATIAActivityCollectionDTO Entry(string type, string required) => new SYTATIAActivityCollectionDTO
