@@ -42,11 +42,11 @@ namespace CalroRa.Tests
             using (var device = new DeviceRun())
             {
                 var output = device.Run(OpenBlindUnload("pick picker CARTON",
-                    "type BlindDemandEntry BU-9001", "type BlindDemandEntry BU-9002", "type BlindDemandEntry LP-1001", "tap OK", "answer OK",
+                    "type BlindDemandEntry BU-9001", "tap BlindDemandEntryTapped", "scan BU-9002", "type BlindDemandEntry BU-9003", "type BlindDemandEntry LP-1001", "tap OK", "answer OK",
                     "tap Successful unloads", "tap BU-9001", "tap Cancel", "tap Failed unloads", "tap LP-1001", "tap Cancel", "tap End"));
                 Assert.Contains("label: INBOUND\nbutton: [End]", After(output, "tap INBOUND"));
                 Assert.Contains("alert: Alert: Enter a licence plate. [OK]", After(output, "tap OK"));
-                Assert.Contains("label: Successful unloads (tap)\nlabel: 2 (tap)\nlabel: Failed unloads (tap)\nlabel: 1 (tap)", After(output, "answer OK"));
+                Assert.Contains("label: Successful unloads (tap)\nlabel: 3 (tap)\nlabel: Failed unloads (tap)\nlabel: 1 (tap)", After(output, "answer OK"));
                 Assert.Contains("row: BU-9001 | icon f106 | Licence plate BU-9001 unloaded on order BU-", After(output, "tap BU-9001"));
                 Assert.Contains("row: LP-1001 | icon f106 | Licence plate LP-1001 already exists.", After(output, "tap LP-1001"));
                 var end = DeviceRun.Last(output);
@@ -56,7 +56,7 @@ namespace CalroRa.Tests
                 {
                     var store = DeviceRun.Store;
                     Assert.Equal("Completed", D365.Store.Str(store.Activity(5637150011), "StatusId"));
-                    foreach (var plate in new[] { "BU-9001", "BU-9002" })
+                    foreach (var plate in new[] { "BU-9001", "BU-9002", "BU-9003" })
                     {
                         var unit = store.Rows("SYTATIAHandlingUnits").Single(h => D365.Store.Str(h, "WHSLicensePlateId") == plate);
                         Assert.Equal("CARTON", D365.Store.Str(unit, "SYTATIAObjectType_SYTATIAObjectTypeId"));

@@ -118,10 +118,12 @@ namespace CalroRa.ViewModels
                 }
                 if (objectTypes.Count > 0)
                 {
-                    HandlingUnitTypes.ReplaceRange(objectTypes);
                     // The service needs a handling unit type for every unload, so the user's pick
-                    // is kept across reloads and the first type is preselected otherwise.
-                    HandlingUnitObjectType = HandlingUnitTypes.FirstOrDefault(x => x.LogisticsTypeRecId == HandlingUnitObjectType?.LogisticsTypeRecId) ?? HandlingUnitTypes.First();
+                    // is kept across reloads and the first type is preselected otherwise. The pick is
+                    // read first: replacing the list resets the picker, which clears it.
+                    var picked = HandlingUnitObjectType?.LogisticsTypeRecId;
+                    HandlingUnitTypes.ReplaceRange(objectTypes);
+                    HandlingUnitObjectType = HandlingUnitTypes.FirstOrDefault(x => x.LogisticsTypeRecId == picked) ?? HandlingUnitTypes.First();
                 }
             }
             catch (Exception ex)
