@@ -195,6 +195,8 @@ namespace CalroRa.Tests
                 var second = After(output, "type HandlingUnitEntry LP-2001");
                 Assert.Contains("toast: Success: LP-2001 put to position.", second);
                 Assert.Contains("label: Inbound pallet 2", second);
+                Assert.Contains("label: Next activity:\nlabel: Item:", second);
+                Assert.Contains("label: Next sequence:\nlabel: 0\n", second);
                 Assert.Contains("entry HandlingUnitEntry (Scan handling unit): \n", second);
                 var back = DeviceRun.Last(output);
                 Assert.Contains("(ActivityHandlingUnitDetailsPage) ==", back);

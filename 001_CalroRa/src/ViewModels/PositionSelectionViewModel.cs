@@ -18,7 +18,21 @@ namespace CalroRa.ViewModels
         RequestSuggestedPositionDTO externalDeviceDTO;
         public RequestSuggestedPositionDTO ExternalDeviceDTO { get { return externalDeviceDTO; } set { SetProperty(ref externalDeviceDTO, value, "ExternalDeviceDTO"); } }
         HandlingUnitDTO enteredDemand;
-        public HandlingUnitDTO EnteredDemand { get { return enteredDemand; } set { SetProperty(ref enteredDemand, value, "EnteredDemand"); } }
+        /// <summary>
+        /// A unit that replaces the one shown loads its own next activity; the page loads the first one's.
+        /// </summary>
+        public HandlingUnitDTO EnteredDemand
+        {
+            get { return enteredDemand; }
+            set
+            {
+                var shown = enteredDemand;
+                if (SetProperty(ref enteredDemand, value, "EnteredDemand") && shown != null)
+                {
+                    _ = LoadHandlingUnitNextActivityData();
+                }
+            }
+        }
         public List<HandlingUnitDTO> SelectedHandlingUnits { get; set; }
         public SYTATIAMobilePermissionDTO Permission { get; set; }
 
