@@ -34,7 +34,7 @@ namespace CalroRa.Tests
         [Fact]
         public void InspectionStepsThroughTheCodesAndStoresTheLog()
         {
-            var output = RunOnActivity("tap Inspection", "tap PRE-TRIP", "pick OptionPicker Worn", "type CommentEntry tread low", "tap Next",
+            var output = RunOnActivity("tap Inspection", "type HandlingUnitEntry LP-1001", "tap PRE-TRIP", "pick OptionPicker Worn", "type CommentEntry tread low", "tap Next",
                 "pick OptionPicker Working", "tap Next", "type CommentEntry pads ok", "tap Finish");
             Assert.Contains("== PRE-TRIP (InspectionPage) ==\nlabel: BRAKES\nlabel: Brake notes\nentry CommentEntry (Comment): \nbutton: [Finish]", output);
             var last = DeviceRun.Last(output);
@@ -44,6 +44,7 @@ namespace CalroRa.Tests
             var log = Assert.Single(Rows("InspectionLogs"));
             Assert.Equal("PRE-TRIP", Store.Str(log, "InspectionTypeId"));
             Assert.Equal(5637150001, Store.Long(log, "Activity"));
+            Assert.Equal(5637190001, Store.Long(log, "HandlingUnit"));
             Assert.Equal(5637144576, Store.Long(log, "Worker"));
             var details = log["InspectionDetails"].AsArray().Select(d => $"{Store.Str(d, "SYTATIAInspectionCode")}={Store.Str(d, "SYTATIAInspectionCodeOptionValue")}/{Store.Str(d, "SYTATIAComment")}");
             Assert.Equal(new[] { "TIRES=Worn/tread low", "LIGHTS=Working/", "BRAKES=/pads ok" }, details);
@@ -52,7 +53,10 @@ namespace CalroRa.Tests
         [Fact]
         public void InspectionStepNeedsAnOptionAndARequiredComment()
         {
-            var output = RunOnActivity("tap Inspection", "tap DAMAGE", "tap Next", "pick OptionPicker Torn", "tap Next", "type CommentEntry corner torn", "tap Next");
+            var output = RunOnActivity("tap Inspection", "type HandlingUnitEntry LP-2001", "tap DAMAGE", "type HandlingUnitEntry", "tap DAMAGE", "tap Next", "pick OptionPicker Torn", "tap Next", "type CommentEntry corner torn", "tap Next");
+            var unknown = output.Substring(output.IndexOf("> tap DAMAGE"));
+            Assert.Contains("(InspectionTypePage) ==", unknown.Substring(0, unknown.IndexOf("\n> ")));
+            Assert.Contains("toast: Error: Licence plate not found.", unknown);
             Assert.Contains("> tap Next\n== DAMAGE (InspectionPage) ==\nlabel: WRAP", output);
             Assert.Contains("toast: Error: Select an option.", output);
             Assert.Contains("toast: Error: A comment is required.", output);

@@ -60,12 +60,22 @@ namespace CalroRa.ViewModels
 
         /// <summary>
         /// Loads the codes of the picked type. Returns an empty text when they are ready, else the
-        /// error message to show.
+        /// error message to show. A typed or scanned plate is first found among the activity's
+        /// handling units, which gives the unit's record id.
         /// </summary>
         public async Task<string> gatherInspectionData(string inspectionTypeId)
         {
             try
             {
+                if (!string.IsNullOrEmpty(HandlingUnit?.LicensePlateId) && HandlingUnit.HandlingUnitRecId == 0)
+                {
+                    var unit = (await App.AXLEService.GetSYTATIAActivityHandlingUnits(Activity.ActivityRecId)).FirstOrDefault(x => string.Equals(x.LicensePlateId, HandlingUnit.LicensePlateId, StringComparison.OrdinalIgnoreCase));
+                    if (unit == null)
+                    {
+                        return AppHelper.getCurLngLbl("HULPNotFoundErrorMsg");
+                    }
+                    HandlingUnit.HandlingUnitRecId = unit.HandlingUnitRecId;
+                }
                 InspectionTypeId = inspectionTypeId;
                 Title = inspectionTypeId;
 
