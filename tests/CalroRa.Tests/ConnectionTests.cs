@@ -73,6 +73,27 @@ namespace CalroRa.Tests
             }
         }
 
+        /// <summary>
+        /// An imported profile names no timeouts, so it signs in with those a new profile opens with.
+        /// </summary>
+        [Fact]
+        public void AProfileImportedFromTextSignsIn()
+        {
+            DeviceRun.ResetServer();
+            using (var device = new DeviceRun())
+            {
+                var url = DeviceRun.ServerUrl;
+                var output = device.Run("tap Options", "tap AddConnection", "tap Options", "tap ImportConnSettings", "tap Text",
+                    $"answer ConnectionName=Local&ConnectionURL={url}&AzureADClientId=11111111-2222-3333-4444-555555555555&AzureADAuthority={url}/adfs&AzureADReturnURI=calrora://auth",
+                    "tap Save", "toggle Local", "tap Save", "tap AuthADUsr");
+                var signedIn = DeviceRun.Last(output);
+                Assert.Contains("== Driver (ActivityDriverModePage) ==", signedIn);
+                Assert.Contains("row: ACT-1001", signedIn);
+                Assert.DoesNotContain("toast:", signedIn);
+                Assert.Equal((30, 5), (Saved(device)[0].ConnectionDataTimeout, Saved(device)[0].ConnectionPingTimeout));
+            }
+        }
+
         [Fact]
         public void AMistakeInAProfileGivesItsAlertAndSavesNothing()
         {

@@ -115,8 +115,6 @@ namespace CalroRa.Tests
             "type AzureADClientId 11111111-2222-3333-4444-555555555555",
             "type AzureADAuthority " + ServerUrl + "/adfs",
             "type AzureADReturnURI calrora://auth",
-            "type ConnectionDataTimeout 30",
-            "type ConnectionPingTimeout 5",
             "tap Save",
         };
 

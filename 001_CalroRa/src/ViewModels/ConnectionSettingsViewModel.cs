@@ -34,11 +34,12 @@ namespace CalroRa.ViewModels
         public string ErrorReportingLbl { get { return errorReportingLbl; } set { SetProperty(ref errorReportingLbl, value, "ErrorReportingLbl"); } }
 
         /// <summary>
-        /// Adding a connection: the page fills a new, unsaved profile.
+        /// Adding a connection: the page fills a new, unsaved profile, which opens with working
+        /// timeouts (seconds).
         /// </summary>
         public ConnectionSettingsViewModel()
         {
-            ConnectionSetting = new ConnectionSettings();
+            ConnectionSetting = new ConnectionSettings { ConnectionDataTimeout = 30, ConnectionPingTimeout = 5 };
             setLabels();
             this.Title = AppHelper.getCurLngLbl("AddConnection");
         }
