@@ -180,7 +180,7 @@ namespace Xamarin.Forms.Platform.Android
                 var controller = (INavigationPageController)navigationPage;
                 controller.PushRequested += OnPushRequested;
                 controller.InsertPageBeforeRequested += OnInsertPageBeforeRequested;
-                controller.PopRequested += OnNavigated;
+                controller.PopRequested += OnPopRequested;
                 controller.PopToRootRequested += OnNavigated;
                 controller.RemovePageRequested += OnNavigated;
             }
@@ -193,7 +193,7 @@ namespace Xamarin.Forms.Platform.Android
                 var controller = (INavigationPageController)navigationPage;
                 controller.PushRequested -= OnPushRequested;
                 controller.InsertPageBeforeRequested -= OnInsertPageBeforeRequested;
-                controller.PopRequested -= OnNavigated;
+                controller.PopRequested -= OnPopRequested;
                 controller.PopToRootRequested -= OnNavigated;
                 controller.RemovePageRequested -= OnNavigated;
             }
@@ -208,6 +208,22 @@ namespace Xamarin.Forms.Platform.Android
         void OnInsertPageBeforeRequested(object sender, NavigationRequestedEventArgs e)
         {
             e.Page.IsPlatformEnabled = true;
+            OnNavigated(sender, e);
+        }
+
+        /// <summary>
+        /// As on Android, a pop of the page shown ends only after it has disappeared and the page beneath it has
+        /// appeared.
+        /// </summary>
+        void OnPopRequested(object sender, NavigationRequestedEventArgs e)
+        {
+            var stack = ((NavigationPage)sender).Navigation.NavigationStack;
+            if (sender == CurrentPage && e.Page == shownPage && stack.Count > 1)
+            {
+                ((IPageController)shownPage).SendDisappearing();
+                shownPage = stack[stack.Count - 2];
+                ((IPageController)shownPage).SendAppearing();
+            }
             OnNavigated(sender, e);
         }
 

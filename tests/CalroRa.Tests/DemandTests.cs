@@ -56,7 +56,8 @@ namespace CalroRa.Tests
         [Fact]
         public void DemandOpensAPlatesUnitOrAnOrder()
         {
-            var output = RunOnDemand("tap Next", "type DemandEntry NOPE-99", "type DemandEntry LP-1002", "back", "type DemandEntry LO-0001");
+            var output = RunOnDemand("tap Next", "type DemandEntry NOPE-99", "type DemandEntry LP-1002", "back", "type DemandEntry LO-0001", "back",
+                "tap DemandEntryTapped", "scan LP-2006");
             Assert.Contains("toast: Info: Demand entry", After(output, "tap Next"));
             var unknown = After(output, "type DemandEntry NOPE-99");
             Assert.Contains("(DemandEntryPage)", unknown);
@@ -67,7 +68,8 @@ namespace CalroRa.Tests
             Assert.Contains("label: LO-0001\n", unit);
             Assert.Contains("entry LicensePlateEntry (Enter licence plate:): LP-1002 (disabled)", unit);
             Assert.Contains("entry NameEntry (Enter name:): Carton 1 (disabled)", unit);
-            Assert.Contains("== Order details (OrderDetailsPage) ==", DeviceRun.Last(output));
+            Assert.Contains("== Order details (OrderDetailsPage) ==", After(output, "type DemandEntry LO-0001"));
+            Assert.Contains("entry LicensePlateEntry (Enter licence plate:): LP-2006 (disabled)", DeviceRun.Last(output));
         }
 
         [Fact]
