@@ -128,16 +128,16 @@ namespace D365
         }
 
         /// <summary>
-        /// The Azure AD sign-in: authorization codes, access and refresh tokens it issued. Any tenant path is served,
-        /// but ADAL asks login.microsoftonline.com about every authority except https://host/adfs, so the app's
-        /// authority is https://localhost:&lt;port&gt;/adfs.
+        /// The Azure AD sign-in: authorization codes, and access and refresh tokens signed with a key kept beside the
+        /// certificates, so that, as the sign-in service's tokens do, they outlive a restart of the server until they
+        /// expire. Any tenant path is served, but ADAL asks login.microsoftonline.com about every authority except
+        /// https://host/adfs, so the app's authority is https://localhost:&lt;port&gt;/adfs.
         /// </summary>
         sealed class SignIn
         {
             readonly Store store;
             readonly ConcurrentDictionary<string, string> codes = new();
-            readonly ConcurrentDictionary<string, string> accessTokens = new();
-            readonly ConcurrentDictionary<string, string> refreshTokens = new();
+            readonly byte[] key = TokenKey();
 
             public SignIn(Store store)
             {
@@ -149,7 +149,7 @@ namespace D365
             /// </summary>
             public bool IsValid(string authorization)
             {
-                return authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) && accessTokens.ContainsKey(authorization.Substring(7).Trim());
+                return authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) && UserOf(authorization.Substring(7).Trim(), "access") != null;
             }
 
             /// <summary>
@@ -185,9 +185,9 @@ namespace D365
                 {
                     user = codeUser;
                 }
-                else if (grant == "refresh_token" && refreshTokens.TryRemove(form["refresh_token"].ToString(), out var refreshUser))
+                else if (grant == "refresh_token")
                 {
-                    user = refreshUser;
+                    user = UserOf(form["refresh_token"].ToString(), "refresh");
                 }
                 if (user == null)
                 {
@@ -199,11 +199,9 @@ namespace D365
                 {
                     person = store.Users().FirstOrDefault(u => string.Equals(Store.Str(u, "Upn"), user, StringComparison.OrdinalIgnoreCase))?.DeepClone().AsObject() ?? new JsonObject();
                 }
-                var access = NewSecret();
-                var refresh = NewSecret();
-                accessTokens[access] = user;
-                refreshTokens[refresh] = user;
                 var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                var access = Issue("access", user, now + 3600);
+                var refresh = Issue("refresh", user, now + 90 * 24 * 3600);
                 var claims = new JsonObject
                 {
                     ["aud"] = form["client_id"].ToString(),
@@ -233,6 +231,43 @@ namespace D365
                     ["scope"] = "user_impersonation",
                     ["id_token"] = idToken,
                 });
+            }
+
+            /// <summary>
+            /// The signing key in the certificate folder, made by the first start.
+            /// </summary>
+            static byte[] TokenKey()
+            {
+                var path = Path.Combine(CertificateFolder, "d365-token.key");
+                if (!File.Exists(path))
+                {
+                    Directory.CreateDirectory(CertificateFolder);
+                    File.WriteAllBytes(path, RandomNumberGenerator.GetBytes(32));
+                }
+                return File.ReadAllBytes(path);
+            }
+
+            /// <summary>
+            /// A token of the kind for user, valid until expires (Unix seconds): its claims and their signature.
+            /// </summary>
+            string Issue(string kind, string user, long expires)
+            {
+                var claims = Base64Url(new JsonObject { ["kind"] = kind, ["user"] = user, ["exp"] = expires, ["jti"] = NewSecret() }.ToJsonString());
+                return claims + "." + Base64Url(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(claims)));
+            }
+
+            /// <summary>
+            /// The user of a token of the kind signed here and not expired, else null.
+            /// </summary>
+            string UserOf(string token, string kind)
+            {
+                var parts = token.Split('.');
+                if (parts.Length != 2 || parts[1] != Base64Url(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(parts[0]))))
+                {
+                    return null;
+                }
+                var claims = JsonNode.Parse(System.Buffers.Text.Base64Url.DecodeFromChars(parts[0])).AsObject();
+                return Store.Str(claims, "kind") == kind && Store.Long(claims, "exp") > DateTimeOffset.UtcNow.ToUnixTimeSeconds() ? Store.Str(claims, "user") : null;
             }
 
             static string NewSecret()

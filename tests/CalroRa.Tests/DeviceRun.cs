@@ -44,6 +44,19 @@ namespace CalroRa.Tests
         }
 
         /// <summary>
+        /// Stops the server and starts it again on its port, its data fresh from data.json.
+        /// </summary>
+        public static void RestartServer()
+        {
+            lock (serverLock)
+            {
+                var port = new Uri(ServerUrl).Port;
+                server.StopAsync().Wait();
+                server = D365.Server.Start("https://127.0.0.1:" + port);
+            }
+        }
+
+        /// <summary>
         /// The server's data, locked while a test reads or changes it.
         /// </summary>
         public static D365.Store Store

@@ -82,8 +82,11 @@ namespace CalroRa.Tests
                 Assert.Contains("(app closed)", DeviceRun.Last(output));
                 Assert.DoesNotContain("AuthenticationPage", output.Substring(output.IndexOf("\n> tap AuthADUsr")));
 
+                DeviceRun.RestartServer();
                 var restart = device.Run();
                 Assert.Contains("== Driver (ActivityDriverModePage) ==", restart);
+                Assert.Contains("row: ACT-1001", restart);
+                Assert.DoesNotContain("toast:", restart);
                 Assert.DoesNotContain("AuthenticationPage", restart);
                 NoFault(output + restart);
             }
