@@ -1,4 +1,6 @@
-using System;
+using Android.Content;
+using Android.OS;
+using Android.Telephony;
 
 using CalroRa.Droid;
 using CalroRa.Interfaces;
@@ -10,7 +12,7 @@ namespace CalroRa.Droid
     {
         public string GetDeviceName()
         {
-            return Environment.MachineName;
+            return Build.Model;
         }
 
         /// <summary>
@@ -18,7 +20,7 @@ namespace CalroRa.Droid
         /// </summary>
         public string GetCarrierName()
         {
-            return string.Empty;
+            return ((TelephonyManager)Android.App.Application.Context.GetSystemService(Context.TelephonyService)).NetworkOperatorName;
         }
     }
 }

@@ -1,7 +1,8 @@
 using System;
 using System.Threading.Tasks;
 
-using Android;
+using Android.Content;
+using Android.Locations;
 using Xamarin.Forms;
 
 using CalroRa.Droid;
@@ -14,21 +15,21 @@ using static CalroRa.Enums.Enum;
 namespace CalroRa.Droid
 {
     /// <summary>
-    /// Tracks the device's position while started and queues each fix under the current activity, so
-    /// the cache sync uploads them.
+    /// Tracks the device's position while started, through the location service's GPS provider, and
+    /// queues each fix under the current activity, so the cache sync uploads them.
     /// </summary>
-    public class GPS : IGPS
+    public class GPS : Java.Lang.Object, IGPS, ILocationListener
     {
-        private bool started;
+        private LocationManager locationManager;
 
         public event EventHandler GPSStarted;
 
         public Task StartGPS()
         {
-            if (!started)
+            if (locationManager == null)
             {
-                started = true;
-                DeviceHost.LocationChanged += OnLocationChanged;
+                locationManager = (LocationManager)Android.App.Application.Context.GetSystemService(Context.LocationService);
+                locationManager.RequestLocationUpdates(LocationManager.GpsProvider, 0, 0, this);
             }
 
             // Raised from the UI loop, after StartGPS has returned to its caller.
@@ -39,10 +40,10 @@ namespace CalroRa.Droid
 
         public void StopGPS()
         {
-            if (started)
+            if (locationManager != null)
             {
-                started = false;
-                DeviceHost.LocationChanged -= OnLocationChanged;
+                locationManager.RemoveUpdates(this);
+                locationManager = null;
             }
         }
 
@@ -50,15 +51,15 @@ namespace CalroRa.Droid
         /// A fix outside an activity has nothing to belong to and is dropped; a queued one is sent with the
         /// activity's other queued fixes.
         /// </summary>
-        private async void OnLocationChanged(double latitude, double longitude)
+        public async void OnLocationChanged(Location location)
         {
             if (App.CurrentActivity == null)
                 return;
 
             new InboundGPSDTO
             {
-                Latitude = latitude,
-                Longitude = longitude,
+                Latitude = location.Latitude,
+                Longitude = location.Longitude,
                 CreatedOn = DateTime.Now,
                 ActivityRecId = App.CurrentActivity.ActivityRecId
             }.SaveInboundGPS();

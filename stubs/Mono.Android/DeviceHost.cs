@@ -33,12 +33,6 @@ namespace Android
         public static event Action<Exception> Crashed;
 
         /// <summary>
-        /// Raised on the main thread with latitude and longitude when the device reports a position (the device's
-        /// <c>gps</c> command); the head's location code listens to it.
-        /// </summary>
-        public static event Action<double, double> LocationChanged;
-
-        /// <summary>
         /// The main thread of the running app, or null before Launch.
         /// </summary>
         public static Thread MainThread => looper?.Thread;
@@ -72,10 +66,10 @@ namespace Android
         public static TimeSpan IdleTime => looper?.IdleTime ?? TimeSpan.Zero;
 
         /// <summary>
-        /// The device's screen as text (the head's screenshot service draws it); empty until the device gives it with
+        /// The device's screen as text (an activity's window shows it); empty until the device gives it with
         /// SetScreen.
         /// </summary>
-        public static string ScreenText() => screen?.Invoke() ?? string.Empty;
+        internal static string ScreenText() => screen?.Invoke() ?? string.Empty;
 
         /// <summary>
         /// Gives where ScreenText comes from: the device's screen, or null when no device shows one.
@@ -154,10 +148,11 @@ namespace Android
         public static void PressBack() => Invoke(() => CurrentActivity?.OnBackPressed());
 
         /// <summary>
-        /// Reports a position, as the location provider does; LocationChanged is raised on the main thread.
+        /// Reports a position, as the GPS provider does: the location service hands it to its listeners on the main
+        /// thread.
         /// </summary>
         public static void SetLocation(double latitude, double longitude) =>
-            Invoke(() => LocationChanged?.Invoke(latitude, longitude));
+            Invoke(() => Locations.LocationManager.Instance.Report(new Locations.Location { Latitude = latitude, Longitude = longitude }));
 
         /// <summary>
         /// Creates an activity, puts it in front and calls OnCreate and OnStart; a NoHistory caller is finished, as it leaves

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -168,7 +167,7 @@ namespace CalroRa.Tests
             {
                 var about = DeviceRun.Last(device.Run("tap Options", "tap About"));
                 Assert.Contains("== About (AttributionPage, modal) ==", about);
-                Assert.Matches(@"\nlabel: " + Regex.Escape(Environment.MachineName) + @" \(\) \d+\.\d+\.\d+\n", about);
+                Assert.Matches(@"\nlabel: Stand-in phone \(Stand-in network\) \d+\.\d+\.\d+\n", about);
                 using (var stream = typeof(App).Assembly.GetManifestResourceStream("CalroRa.Attributions.xml"))
                 {
                     var names = XDocument.Load(stream).Root.Elements().Select(e => (string)e.Element("Name") + " | " + (string)e.Element("License")).ToList();

@@ -18,6 +18,11 @@ namespace Android.App
         public virtual ScreenOrientation RequestedOrientation { get; set; }
 
         /// <summary>
+        /// The window the activity shows: the device's screen.
+        /// </summary>
+        public Window Window { get; } = new Window();
+
+        /// <summary>
         /// Called when the activity is started, with the state it saved before (null here: nothing is saved).
         /// </summary>
         protected internal virtual void OnCreate(Bundle savedInstanceState)

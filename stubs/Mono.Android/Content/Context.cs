@@ -1,4 +1,4 @@
-// Part of the stand-in for Mono.Android: Android.Content.Context and Intent.
+// Part of the stand-in for Mono.Android: Android.Content.Context, with the system services, and Intent.
 using System;
 
 namespace Android.Content
@@ -8,6 +8,19 @@ namespace Android.Content
     /// </summary>
     public abstract class Context
     {
+        public const string LocationService = "location";
+
+        public const string TelephonyService = "phone";
+
+        /// <summary>
+        /// The system service of the name, or null for one the stand-in does not have.
+        /// </summary>
+        public virtual Java.Lang.Object GetSystemService(string name) => name switch
+        {
+            LocationService => Locations.LocationManager.Instance,
+            TelephonyService => Telephony.TelephonyManager.Instance,
+            _ => null,
+        };
     }
 
     /// <summary>
