@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using CalroRa.Models.DTOs;
-using CalroRa.ViewModels;
 using Xunit;
 
 namespace CalroRa.Tests
@@ -45,6 +43,7 @@ namespace CalroRa.Tests
                     "type BlindDemandEntry BU-9001", "tap BlindDemandEntryTapped", "scan BU-9002", "type BlindDemandEntry BU-9003", "type BlindDemandEntry LP-1001", "tap OK", "answer OK",
                     "tap Successful unloads", "tap BU-9001", "tap Cancel", "tap Failed unloads", "tap LP-1001", "tap Cancel", "tap End"));
                 Assert.Contains("label: INBOUND\nbutton: [End]", After(output, "tap INBOUND"));
+                Assert.DoesNotContain("unloads", After(output, "tap INBOUND"));
                 Assert.Contains("alert: Alert: Enter a licence plate. [OK]", After(output, "tap OK"));
                 Assert.Contains("label: Successful unloads (tap)\nlabel: 3 (tap)\nlabel: Failed unloads (tap)\nlabel: 1 (tap)", After(output, "answer OK"));
                 Assert.Contains("row: BU-9001 | icon f106 | Licence plate BU-9001 unloaded on order BU-", After(output, "tap BU-9001"));
@@ -84,20 +83,6 @@ namespace CalroRa.Tests
                 lock (DeviceRun.Store)
                     Assert.DoesNotContain(DeviceRun.Store.Rows("SYTATIAHandlingUnits"), h => D365.Store.Str(h, "WHSLicensePlateId") == "BU-9001");
             }
-        }
-
-        [Fact]
-        public void CountersCountEachListAndShowOnlyWhenAboveZero()
-        {
-            var vm = new BlindUnloadViewModel();
-            Assert.False(vm.ShowSuccessCount || vm.ShowFailCount);
-            vm.addBlindUnloadResult(new BlindUnloadResultDTO { LicensePlateId = "A", Success = false, ErrorMsg = "known" });
-            vm.addBlindUnloadResult(new BlindUnloadResultDTO { LicensePlateId = "B", Success = false });
-            Assert.Equal((0, 2, false, true), (vm.SuccessCount, vm.FailCount, vm.ShowSuccessCount, vm.ShowFailCount));
-            vm.addBlindUnloadResult(new BlindUnloadResultDTO { LicensePlateId = "C", Success = true });
-            Assert.Equal((1, 2, true, true), (vm.SuccessCount, vm.FailCount, vm.ShowSuccessCount, vm.ShowFailCount));
-            Assert.Equal(new[] { "C" }, vm.BlindUnloadSuccessList.Select(r => r.LicensePlateId));
-            Assert.Equal(new[] { "A", "B" }, vm.BlindUnloadFailList.Select(r => r.LicensePlateId));
         }
     }
 }

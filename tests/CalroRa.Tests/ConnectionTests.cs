@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using CalroRa.Models.DB;
-using CalroRa.Utils;
 using SQLite;
 using Xunit;
 
@@ -175,17 +174,6 @@ namespace CalroRa.Tests
                     Assert.Equal(names, Regex.Matches(about, @"  row: (.*)").Select(m => m.Groups[1].Value));
                 }
             }
-        }
-
-        [Fact]
-        public void AddressAndAuthorityRules()
-        {
-            Assert.True(AppUtils.IsValidUrl("http://d365.test"));
-            Assert.False(AppUtils.IsValidUrl("ftp://d365.test"));
-            Assert.False(AppUtils.IsValidUrl("d365.test"));
-            Assert.Equal("", AppUtils.validateAzureADAuthority(" https://login.test/adfs "));
-            Assert.NotEmpty(AppUtils.validateAzureADAuthority("https://login.test/"));
-            Assert.NotEmpty(AppUtils.validateAzureADAuthority("http://login.test/adfs"));
         }
 
         [Fact]

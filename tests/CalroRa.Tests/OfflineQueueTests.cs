@@ -79,23 +79,28 @@ namespace CalroRa.Tests
             }
         }
 
+        /// <summary>
+        /// The mock service is installed before the sign-in, whose profile then replaces the Loon one; its switch
+        /// holds an action back while off, and the next sync sends it once it is on.
+        /// </summary>
         [Fact]
-        public void TestHooksSeedReadAndSwitchTheConnection()
+        public void TestHooksSwitchTheConnectionAndReadTheQueueAndLines()
         {
             DeviceRun.ResetServer();
             using (var device = new DeviceRun())
             {
-                var output = device.Run(DeviceRun.SignIn().Concat(new[]
+                var output = device.Run(new[] { "invoke SetupMockData" }.Concat(DeviceRun.SignIn()).Concat(new[]
                 {
-                    "tap ACT-1001", "invoke SetupMockData", "invoke SetupMockCacheData 3", "invoke GetCacheData",
-                    "invoke ChangeConnectionState false", "invoke ChangeConnectionState true", "invoke GetActivityLines " + Activity
+                    "tap ACT-1001", "invoke ChangeConnectionState false", "tap Start", "invoke GetCacheData",
+                    "invoke ChangeConnectionState true", "network off", "network on", "invoke GetCacheData", "invoke GetActivityLines " + Activity
                 }).ToArray());
                 Assert.DoesNotContain("error:", output);
-                var rows = Printed(output.Substring(0, output.IndexOf("> invoke ChangeConnectionState false")));
-                Assert.Equal(3, rows.Count);
-                // Queued for the open activity under the Loon profile, which is not stored (no connection id).
-                Assert.All(rows, r => Assert.Equal(Activity, r["ActivityRecId"].ToString()));
-                Assert.All(rows, r => Assert.Null(r["ConnectionId"]));
+                var off = output.Substring(0, output.IndexOf("> invoke ChangeConnectionState true"));
+                Assert.Contains("toast: Info: Action queued.", off.Substring(off.IndexOf("> tap Start")));
+                Assert.Equal(new[] { "1" }, Printed(off).Select(r => r["DBType"].ToString()));
+                var on = output.Substring(off.Length);
+                Assert.Empty(Printed(on.Substring(0, on.IndexOf("> invoke GetActivityLines"))));
+                Assert.Equal(1, ActionsLogged("Start"));
                 var lines = Printed(output);
                 Assert.Equal(new[] { "LO-0001", "LO-0002", "LO-0001", "LO-0002" }, lines.Select(l => (string)l["LogisticsOrderID"]));
                 Assert.All(lines, l => Assert.Equal(Activity, l["Activity"].ToString()));

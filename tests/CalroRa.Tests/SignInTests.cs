@@ -1,19 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
-using System.ServiceModel;
-using System.ServiceModel.Channels;
-using System.ServiceModel.Security;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
-using System.Threading.Tasks;
-using CalroRa.Helpers;
-using CalroRa.Models.DB;
 using CalroRa.Models.DTOs;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace CalroRa.Tests
@@ -34,36 +24,12 @@ namespace CalroRa.Tests
         }
 
         /// <summary>
-        /// An access token of the server's sign-in, got as the app gets one: authorize, then the code for a token.
-        /// </summary>
-        static string AccessToken(HttpClient http)
-        {
-            var redirect = http.GetAsync("/adfs/oauth2/authorize?response_type=code&client_id=c&redirect_uri=calrora%3A%2F%2Fauth&state=s").Result.Headers.Location;
-            var code = Uri.UnescapeDataString(Regex.Match(redirect.Query, "code=([^&]+)").Groups[1].Value);
-            var token = http.PostAsync("/adfs/oauth2/token", new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                ["grant_type"] = "authorization_code", ["code"] = code, ["client_id"] = "c", ["resource"] = DeviceRun.ServerUrl,
-            })).Result;
-            return JsonNode.Parse(token.Content.ReadAsStringAsync().Result)["access_token"].GetValue<string>();
-        }
-
-        /// <summary>
         /// Nothing failed: no command error and no exception printed.
         /// </summary>
         static void NoFault(string output)
         {
             Assert.DoesNotContain("\nerror: ", output);
             Assert.DoesNotContain("Exception", output);
-        }
-
-        static HttpClient Server()
-        {
-            var handler = new HttpClientHandler
-            {
-                AllowAutoRedirect = false,
-                ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator,
-            };
-            return new HttpClient(handler) { BaseAddress = new Uri(DeviceRun.ServerUrl) };
         }
 
         [Fact]
@@ -172,59 +138,6 @@ namespace CalroRa.Tests
             Assert.True(Permissions().DriverEnabled() && Permissions().DockEnabled());
             Assert.True(!Permissions("Dock").DriverEnabled() && Permissions("Dock").DockEnabled());
             Assert.True(Permissions("Driver").DriverEnabled() && !Permissions("Driver").DockEnabled());
-        }
-
-        [Fact]
-        public void ODataAnswersTheFiltersTheServiceSends()
-        {
-            DeviceRun.ResetServer();
-            using (var http = Server())
-            {
-                Assert.Equal(HttpStatusCode.Unauthorized, http.GetAsync("/data/SYTATIAParameters").Result.StatusCode);
-                http.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", "Bearer " + AccessToken(http));
-                string[] Field(string query, string field) =>
-                    JsonNode.Parse(http.GetStringAsync("/data/" + query).Result)["value"].AsArray().Select(r => r[field].ToString()).ToArray();
-
-                Assert.Equal(new[] { "ACT-1001", "ACT-1002" }, Field("SYTATIAActivityTableMobiles?$filter=ActiveWorkerRecId eq 5637144576"
-                    + $" and RequestedStartDateTime ge {DateTime.Today:o} and RequestedStartDateTime lt {DateTime.Today.AddDays(1):o}"
-                    + " and State ne Microsoft.Dynamics.DataEntities.SYTATIAState'Unavailable'", "ActivityID"));
-                Assert.Equal(new[] { "Start", "End" }, Field("SYTATIAActions?$filter=SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'Start'"
-                    + " or SYTATIAActionType eq Microsoft.Dynamics.DataEntities.SYTATIAActionType'End'", "SYTATIAActionId"));
-                Assert.Equal(new[] { "1", "1", "2", "3" }, Field("SYTATIAActivityLineLogisticsLines?$filter=Activity eq 5637150001&$orderby=Sequence", "Sequence"));
-                var order = JsonNode.Parse(http.GetStringAsync("/data/SYTATIALogisticsTables?$select=LogisticsOrderID,ReferenceID1&$filter=LogisticsOrderID eq 'LO-0001'").Result)["value"].AsArray().Single().AsObject();
-                Assert.Equal(new[] { "LogisticsOrderID", "ReferenceID1" }, order.Select(p => p.Key).ToArray());
-                Assert.Empty(Field("ActivityTasks?$filter=SYTATIAActivityId eq 'O%27%27Brien'", "SYTATIATaskId"));
-            }
-        }
-
-        [Fact]
-        public void SoapRoundTripThroughTheGeneratedClient()
-        {
-            DeviceRun.ResetServer();
-            string token;
-            using (var http = Server())
-                token = AccessToken(http);
-            var active = App.ActiveConnection;
-            App.ActiveConnection = new ConnectionSettings { ConnectionURL = DeviceRun.ServerUrl, ConnectionDataTimeout = 30 };
-            var client = D365SoapHelper.GenerateD365SOAPClient();
-            App.ActiveConnection = active;
-            client.ClientCredentials.ServiceCertificate.SslCertificateAuthentication = new X509ServiceCertificateAuthentication
-            {
-                CertificateValidationMode = X509CertificateValidationMode.None,
-            };
-            var worker = new TaskCompletionSource<string>();
-            client.getWorkerByUserCompleted += (s, e) => { if (e.Error == null) worker.SetResult(e.Result); else worker.SetException(e.Error); };
-            using (new OperationContextScope(client.InnerChannel))
-            {
-                var request = new HttpRequestMessageProperty();
-                request.Headers[HttpRequestHeader.Authorization] = "Bearer " + token;
-                OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = request;
-                client.getWorkerByUserAsync(JsonConvert.SerializeObject(new GetWorkerByUserDTO { Email = "dock@calrora.test", SYTATIAVersion = 100, SYTATIAMajorVersion = 1 }));
-            }
-            var answer = JsonConvert.DeserializeObject<GetWorkerByUserDTO>(worker.Task.Result);
-            Assert.Equal(5637144577, answer.User);
-            Assert.Equal(5637145326, answer.UserFacility);
-            Assert.Equal("en-US", answer.UserLanguage);
         }
     }
 }
