@@ -253,7 +253,12 @@ namespace D365
             string Issue(string kind, string user, long expires)
             {
                 var claims = Base64Url(new JsonObject { ["kind"] = kind, ["user"] = user, ["exp"] = expires, ["jti"] = NewSecret() }.ToJsonString());
-                return claims + "." + Base64Url(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(claims)));
+                return claims + "." + Signature(claims);
+            }
+
+            string Signature(string claims)
+            {
+                return Base64Url(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(claims)));
             }
 
             /// <summary>
@@ -262,7 +267,7 @@ namespace D365
             string UserOf(string token, string kind)
             {
                 var parts = token.Split('.');
-                if (parts.Length != 2 || parts[1] != Base64Url(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(parts[0]))))
+                if (parts.Length != 2 || parts[1] != Signature(parts[0]))
                 {
                     return null;
                 }
