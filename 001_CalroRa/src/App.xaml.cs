@@ -83,6 +83,7 @@ namespace CalroRa
         {
             // This handler is async void, so no caller can catch its exceptions; everything is
             // caught and logged here so a failed toast or upload does not escape the event.
+            bool startedSync = false;
             try
             {
                 if (e.IsConnected)
@@ -92,7 +93,7 @@ namespace CalroRa
                     // Skips starting another cache upload while this flag is set.
                     if (!ProcessingCacheData)
                     {
-                        ProcessingCacheData = true;
+                        ProcessingCacheData = startedSync = true;
                         List<GenericObjectCacheDB> lstResults = await AXLEService.SyncCache(DBType.All);
                         // An empty result means nothing was processed, so a reconnect with nothing
                         // stored offline shows only the "Connected" notice.
@@ -116,7 +117,12 @@ namespace CalroRa
             }
             finally
             {
-                ProcessingCacheData = false;
+                // Only the call that started the upload clears the flag, so a connectivity change
+                // while it runs does not let a second upload start.
+                if (startedSync)
+                {
+                    ProcessingCacheData = false;
+                }
             }
         }
 

@@ -78,7 +78,7 @@ namespace CalroRa.Droid
                 CachedImageRenderer.Init(true);
                 Xamarin.FormsGoogleMaps.Init(this, bundle);
                 DependencyService.Register<ToastNotificatorImplementation>();
-                DependencyService.Register<IScreenshotService>();
+                DependencyService.Register<IScreenshotService, ScreenshotService>();
 
                 ZXing.Net.Mobile.Forms.Android.Platform.Init();
                 CachedImageRenderer.Init(true);

@@ -681,7 +681,7 @@ namespace D365
         }
 
         /// <summary>
-        /// A "/Date(ms)" time sent by the app, else now.
+        /// A "/Date(ms)/" time sent by the app, else now.
         /// </summary>
         static DateTimeOffset Submitted(JsonObject input, string field)
         {

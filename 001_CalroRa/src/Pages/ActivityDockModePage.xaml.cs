@@ -97,9 +97,9 @@ namespace CalroRa.Pages
 
         public async void OnItemSelected(object sender, SelectedItemChangedEventArgs arg)
         {
-            // SelectedItem can be null or not an SYTATIAActivity, in which case a null activity is
-            // pushed.
+            // SelectedItem can be null or not an SYTATIAActivity, in which case nothing is pushed.
             var dockMode = arg.SelectedItem as SYTATIAActivity;
+            if (dockMode == null) { return; }
             await Navigation.PushAsync(new ActivityDetailsPage(dockMode));
         }
 

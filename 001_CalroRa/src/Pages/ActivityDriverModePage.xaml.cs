@@ -132,6 +132,7 @@ namespace CalroRa.Pages
         public async void OnItemSelected(object sender, SelectedItemChangedEventArgs arg)
         {
             var activity = arg.SelectedItem as SYTATIAActivity;
+            if (activity == null) { return; }
 
             //Present Loading Dialog
             UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("LoadingMsg"));

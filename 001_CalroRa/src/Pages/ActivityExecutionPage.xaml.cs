@@ -70,9 +70,10 @@ namespace CalroRa.Pages
                 map.InitialCameraUpdate = CameraUpdateFactory.NewPositionZoom(new Position(39.50, -98.35), 9);
                 map.PinClicked += async (sender, e) =>
                 {
-                    await ToastHelper.Info(e.Pin.Label, 2);
-                    // Marks the tap as handled so the map's own pin handling does not also run.
+                    // Marks the tap as handled before the await, while the map still reads it, so
+                    // the map's own pin handling does not also run.
                     e.Handled = true;
+                    await ToastHelper.Info(e.Pin.Label, 2);
                 };
             }
             
@@ -444,6 +445,7 @@ namespace CalroRa.Pages
 
             if (map != null)
             {
+                map.Pins.Clear();
                 foreach (SYTATIAActivityLineLogisticsLine Line in VM.ActivityLineLogisticsLineList)
                 {
                     //Check if flagged as lat long errors
@@ -463,8 +465,8 @@ namespace CalroRa.Pages
                         Icon = BitmapDescriptorFactory.DefaultMarker(Line.Completed ? Color.Green : Color.Black)
                     };
 
-                    // Pins are added and never cleared, so each change to the collection adds the
-                    // same stops again.
+                    // The pins are cleared above, so each change to the collection draws the stops
+                    // once, in their current colours.
                     map.Pins.Add(pin);
                 }
 
@@ -678,9 +680,6 @@ namespace CalroRa.Pages
                         {
                             if (nextActivityLineLogisticsLine.DepartDateTime == Constants.MinDate)
                             {
-                                VM.DepartCompleteActivityLineCache(nextActivityLineLogisticsLine);
-
-
                                 //This is to disable the depart button when all lines have departed
                                 SYTATIAActivityLineLogisticsLine onLastLogistiscLine = VM.ActivityLineLogisticsLineList.ElementAtOrDefault(currentActivityLineLogisticsLineIndex + 1);
 
@@ -689,11 +688,12 @@ namespace CalroRa.Pages
                                     UserDialogs.Instance.HideLoading();
 
                                     await ToastHelper.Error(AppHelper.getCurLngLbl("DepartLastStopErrorMsg"));
-                                    // This return skips queuing, syncing and the reload, while
-                                    // finally still clears actionProcessing.
+                                    // This return skips the local depart, queuing, syncing and the
+                                    // reload, while finally still clears actionProcessing.
                                     return;
                                 }
 
+                                VM.DepartCompleteActivityLineCache(nextActivityLineLogisticsLine);
                             }
                             else
                             {
@@ -737,9 +737,9 @@ namespace CalroRa.Pages
                             UserDialogs.Instance.HideLoading();
                         }
 
-                        // This runs after the Start branch has set StartDateTime to UtcNow, so it
-                        // only holds when that branch did not run.
-                        if (action.SYTATIAActionType == "Start" && VM.Activity.StartDateTime == Constants.MinDate && VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped[0].SYTATIAAutoArriveOnStart == "Yes" && this.VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped[0].CollectionDataList.Count>0)
+                        // Auto-arrive follows a Start that was sent now, not one refused because the
+                        // activity had already started.
+                        if (action.SYTATIAActionType == "Start" && sendAction && VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped[0].SYTATIAAutoArriveOnStart == "Yes" && this.VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped[0].CollectionDataList.Count>0)
                             await this.Navigation.PushAsync((Page)new ActivityCollectionDataPage(this.VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped.ToList<SYTATIAActivityLineLogisticsLine>(), this.VM));
                         else
                             await this.VM.reloadActivityDataAfterAction();

@@ -207,36 +207,44 @@ namespace CalroRa.Pages
 				var handlingUnitDTO = this.VM.HandlingUnitList.First();
 				if (global::CalroRa.App.TransferOperation == "Load")
 				{
-					var workerAsset = await global::CalroRa.App.AXLEService.retrieveActiveAsset(handlingUnitDTO.ActivityId);
+					try
+					{
+						var workerAsset = await global::CalroRa.App.AXLEService.retrieveActiveAsset(handlingUnitDTO.ActivityId);
 					
-					// The loading dialog is hidden only on the success path; an exception thrown
-					// before HideLoading leaves it showing.
-					UserDialogs.Instance.ShowLoading(global::CalroRa.Helpers.AppHelper.getCurLngLbl("PutToPosMsg"));
-					var transferDTO = new global::CalroRa.Models.DTOs.TransferHandlingUnitToPositionDTO();
-					var version = Xamarin.Essentials.AppInfo.VersionString;
+						// The loading dialog is hidden on the success path, and by the catch when
+						// anything here throws.
+						UserDialogs.Instance.ShowLoading(global::CalroRa.Helpers.AppHelper.getCurLngLbl("PutToPosMsg"));
+						var transferDTO = new global::CalroRa.Models.DTOs.TransferHandlingUnitToPositionDTO();
+						var version = Xamarin.Essentials.AppInfo.VersionString;
 					
-					// The version string must have at least three numeric parts; "1.2.3" gives
-					// major 1, minor 2, build 3 and a combined value of 123, and fewer parts
-					// throw.
-					var versions = version.Split('.');
-					transferDTO.SYTATIAMajorVersion = Convert.ToInt32(versions[0]);
-					transferDTO.SYTATIAMinorVersion = Convert.ToInt32(versions[1]);
-					transferDTO.SYTATIABuildVersion = Convert.ToInt32(versions[2]);
-					// The combined value is the digits joined, so "1.12.3" and "11.2.3" both give
-					// 1123.
-					transferDTO.SYTATIAVersion = Convert.ToInt32(version.Replace(".", ""));
+						// The version string must have at least three numeric parts; "1.2.3" gives
+						// major 1, minor 2, build 3 and a combined value of 123, and fewer parts
+						// throw.
+						var versions = version.Split('.');
+						transferDTO.SYTATIAMajorVersion = Convert.ToInt32(versions[0]);
+						transferDTO.SYTATIAMinorVersion = Convert.ToInt32(versions[1]);
+						transferDTO.SYTATIABuildVersion = Convert.ToInt32(versions[2]);
+						// The combined value is the digits joined, so "1.12.3" and "11.2.3" both give
+						// 1123.
+						transferDTO.SYTATIAVersion = Convert.ToInt32(version.Replace(".", ""));
 					
-					transferDTO.WHSLicensePlateId = handlingUnitDTO.LicensePlateId;
-					transferDTO.SYTATIALogisticsTableRefRecId = handlingUnitDTO.LogisticsTableRecId;
-					transferDTO.SYTATIAAssetId = workerAsset.SYTATIAAssetId;
-					transferDTO.TransferOperation = global::CalroRa.App.TransferOperation;
-					transferDTO.SYTATIAFacilityRefRecId = global::CalroRa.Models.Settings.ActiveWorkerFacility;
-					transferDTO.HcmWorkerRecId = global::CalroRa.Models.Settings.ActiveWorkerId;
-					await global::CalroRa.App.AXLEService.transferHandlingUnitToPositionAsyncThread(Newtonsoft.Json.JsonConvert.SerializeObject(transferDTO), true);
+						transferDTO.WHSLicensePlateId = handlingUnitDTO.LicensePlateId;
+						transferDTO.SYTATIALogisticsTableRefRecId = handlingUnitDTO.LogisticsTableRecId;
+						transferDTO.SYTATIAAssetId = workerAsset.SYTATIAAssetId;
+						transferDTO.TransferOperation = global::CalroRa.App.TransferOperation;
+						transferDTO.SYTATIAFacilityRefRecId = global::CalroRa.Models.Settings.ActiveWorkerFacility;
+						transferDTO.HcmWorkerRecId = global::CalroRa.Models.Settings.ActiveWorkerId;
+						await global::CalroRa.App.AXLEService.transferHandlingUnitToPositionAsyncThread(Newtonsoft.Json.JsonConvert.SerializeObject(transferDTO), true);
 					
-					UserDialogs.Instance.HideLoading();
-					await VM.ExecuteLoadHandlingUnitsCommand();
-					this.Search.Text = "";
+						UserDialogs.Instance.HideLoading();
+						await VM.ExecuteLoadHandlingUnitsCommand();
+						this.Search.Text = "";
+					}
+					catch (Exception ex)
+					{
+						global::CalroRa.Helpers.LogHelper.Exception(ex);
+						UserDialogs.Instance.HideLoading();
+					}
 				}
 				else if (global::CalroRa.App.TransferOperation == "Unload")
 				{
@@ -271,46 +279,53 @@ namespace CalroRa.Pages
 			if (this.VM.HandlingUnitList.Count > 0)
 			{
 				UserDialogs.Instance.ShowLoading(global::CalroRa.Helpers.AppHelper.getCurLngLbl("ReqPosMsg"));
-				List<HandlingUnitDTO> selectedHandlingUnits = new List<HandlingUnitDTO>();
-				HandlingUnitDTO firstHandlingUnit = null;
-				foreach (var handlingUnit in this.VM.HandlingUnitList)
+				try
 				{
-					if (handlingUnit.Selected)
+					List<HandlingUnitDTO> selectedHandlingUnits = new List<HandlingUnitDTO>();
+					HandlingUnitDTO firstHandlingUnit = null;
+					foreach (var handlingUnit in this.VM.HandlingUnitList)
 					{
-						if (firstHandlingUnit == null)
-							firstHandlingUnit = handlingUnit;
-						selectedHandlingUnits.Add(handlingUnit);
+						if (handlingUnit.Selected)
+						{
+							if (firstHandlingUnit == null)
+								firstHandlingUnit = handlingUnit;
+							selectedHandlingUnits.Add(handlingUnit);
+						}
+					}
+				
+					if (selectedHandlingUnits.Count > 0)
+					{
+						// The suggested position is requested for the first selected unit only and
+						// applied to the whole selection.
+						var externalDeviceDTO = await global::CalroRa.App.AXLEService.requestSuggestedPosition(firstHandlingUnit.LicensePlateId);
+						string suggestedPosition;
+						// For a load, the target is the active asset of the activity, not a storage
+						// position.
+						if (CalroRa.App.TransferOperation == "Load")
+						{
+							var hcmWorker = await global::CalroRa.App.AXLEService.retrieveActiveAsset(externalDeviceDTO.HandlingUnitActivityId);
+							suggestedPosition = hcmWorker.SYTATIAAssetId;
+						} else
+						{
+							suggestedPosition = externalDeviceDTO.SuggestedPosition;
+						}
+
+						var viewModel = new CalroRa.ViewModels.PositionSelectionViewModel()
+						{
+							ExternalDeviceDTO = externalDeviceDTO,
+							EnteredDemand = firstHandlingUnit,
+							SelectedHandlingUnits = selectedHandlingUnits,
+							SuggestedPosition = suggestedPosition,
+						};
+						// Hidden before navigating so the dialog does not cover the next page; the
+						// second HideLoading covers nothing selected and a failed request.
+						UserDialogs.Instance.HideLoading();
+						await this.Navigation.PushAsync(new CalroRa.Pages.PositionSelectionPage(viewModel, this.VM));
 					}
 				}
-				
-				if (selectedHandlingUnits.Count > 0)
+				catch (Exception ex)
 				{
-					// The suggested position is requested for the first selected unit only and
-					// applied to the whole selection.
-					var externalDeviceDTO = await global::CalroRa.App.AXLEService.requestSuggestedPosition(firstHandlingUnit.LicensePlateId);
-					string suggestedPosition;
-					// For a load, the target is the active asset of the activity, not a storage
-					// position.
-					if (CalroRa.App.TransferOperation == "Load")
-					{
-						var hcmWorker = await global::CalroRa.App.AXLEService.retrieveActiveAsset(externalDeviceDTO.HandlingUnitActivityId);
-						suggestedPosition = hcmWorker.SYTATIAAssetId;
-					} else
-					{
-						suggestedPosition = externalDeviceDTO.SuggestedPosition;
-					}
-
-					var viewModel = new CalroRa.ViewModels.PositionSelectionViewModel()
-					{
-						ExternalDeviceDTO = externalDeviceDTO,
-						EnteredDemand = firstHandlingUnit,
-						SelectedHandlingUnits = selectedHandlingUnits,
-						SuggestedPosition = suggestedPosition,
-					};
-					// Hidden before navigating so the dialog does not cover the next page; the
-					// second HideLoading covers the case where nothing was selected.
-					UserDialogs.Instance.HideLoading();
-					await this.Navigation.PushAsync(new CalroRa.Pages.PositionSelectionPage(viewModel, this.VM));
+					global::CalroRa.Helpers.LogHelper.Exception(ex);
 				}
 				UserDialogs.Instance.HideLoading();
 			}

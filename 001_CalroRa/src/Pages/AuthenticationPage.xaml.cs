@@ -73,9 +73,8 @@ namespace CalroRa.Pages
                 // get Labels
                 // get user language
                 string userLanguage = "en-US";
-                // The default of en-US is kept when the user has no language set. A null
-                // UserLanguage is not equal to an empty string, so it would be passed on.
-                if (VM.MobileUserDTO != null && VM.MobileUserDTO.UserLanguage != "")
+                // The default of en-US is kept when the user has no language set, null or empty.
+                if (VM.MobileUserDTO != null && !string.IsNullOrEmpty(VM.MobileUserDTO.UserLanguage))
                 {
                     userLanguage = VM.MobileUserDTO.UserLanguage;
                 }

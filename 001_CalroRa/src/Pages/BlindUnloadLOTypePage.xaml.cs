@@ -31,8 +31,11 @@ namespace CalroRa.Pages
 
         public async void OnItemSelected(object sender, SelectedItemChangedEventArgs arg)
         {
-            // Each pick opens a fresh unloading screen for the current activity; ObjectType is
-            // null when the selected item is not a SYTATIAObjectTypeDTO.
+            // Each pick opens a fresh unloading screen for the current activity. The selection is
+            // cleared, so the same type can be picked again; that clearing raises this event with
+            // no item, which is ignored.
+            if (arg.SelectedItem == null) { return; }
+            ((ListView)sender).SelectedItem = null;
             await Navigation.PushAsync(new BlindUnloadPage(new BlindUnloadViewModel { Activity = VM.Activity, ObjectType = arg.SelectedItem as SYTATIAObjectTypeDTO }));
         }
     }

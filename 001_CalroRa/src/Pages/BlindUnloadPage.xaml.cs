@@ -56,13 +56,21 @@ namespace CalroRa.Pages
                 blindUnload.HandlingUnitObjectType = VM.HandlingUnitObjectType;
                 blindUnload.LicensePlateId = BlindDemandEntry.Text;
                 UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("LoadingMsg"));
-                await App.AXLEService.executeBlindUnloadAsyncThread(blindUnload);
-                // The result is recorded only after the service call completes, and the loading
-                // dialog is hidden afterwards.
-                VM.addBlindUnloadResult(blindUnload);
-                UserDialogs.Instance.HideLoading();
-                // The entry is cleared so the next scan or typed plate starts empty.
-                BlindDemandEntry.Text = "";
+                try
+                {
+                    await App.AXLEService.executeBlindUnloadAsyncThread(blindUnload);
+                    // The result is recorded only after the service call completes, and the loading
+                    // dialog is hidden afterwards.
+                    VM.addBlindUnloadResult(blindUnload);
+                    UserDialogs.Instance.HideLoading();
+                    // The entry is cleared so the next scan or typed plate starts empty.
+                    BlindDemandEntry.Text = "";
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.Exception(ex);
+                    UserDialogs.Instance.HideLoading();
+                }
             }
             else
             {
@@ -148,9 +156,6 @@ namespace CalroRa.Pages
 
                 if (activityAction.SYTATIAActionType == "End")
                 {
-                    // The cache table is cleared before the end action is saved, so the lookup
-                    // after the sync only sees this action's record.
-                    App.Database.ResetTable<GenericObjectCacheDB>();
                     var activityActionDB = new ActivityActionDTO { SYTATIAActionType = activityAction.SYTATIAActionType, ActivityActionRecId = activityAction.SYTATIAActionRecId, ActivityTableRecId = VM.Activity.ActivityRecId };
                     var genericObjectDB = activityActionDB.SaveActivityActionDB();
 

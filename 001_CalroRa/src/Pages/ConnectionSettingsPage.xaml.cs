@@ -192,8 +192,7 @@ namespace CalroRa.Pages
                     await Navigation.PushModalAsync(scanPage);
 
                     // The handler is attached after the push and the method returns straight away,
-                    // so anything this lambda throws is not caught by the try below and shows no
-                    // parse alert.
+                    // so the try below does not cover this lambda; it shows the parse alert itself.
                     scanPage.OnScanResult += (result) => {
                         // Scanning is stopped first so further frames do not fire this handler
                         // again and pop the modal more than once.
@@ -203,7 +202,16 @@ namespace CalroRa.Pages
                         {
                             await Navigation.PopModalAsync();
 
-                            SetConnectionSettings(result.Text);
+                            try
+                            {
+                                SetConnectionSettings(result.Text);
+                            }
+                            catch (Exception e)
+                            {
+                                LogHelper.Exception(e);
+
+                                await DisplayAlert(AppHelper.getCurLngLbl("Alert"), AppHelper.getCurLngLbl("ParseConnSettingsErrorMsg") + e.Message, AppHelper.getCurLngLbl("Ok"));
+                            }
                         });
                     };
                 }

@@ -55,8 +55,8 @@ namespace CalroRa.Pages
         {
             if (VM.HandlingUnit != null)
             {
-                // AddRange appends and never clears first, so each LoadingFinished raised on this
-                // page adds the same rows again after the ones already shown.
+                // ReplaceRange drops the rows of an earlier load, so each LoadingFinished raised on
+                // this page shows the rows once.
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     // Empty lists leave their section at the base height of 250 with nothing
@@ -65,17 +65,17 @@ namespace CalroRa.Pages
                     if (VM.HandlingUnit.PairedActivitiesList.Count > 0)
                     {
                         (PairedActivitiesACNode.BindingContext as AccordionNodeViewModel).expandedContentHeight = 250 + AppHelper.GetActivityListViewHeight(VM.HandlingUnit.PairedActivitiesList.Count);
-                        (PairedActivitiesView.BindingContext as HUInquiryPairedActivitiesDataCommonViewModel).PairedActivityList.AddRange(VM.HandlingUnit.PairedActivitiesList);
+                        (PairedActivitiesView.BindingContext as HUInquiryPairedActivitiesDataCommonViewModel).PairedActivityList.ReplaceRange(VM.HandlingUnit.PairedActivitiesList);
                     }
                     if (VM.HandlingUnit.ChildHandlingUnitList.Count > 0)
                     {
                         (ChildHUACNode.BindingContext as AccordionNodeViewModel).expandedContentHeight = 250 + AppHelper.GetHandlingUnitsListViewHeight(VM.HandlingUnit.ChildHandlingUnitList.Count);
-                        (ChildHUView.BindingContext as HUInquiryChildHandlingUnitDataCommonViewModel).ChildHandlingUnitList.AddRange(VM.HandlingUnit.ChildHandlingUnitList);
+                        (ChildHUView.BindingContext as HUInquiryChildHandlingUnitDataCommonViewModel).ChildHandlingUnitList.ReplaceRange(VM.HandlingUnit.ChildHandlingUnitList);
                     }
                     if (VM.HandlingUnit.SiblingHandlingUnitList.Count > 0)
                     {
                         (SiblingHUACNode.BindingContext as AccordionNodeViewModel).expandedContentHeight = 250 + AppHelper.GetHandlingUnitsListViewHeight(VM.HandlingUnit.SiblingHandlingUnitList.Count);
-                        (SiblingHUView.BindingContext as HUInquirySiblingHandlingUnitDataCommonViewModel).SiblingHandlingUnitList.AddRange(VM.HandlingUnit.SiblingHandlingUnitList);
+                        (SiblingHUView.BindingContext as HUInquirySiblingHandlingUnitDataCommonViewModel).SiblingHandlingUnitList.ReplaceRange(VM.HandlingUnit.SiblingHandlingUnitList);
                     }
                 });
             }

@@ -32,7 +32,7 @@ namespace CalroRa.Pages
             {
                 InspectionTypeId = VM.InspectionTypeId,
                 WorkerRefRecId = Settings.ActiveWorkerId,
-                SubmittedDateTime = $"/Date({DateTimeOffset.Now.ToUnixTimeMilliseconds()})",
+                SubmittedDateTime = $"/Date({DateTimeOffset.Now.ToUnixTimeMilliseconds()})/",
                 HandlingUnitRefRecId = VM.HandlingUnit.HandlingUnitRecId,
                 ActivityTableRefRecId = VM.Activity.ActivityRecId,
                 InspectionDetails = new List<SYTATIAInspectionDetailsDTO>()

@@ -28,8 +28,8 @@ namespace CalroRa.Pages
         }
 
         /// <summary>
-        /// OnAppearing runs again each time the page returns to view, and nothing clears
-        /// logisticsOrders, so every appearance appends another full set of order nodes.
+        /// OnAppearing runs again each time the page returns to view, so logisticsOrders is
+        /// cleared before each full set of order nodes is added.
         /// </summary>
         protected override async void OnAppearing()
         {
@@ -39,6 +39,7 @@ namespace CalroRa.Pages
             // The loading indicator stays up while the nodes are built; if this await throws,
             // HideLoading is never reached.
             var nodes = await UIHelper.GenerateLogisticOrderNodes(SYTATIAActivityLineLogisticsLine);
+            logisticsOrders.Children.Clear();
             // Each node is cast to StackLayout, so any other element type throws here.
             foreach (StackLayout n in nodes)
                 logisticsOrders.Children.Add(n);

@@ -137,7 +137,7 @@ namespace CalroRa.Pages
             }
             else
             {
-                HUListView.IsEnabled = false;
+                HUListView.IsEnabled = true;
                 await ToastHelper.Info(AppHelper.getCurLngLbl("HUNotSelectedErrorMsg"));
             }
         }

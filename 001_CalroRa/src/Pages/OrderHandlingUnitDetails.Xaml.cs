@@ -71,9 +71,16 @@ namespace CalroRa.Pages
             handlingUnitDTO.HandlingUnitLicensePlateId = LicensePlateEntry.Text;
             handlingUnitDTO.LogisticsTableRefRecId = VM.DemandEntryResults.LogisticsTableRefRecId;
             handlingUnitDTO.HandlingUnitName = NameEntry.Text;
-            // Convert.ToDecimal gives 0 for a null text and throws on text that is not a number
-            // under the current culture.
-            handlingUnitDTO.HandlingUnitQty = Convert.ToDecimal(QtyEntry.Text);
+            // A null text counts as 0; text that is not a number under the current culture is
+            // refused, and the form opens again.
+            if (!decimal.TryParse(QtyEntry.Text ?? "0", out decimal qty))
+            {
+                canEdit();
+                UserDialogs.Instance.HideLoading();
+                await ToastHelper.Info(AppHelper.getCurLngLbl("HUSaveErrorMsg"));
+                return;
+            }
+            handlingUnitDTO.HandlingUnitQty = qty;
             handlingUnitDTO.HandlingUnitUOM = UOMEntry.Text;
 
             // AppInfo.VersionString must have at least three dot-separated numeric parts. For

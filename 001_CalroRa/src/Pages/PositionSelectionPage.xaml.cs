@@ -211,61 +211,72 @@ namespace CalroRa.Pages
                 return;
             }
 
-            // The loading dialog is hidden only at the end of this method, so an exception thrown
-            // between here and there leaves it on screen.
+            // The loading dialog is hidden only at the end of this method; an exception thrown
+            // between here and there is caught so it is still hidden.
             UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("HUPutToPosMsg"));
 
 
-            TransferHandlingUnitToPositionDTO transferLPNToPosDTO = new TransferHandlingUnitToPositionDTO();
-
-            // AppInfo.VersionString must have at least three numeric dot-separated parts, or the
-            // indexing or Convert.ToInt32 throws before the transfer is sent; for example "2.4.17"
-            // gives major 2, minor 4, build 17.
-            transferLPNToPosDTO.SYTATIAMajorVersion = Convert.ToInt32(AppInfo.VersionString.Split('.')[0]);
-            transferLPNToPosDTO.SYTATIAMinorVersion = Convert.ToInt32(AppInfo.VersionString.Split('.')[1]);
-            transferLPNToPosDTO.SYTATIABuildVersion = Convert.ToInt32(AppInfo.VersionString.Split('.')[2]);
-            // SYTATIAVersion is the digits of the version joined, so "2.4.17" becomes 2417; different
-            // versions such as "2.41.7" and "24.1.7" produce the same number.
-            transferLPNToPosDTO.SYTATIAVersion = Convert.ToInt32(AppInfo.VersionString.Replace(".", ""));
-
-            transferLPNToPosDTO.WHSLicensePlateId = VM.EnteredDemand.LicensePlateId;
-            transferLPNToPosDTO.SYTATIALogisticsTableRefRecId = VM.EnteredDemand.LogisticsTableRecId;
-            transferLPNToPosDTO.SYTATIAAssetId = SuggestedPositionEntry.Text;
-            transferLPNToPosDTO.SYTATIAPositionId = SuggestedPositionEntry.Text;
-            transferLPNToPosDTO.TransferOperation = App.TransferOperation;
-            transferLPNToPosDTO.SYTATIAFacilityRefRecId = Settings.ActiveWorkerFacility;
-            transferLPNToPosDTO.HcmWorkerRecId = Settings.ActiveWorkerId;
-
-            TransferHandlingUnitToPositionDTO externalDeviceResponse = await App.AXLEService.transferHandlingUnitToPositionAsyncThread(JsonConvert.SerializeObject(transferLPNToPosDTO), true);
-
-            // When the response reports an error, the page stays on the current unit; the service
-            // toasts the error and only the loading dialog is closed.
-            if (!externalDeviceResponse.HasError)
+            try
             {
-                if(VM.SelectedHandlingUnits != null)
+                TransferHandlingUnitToPositionDTO transferLPNToPosDTO = new TransferHandlingUnitToPositionDTO();
+
+                // AppInfo.VersionString must have at least three numeric dot-separated parts, or the
+                // indexing or Convert.ToInt32 throws before the transfer is sent; for example "2.4.17"
+                // gives major 2, minor 4, build 17.
+                transferLPNToPosDTO.SYTATIAMajorVersion = Convert.ToInt32(AppInfo.VersionString.Split('.')[0]);
+                transferLPNToPosDTO.SYTATIAMinorVersion = Convert.ToInt32(AppInfo.VersionString.Split('.')[1]);
+                transferLPNToPosDTO.SYTATIABuildVersion = Convert.ToInt32(AppInfo.VersionString.Split('.')[2]);
+                // SYTATIAVersion is the digits of the version joined, so "2.4.17" becomes 2417; different
+                // versions such as "2.41.7" and "24.1.7" produce the same number.
+                transferLPNToPosDTO.SYTATIAVersion = Convert.ToInt32(AppInfo.VersionString.Replace(".", ""));
+
+                transferLPNToPosDTO.WHSLicensePlateId = VM.EnteredDemand.LicensePlateId;
+                transferLPNToPosDTO.SYTATIALogisticsTableRefRecId = VM.EnteredDemand.LogisticsTableRecId;
+                transferLPNToPosDTO.SYTATIAAssetId = SuggestedPositionEntry.Text;
+                transferLPNToPosDTO.SYTATIAPositionId = SuggestedPositionEntry.Text;
+                transferLPNToPosDTO.TransferOperation = App.TransferOperation;
+                transferLPNToPosDTO.SYTATIAFacilityRefRecId = Settings.ActiveWorkerFacility;
+                transferLPNToPosDTO.HcmWorkerRecId = Settings.ActiveWorkerId;
+
+                TransferHandlingUnitToPositionDTO externalDeviceResponse = await App.AXLEService.transferHandlingUnitToPositionAsyncThread(JsonConvert.SerializeObject(transferLPNToPosDTO), true);
+
+                // When the response reports an error, the page stays on the current unit; the service
+                // toasts the error and only the loading dialog is closed.
+                if (!externalDeviceResponse.HasError)
                 {
-                    // The current unit leaves the selection only after a successful transfer, so
-                    // the next pass takes the first of the units that remain.
-                    VM.SelectedHandlingUnits.Remove(VM.EnteredDemand);
-
-                    if (VM.SelectedHandlingUnits.Count > 0)
+                    if(VM.SelectedHandlingUnits != null)
                     {
+                        // The current unit leaves the selection only after a successful transfer, so
+                        // the next pass takes the first of the units that remain.
+                        VM.SelectedHandlingUnits.Remove(VM.EnteredDemand);
 
-                        //Get NExt LPN
-                        HandlingUnitDTO DemandToMove = VM.SelectedHandlingUnits.First();
-                        VM.EnteredDemand = DemandToMove;
-                        // The header details and title are reloaded for the new unit, and the unit
-                        // entry is cleared so the driver has to scan the next unit before
-                        // confirming.
-                        RequestSuggestedPositionDTO resultHU = await App.AXLEService.requestSuggestedPosition(VM.EnteredDemand.LicensePlateId);
-                        VM.ExternalDeviceDTO = resultHU;
-                        VM.Title = resultHU.LogisticsId;
-                        HandlingUnitEntry.Text = "";
+                        if (VM.SelectedHandlingUnits.Count > 0)
+                        {
+
+                            //Get NExt LPN
+                            HandlingUnitDTO DemandToMove = VM.SelectedHandlingUnits.First();
+                            VM.EnteredDemand = DemandToMove;
+                            // The header details and title are reloaded for the new unit, and the unit
+                            // entry is cleared so the driver has to scan the next unit before
+                            // confirming.
+                            RequestSuggestedPositionDTO resultHU = await App.AXLEService.requestSuggestedPosition(VM.EnteredDemand.LicensePlateId);
+                            VM.ExternalDeviceDTO = resultHU;
+                            VM.Title = resultHU.LogisticsId;
+                            HandlingUnitEntry.Text = "";
+                        }
+                        else
+                        {
+                            // When no units remain, or there is no selection list, the page closes and
+                            // the parent list reloads so it shows the new positions.
+                            await Navigation.PopAsync();
+                            if (ParentDetailsVM != null)
+                            {
+                                await ParentDetailsVM.ExecuteLoadHandlingUnitsCommand();
+                            }
+                        }
                     }
                     else
                     {
-                        // When no units remain, or there is no selection list, the page closes and
-                        // the parent list reloads so it shows the new positions.
                         await Navigation.PopAsync();
                         if (ParentDetailsVM != null)
                         {
@@ -273,14 +284,10 @@ namespace CalroRa.Pages
                         }
                     }
                 }
-                else
-                {
-                    await Navigation.PopAsync();
-                    if (ParentDetailsVM != null)
-                    {
-                        await ParentDetailsVM.ExecuteLoadHandlingUnitsCommand();
-                    }
-                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Exception(ex);
             }
 
             UserDialogs.Instance.HideLoading();

@@ -69,7 +69,15 @@ namespace CalroRa.Pages
 		
 		public void CancelSync(object sender, EventArgs e)
 		{
-			VM.TokenSource?.Cancel();
+			// A sync that has just finished may dispose the source between the read and the
+			// cancel; there is nothing left to cancel then.
+			try
+			{
+				VM.TokenSource?.Cancel();
+			}
+			catch (ObjectDisposedException)
+			{
+			}
 		}
 		
 		public async void OnUpdateProgress(int numberProcessing)

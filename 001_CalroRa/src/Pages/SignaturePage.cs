@@ -32,8 +32,8 @@ namespace CalroRa.Pages
             VM.SaveCommand = new Command(async () =>
             {
                 // Disabling the toolbar makes both commands' CanExecute false, so Save and Cancel
-                // cannot run again while this save is in progress. Nothing sets it back to true on
-                // this page.
+                // cannot run again while this save is in progress. Only a failed save sets it back
+                // to true.
                 VM.EnableToolbarItems = false;
 
                 // The signature image is a capture of the screen taken before the loading dialog
@@ -44,39 +44,48 @@ namespace CalroRa.Pages
                 UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("LoadingMsg"));
 
                 // 获取LEXParameter数据
-                var param = await App.AXLEService.GetSYTATIAParameter();
-
-                var returnDbs = new List<GenericObjectCacheDB>();
-                // One action record is queued for each grouped line, all using the same image,
-                // note and document type.
-                foreach (var item in line.SYTATIAActivityLineLogisticsLineGrouped)
+                try
                 {
-                    var actionDto = new ActivityDocumentRefActionDTO
+                    var param = await App.AXLEService.GetSYTATIAParameter();
+
+                    var returnDbs = new List<GenericObjectCacheDB>();
+                    // One action record is queued for each grouped line, all using the same image,
+                    // note and document type.
+                    foreach (var item in line.SYTATIAActivityLineLogisticsLineGrouped)
                     {
-                        ActivityTableRecId = activity.ActivityRecId,
-                        RefTableId = item.ActivityLineTableId,
-                        RefRecId = item.ActivityLineRecId,
-                        Image = screenShotImage,
-                        DocumentType = param.SYTATIADocuTypeSignature,
-                        Note = SignatureNoteEntry.Text
-                    };
+                        var actionDto = new ActivityDocumentRefActionDTO
+                        {
+                            ActivityTableRecId = activity.ActivityRecId,
+                            RefTableId = item.ActivityLineTableId,
+                            RefRecId = item.ActivityLineRecId,
+                            Image = screenShotImage,
+                            DocumentType = param.SYTATIADocuTypeSignature,
+                            Note = SignatureNoteEntry.Text
+                        };
 
-                    returnDbs.Add(actionDto.SaveActivityDocumentRefActionDB());
+                        returnDbs.Add(actionDto.SaveActivityDocumentRefActionDB());
+                    }
+
+                    UserDialogs.Instance.HideLoading();
+
+                    await ToastHelper.Info(AppHelper.getCurLngLbl("ActionQueuedMsg"), 2);
+
+                    // 插入后立即上传缓存
+                    var genericObjectDBs = await App.AXLEService.SyncCache(Enums.Enum.DBType.ActivityDocumentRefActionDB, activity.ActivityRecId, false);
+
+                    await Navigation.PopModalAsync();
+
+                    // Only the last queued record is passed on to report the upload result. An empty
+                    // group would make Last() throw here, after the sync and the close have already
+                    // run.
+                    await UIHelper.HandleGenericObjectResponse(returnDbs.Last(), genericObjectDBs, AppHelper.getCurLngLbl("SignatureUploadedSuccessMsg"));
                 }
-
-                UserDialogs.Instance.HideLoading();
-
-                await ToastHelper.Info(AppHelper.getCurLngLbl("ActionQueuedMsg"), 2);
-
-                // 插入后立即上传缓存
-                var genericObjectDBs = await App.AXLEService.SyncCache(Enums.Enum.DBType.ActivityDocumentRefActionDB, activity.ActivityRecId, false);
-
-                await Navigation.PopModalAsync();
-
-                // Only the last queued record is passed on to report the upload result. An empty
-                // group would make Last() throw here, after the sync and the close have already
-                // run.
-                await UIHelper.HandleGenericObjectResponse(returnDbs.Last(), genericObjectDBs, AppHelper.getCurLngLbl("SignatureUploadedSuccessMsg"));
+                catch (Exception ex)
+                {
+                    LogHelper.Exception(ex);
+                    UserDialogs.Instance.HideLoading();
+                    VM.EnableToolbarItems = true;
+                }
             },
             () => VM.EnableToolbarItems);
 
@@ -103,9 +112,9 @@ namespace CalroRa.Pages
 
             UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("LoadingMsg"));
 
-            // Nodes are appended and never cleared, so each time the page appears again, the list
-            // of orders is added once more.
+            // The nodes of an earlier appearance are cleared, so the orders are listed once.
             var logisticsNodes = await UIHelper.GenerateLogisticOrderNodes(this.SYTATIAActivityLineLogisticsLine);
+            this.logisticsOrders.Children.Clear();
             foreach (var node in logisticsNodes)
             {
                 this.logisticsOrders.Children.Add(node);

@@ -156,29 +156,37 @@ namespace CalroRa.Pages
                 executeActionDB.SYTATIATagOrigin = "HandlingUnit";
                 executeActionDB.SYTATIAActivityTableRefRecId = VM.HandlingUnit.ActivityRecId;
                 executeActionDB.HcmWorkerRecId = Settings.ActiveWorkerId;
-                // Timestamp is sent as "/Date(ms)" in Unix milliseconds, e.g.
-                // "/Date(1700000000000)", built from local DateTime.Now.
-                executeActionDB.SYTATIAActionSubmittedDateTime = string.Format("/Date({0})", new DateTimeOffset(DateTime.Now).ToUnixTimeMilliseconds());
+                // Timestamp is sent as "/Date(ms)/" in Unix milliseconds, e.g.
+                // "/Date(1700000000000)/", built from local DateTime.Now.
+                executeActionDB.SYTATIAActionSubmittedDateTime = string.Format("/Date({0})/", new DateTimeOffset(DateTime.Now).ToUnixTimeMilliseconds());
                 executeActionDB.Process = true;
 
                 Acr.UserDialogs.UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("AddingTagMsg"));
 
                 //Execute action
-                ExecuteActionDTO resCommon = await App.AXLEService.ExecuteInboundTransactionAddTag(JsonConvert.SerializeObject(executeActionDB));
-
-                // Loading is hidden only after the call returns; if
-                // ExecuteInboundTransactionAddTag throws, the overlay stays up.
-                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
-
-                // Server errors come back as the string "Yes" in SYTATIAHasError rather than as an
-                // exception.
-                if (resCommon.SYTATIAHasError == "Yes")
+                try
                 {
-                    await ToastHelper.Error(resCommon.SYTATIAMessage, 2);
+                    ExecuteActionDTO resCommon = await App.AXLEService.ExecuteInboundTransactionAddTag(JsonConvert.SerializeObject(executeActionDB));
+
+                    // Loading is hidden after the call returns, or by the catch if
+                    // ExecuteInboundTransactionAddTag throws.
+                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+
+                    // Server errors come back as the string "Yes" in SYTATIAHasError rather than as an
+                    // exception.
+                    if (resCommon.SYTATIAHasError == "Yes")
+                    {
+                        await ToastHelper.Error(resCommon.SYTATIAMessage, 2);
+                    }
+                    else
+                    {
+                        await ToastHelper.Success(AppHelper.getCurLngLbl("TagAddedSuccessMsg"), 2);
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
-                    await ToastHelper.Success(AppHelper.getCurLngLbl("TagAddedSuccessMsg"), 2);
+                    LogHelper.Exception(ex);
+                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 }
 
             }

@@ -686,10 +686,10 @@ namespace CalroRa.Services
                                     result = JsonConvert.DeserializeObject<ValidActionsForActivityDTO>(jsonString);
 
                                     // AvailableActions is a comma-separated list of ids, so
-                                    // "5,7,12" gives [5, 7, 12]. An empty entry or a non-number
-                                    // makes Convert throw. That is raised inside the completion
-                                    // handler, so the task is never completed.
-                                    result.AvailableActionIds = result.AvailableActions.Split(',').Select(x => Convert.ToInt64(x)).ToList();
+                                    // "5,7,12" gives [5, 7, 12]. Blank entries are skipped, since a
+                                    // throw inside the completion handler would leave the task
+                                    // never completed.
+                                    result.AvailableActionIds = result.AvailableActions.Split(',').Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => Convert.ToInt64(x)).ToList();
 
                                     // The cached id list is replaced on every successful call.
                                     // Offline callers therefore get the set from the last online
@@ -1410,9 +1410,6 @@ namespace CalroRa.Services
             return result;
         }
 
-        /// <summary>
-        /// Unlike the Execute* methods, the offline path returns a DTO with no error set.
-        /// </summary>
         public async Task<InboundGPSTransactionDTO> MarkInboundGPS(string _requestJSON)
         {
             InboundGPSTransactionDTO result = new InboundGPSTransactionDTO();
@@ -1446,6 +1443,11 @@ namespace CalroRa.Services
                     }
                     string data = await tcs.Task;
                     result = JsonConvert.DeserializeObject<InboundGPSTransactionDTO>(data);
+                }
+                else
+                {
+                    result.SYTATIAHasError = "Yes";
+                    result.SYTATIAMessage = "Not Connected.";
                 }
             }
 
@@ -1770,25 +1772,34 @@ namespace CalroRa.Services
                     string data = await tcs.Task;
 
                     returnDTO = JsonConvert.DeserializeObject<TransferHandlingUnitToPositionDTO>(data);
-
-                    if (_showNotification)
-                    {
-                        if (returnDTO.HasError)
-                        {
-                            // Toasts are UI work and this code runs on a pool thread, so they are
-                            // posted to the main thread.
-                            Device.BeginInvokeOnMainThread(async () => await ToastHelper.Error($"{AppHelper.getCurLngLbl("TransferFailed")} {returnDTO.SYTATIAMessage}", 2));
-                        }
-                        else
-                        {
-                            Device.BeginInvokeOnMainThread(async () => await ToastHelper.Success($"{returnDTO.WHSLicensePlateId} {AppHelper.getCurLngLbl("PutToPositionSuccess")}", 2));
-                        }
-                    }
+                }
+                else
+                {
+                    returnDTO.SYTATIAHasError = "Yes";
+                    returnDTO.SYTATIAMessage = "Not Connected.";
                 }
             }
             catch (Exception ex)
             {
-                LogHelper.Exception(ex);
+                LogHelper.Exception(ex, false);
+                returnDTO.SYTATIAHasError = "Yes";
+                returnDTO.SYTATIAMessage = LogHelper.GetExceptionMessage(ex.Message);
+            }
+
+            // An unsent transfer fails like one the server refused, so the unit is not shown as
+            // moved.
+            if (_showNotification)
+            {
+                if (returnDTO.HasError)
+                {
+                    // Toasts are UI work and this code runs on a pool thread, so they are
+                    // posted to the main thread.
+                    Device.BeginInvokeOnMainThread(async () => await ToastHelper.Error($"{AppHelper.getCurLngLbl("TransferFailed")} {returnDTO.SYTATIAMessage}", 2));
+                }
+                else
+                {
+                    Device.BeginInvokeOnMainThread(async () => await ToastHelper.Success($"{returnDTO.WHSLicensePlateId} {AppHelper.getCurLngLbl("PutToPositionSuccess")}", 2));
+                }
             }
 
             return returnDTO;
@@ -2183,13 +2194,13 @@ namespace CalroRa.Services
                                 dto.SYTATIALongitude = gpsData.Longitude;
                                 dto.SYTATIASpeed = gpsData.Speed;
                                 dto.SYTATIAExternalWorkerId = ActiveWorkerId.ToString();
-                                // Timestamps use the "/Date(ms)" form the service expects. The
+                                // Timestamps use the "/Date(ms)/" form the service expects. The
                                 // value comes from the queued row's CreatedOn, so the server
                                 // receives the time the item was captured, not the time it was
                                 // sent. DateTimeOffset(DateTime) honours the DateTime's Kind, so a
                                 // Local CreatedOn is converted to UTC milliseconds using the
                                 // device offset.
-                                dto.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";
+                                dto.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})/";
 
                                 returnDTO = await MarkInboundGPS(JsonConvert.SerializeObject(dto));
 
@@ -2205,7 +2216,7 @@ namespace CalroRa.Services
                                 newActiveActionDTO.SYTATIAActionRefRecId = aaDTO.ActivityActionRecId;
                                 newActiveActionDTO.SYTATIAActivityTableRefRecId = aaDTO.ActivityTableRecId;
 
-                                newActiveActionDTO.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";// our datetime needs to be enclosed in /Date() to work.
+                                newActiveActionDTO.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})/";// our datetime needs to be enclosed in /Date()/ to work.
                                 
                                 newActiveActionDTO.HcmWorkerRecId = ActiveWorkerId;
                                 newActiveActionDTO.Process = true;
@@ -2272,7 +2283,7 @@ namespace CalroRa.Services
                                     }
 
                                     newActiveActionDTODocRef.Notes = docRefDTO.Note;
-                                    newActiveActionDTODocRef.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})";
+                                    newActiveActionDTODocRef.SYTATIAActionSubmittedDateTime = $"/Date({new DateTimeOffset(subData.CreatedOn).ToUnixTimeMilliseconds()})/";
                                     newActiveActionDTODocRef.HcmWorkerRecId = ActiveWorkerId;
                                     newActiveActionDTODocRef.Process = true;
                                     returnDTO = await ExecuteDocumentRefAction(JsonConvert.SerializeObject(newActiveActionDTODocRef));
@@ -2434,7 +2445,7 @@ namespace CalroRa.Services
             blindUnloadDTO.LicensePlateId = blindUnload.LicensePlateId;
             blindUnloadDTO.HcmWorkerRecId = ActiveWorkerId;
             // Unlike queued items, the submit time here is the moment of sending.
-            blindUnloadDTO.ActionSubmittedDateTime = $"/Date({new DateTimeOffset(DateTime.UtcNow).ToUnixTimeMilliseconds()})";
+            blindUnloadDTO.ActionSubmittedDateTime = $"/Date({new DateTimeOffset(DateTime.UtcNow).ToUnixTimeMilliseconds()})/";
             blindUnloadDTO.HandlingUnitObjectTypeRecId = blindUnload.HandlingUnitObjectType.LogisticsTypeRecId;
 
             var returnDTO = new ExecuteBlindUnloadDTO();

@@ -147,7 +147,7 @@ namespace CalroRa.ViewModels
                 ActivityCollectionDataDTO activityCollectionDB = new ActivityCollectionDataDTO
                 {
                     WorkerRefRecId = Settings.ActiveWorkerId,
-                    SubmittedDateTime = $"/Date({DateTimeOffset.Now.ToUnixTimeMilliseconds()})",
+                    SubmittedDateTime = $"/Date({DateTimeOffset.Now.ToUnixTimeMilliseconds()})/",
                     CollectionData = changedCollectionList
                 };
                 if (headerLevel)

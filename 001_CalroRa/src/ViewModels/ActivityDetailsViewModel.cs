@@ -131,9 +131,8 @@ namespace CalroRa.ViewModels
 
                     if (firstALline == null)
                     {
-                        // Every line has departed, so fall back to the last line in the order the
-                        // service returned them.
-                        firstALline = alLines.Last();
+                        // Every line has departed, so fall back to the last line by sequence.
+                        firstALline = alLines.OrderBy(x => x.Sequence).Last();
                     }
                     CurrentActivityLineLogisticsLine = firstALline;
                     ActivityLineLogisticsLineList.ReplaceRange(alLines);

@@ -188,7 +188,7 @@ namespace CalroRa.ViewModels
                     Activity = act;
                     // When the fetched activity has no collection data, the earlier
                     // ActivityCollectionList is kept.
-                    if (act.CollectionData != null)
+                    if (!string.IsNullOrEmpty(act.CollectionData))
                     {
                         JsonSerializerSettings jsonSetting = new JsonSerializerSettings
                         {
@@ -253,8 +253,7 @@ namespace CalroRa.ViewModels
                 {
                     // The current stop is the first stop by Sequence that has an arrival but no
                     // departure. Failing that, it is the first stop not yet departed. If every
-                    // stop has departed, it is the last element in service order, which is not
-                    // sorted by Sequence. For example, with stops 1 and 2 departed, stop 3 arrived
+                    // stop has departed, it is the last stop by Sequence. For example, with stops 1 and 2 departed, stop 3 arrived
                     // and stop 4 untouched, stop 3 is chosen.
                     var active = activityLineLogisticsLines.OrderBy(x => x.Sequence)
                                                            .Where(x => x.ArrivalDateTime != Constants.MinDate && x.DepartDateTime == Constants.MinDate)
@@ -267,7 +266,7 @@ namespace CalroRa.ViewModels
                     }
                     if (active == null)
                     {
-                        active = activityLineLogisticsLines.Last();
+                        active = activityLineLogisticsLines.OrderBy(x => x.Sequence).Last();
                     }
                     CurrentActivityLineLogisticsLine = active;
                     ActivityLineLogisticsLineList.ReplaceRange(activityLineLogisticsLines);

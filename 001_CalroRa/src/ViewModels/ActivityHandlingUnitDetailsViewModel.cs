@@ -197,11 +197,8 @@ namespace CalroRa.ViewModels
 					handlingUnitList.Add(handlingUnit);
 				}
 				HandlingUnitListOriginal.AddRange(handlingUnitList);
-
-				if (handlingUnitList.Count > 0)
-				{
-					HandlingUnitList.ReplaceRange(handlingUnitList);
-				}
+				// Replaced even when empty, so units gone from the server leave the list.
+				HandlingUnitList.ReplaceRange(handlingUnitList);
 
 			}
 			catch (Exception ex)

@@ -161,10 +161,7 @@ namespace CalroRa.ViewModels
                 }
 
                 ActivityListOriginal.AddRange(activities);
-                if (activities.Count > 0)
-                {
-                    ActivityList.ReplaceRange(activities);
-                }
+                ActivityList.ReplaceRange(activities);
                 ShowNoDataLabel = !ActivityList.Any();
                 ShowList = ActivityList.Any();
             }
