@@ -39,18 +39,20 @@ namespace CalroRa.Tests
             }
             using (var device = new DeviceRun())
             {
-                var output = device.Run(OpenBlindUnload("pick picker CARTON",
+                var output = device.Run(OpenBlindUnload("invoke SetupMockCacheData 1", "pick picker CARTON",
                     "type BlindDemandEntry BU-9001", "tap BlindDemandEntryTapped", "scan BU-9002", "type BlindDemandEntry BU-9003", "type BlindDemandEntry LP-1001", "tap OK", "answer OK",
-                    "tap Successful unloads", "tap BU-9001", "tap Cancel", "tap Failed unloads", "tap LP-1001", "tap Cancel", "tap End"));
+                    "tap Successful unloads", "tap BU-9001", "tap Cancel", "tap Failed unloads", "tap LP-1001", "tap Cancel", "tap End", "invoke GetCacheData"));
                 Assert.Contains("label: INBOUND\nbutton: [End]", After(output, "tap INBOUND"));
                 Assert.DoesNotContain("unloads", After(output, "tap INBOUND"));
                 Assert.Contains("alert: Alert: Enter a licence plate. [OK]", After(output, "tap OK"));
                 Assert.Contains("label: Successful unloads (tap)\nlabel: 3 (tap)\nlabel: Failed unloads (tap)\nlabel: 1 (tap)", After(output, "answer OK"));
                 Assert.Contains("row: BU-9001 | icon f106 | Licence plate BU-9001 unloaded on order BU-", After(output, "tap BU-9001"));
                 Assert.Contains("row: LP-1001 | icon f106 | Licence plate LP-1001 already exists.", After(output, "tap LP-1001"));
-                var end = DeviceRun.Last(output);
+                var end = After(output, "tap End");
                 Assert.Contains("toast: Success: Activity ended.", end);
                 Assert.DoesNotContain("[End]", end);
+                // End sends its own action and leaves another queued one in the queue.
+                Assert.Contains("\\\"SYTATIAActionType\\\":\\\"Generic\\\"", DeviceRun.Last(output));
                 lock (DeviceRun.Store)
                 {
                     var store = DeviceRun.Store;

@@ -104,11 +104,13 @@ namespace CalroRa.Tests
                     "type AzureADAuthority https://delta.test/adfs", "type ConnectionURL delta.test", "tap Save", "answer Ok",
                     "type ConnectionURL https://delta.test", "type AzureADAuthority http://delta.test/adfs", "tap Save", "answer Ok",
                     "tap Options", "tap ImportConnSettings", "tap Text", "answer ConnectionName=Delta&ConnectionURL=https://delta.test",
-                    "answer Ok", "tap Cancel");
+                    "answer Ok", "tap Options", "tap ImportConnSettings", "tap QRCode", "scan ConnectionName=Delta", "answer Ok", "tap Cancel");
                 Assert.Contains("alert: Alert: ConnSettingRequiredFieldErrorMsg [Ok]", output);
                 Assert.Contains("alert: Alert: ConnectionUrlInvErrorMsg [Ok]", output);
                 Assert.Contains("alert: Alert: AzureADAuthInvErrorMsg [Ok]", output);
                 Assert.Contains("alert: Alert: ParseConnSettingsErrorMsg", output);
+                Assert.Contains("alert: Alert: ParseConnSettingsErrorMsg", output.Substring(output.IndexOf("> scan")));
+                Assert.DoesNotContain("crash:", output);
                 Assert.DoesNotContain("ConnSavedSuccessMsg", output);
                 Assert.Contains("label: NoConnections", DeviceRun.Last(output));
                 Assert.Empty(Saved(device));

@@ -90,10 +90,16 @@ namespace CalroRa.Tests
         {
             var output = RunOnDemand("type DemandEntry LO-0001", "tap Options", "tap Add handling unit", "tap Options", "tap Unload",
                 "type LicensePlateEntry LP-1001", "type NameEntry Carton 9", "type ItemIdEntry ITM-SALT", "type QtyEntry 5", "type UOMEntry ea", "tap Save",
-                "type LicensePlateEntry LP-9001", "tap Save",
+                "type QtyEntry five", "type LicensePlateEntry LP-9001", "tap Save", "type QtyEntry 5", "tap Save",
                 "tap Options", "tap Load", "back", "tap Options", "tap Transfer", "back", "tap Options", "tap Unload", "back", "back");
             Assert.Contains("toast: Info: Save the handling unit first.", After(output, "tap Unload"));
             Assert.Contains("toast: Info: Licence plate LP-1001 already exists.", After(output, "tap Save"));
+            // A quantity that is not a number saves nothing and leaves the form open.
+            var five = output.IndexOf("> type QtyEntry five");
+            var notANumber = output.Substring(five, output.IndexOf("> type QtyEntry 5\n", five) - five);
+            Assert.Contains("toast: Info: The handling unit could not be saved.", notANumber);
+            Assert.Contains("entry NameEntry (Enter name:): Carton 9\n", notANumber.Substring(notANumber.LastIndexOf("\n> ")));
+            Assert.DoesNotContain("crash:", output);
             Assert.Contains("entry NameEntry (Enter name:): Carton 9 (disabled)", output);
             Assert.Contains("toast: Success: Handling unit saved.", output);
             Assert.Equal(3, output.Split("== LO-0001 (PositionSelectionPage) ==").Length - 1);

@@ -207,6 +207,21 @@ namespace CalroRa.Tests
         }
 
         [Fact]
+        public void AMoveThatCannotBeSentFailsAndKeepsTheUnitOnThePage()
+        {
+            ResetStarted("DOCK-2001");
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(OpenUnits("DOCK-2001", "Unload", "toggle LP-2001", "tap Next", "network off", "tap OK"));
+                var failed = DeviceRun.Last(output);
+                Assert.Contains("== LO-0005 (PositionSelectionPage) ==", failed);
+                Assert.Contains("toast: Error: Transfer failed: Not Connected.", failed);
+                lock (DeviceRun.Store)
+                    Assert.Empty(DeviceRun.Store.Rows("Transfers"));
+            }
+        }
+
+        [Fact]
         public void InquiryShowsTheUnitItsParentChildrenSiblingsAndPairedActivities()
         {
             DeviceRun.ResetServer("dock@calrora.test");

@@ -78,6 +78,22 @@ namespace CalroRa.Tests
         }
 
         [Fact]
+        public void ListOfADayWithoutActivitiesEmptiesAfterAllActivities()
+        {
+            Server(s =>
+            {
+                s.Activity(Act1001)["RequestedStartDateTime"] = Date(DateTimeOffset.UtcNow.AddDays(2));
+                s.Activity(Act1002)["RequestedStartDateTime"] = Date(DateTimeOffset.UtcNow.AddDays(2));
+            });
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(DeviceRun.SignIn().Concat(new[] { "tap All activities", "tap All activities" }).ToArray());
+                Assert.Contains("row: ACT-1001", output.Substring(output.IndexOf("> tap All activities")));
+                Assert.DoesNotContain("row: ACT-", DeviceRun.Last(output));
+            }
+        }
+
+        [Fact]
         public void OpeningShowsTitleCurrentStopAllowedActionsAndOneRowPerStop()
         {
             Server();
@@ -111,6 +127,22 @@ namespace CalroRa.Tests
         }
 
         [Fact]
+        public void StartAtAStopThatArrivesOnStartOpensItsCollectionData()
+        {
+            Server(s =>
+            {
+                Stop(s, Act1001, 1)["SYTATIAAutoArriveOnStart"] = "Yes";
+                Stop(s, Act1001, 1)["CollectionData"] = Stop(s, Act1001, 2)["CollectionData"].DeepClone();
+            });
+            using (var device = new DeviceRun())
+            {
+                var output = device.Run(DeviceRun.SignIn().Concat(new[] { "tap ACT-1001", "tap Start" }).ToArray());
+                Assert.Contains("(ActivityCollectionDataPage) ==", DeviceRun.Last(output));
+                Assert.Equal(1, Logged("Start", Act1001));
+            }
+        }
+
+        [Fact]
         public void ArriveAtAChosenStopDatesThatStop()
         {
             using (var device = new DeviceRun())
@@ -130,13 +162,16 @@ namespace CalroRa.Tests
         {
             using (var device = new DeviceRun())
             {
-                var output = RunStarted(device, s => Stop(s, Act1002, 1)["ArrivalDateTime"] = Date(DateTimeOffset.UtcNow), "tap Depart", "tap Depart");
+                var output = RunStarted(device, s => Stop(s, Act1002, 1)["ArrivalDateTime"] = Date(DateTimeOffset.UtcNow), "tap Depart", "tap Depart", "invoke GetActivityLines " + Act1002);
                 var departed = output.Substring(output.IndexOf("> tap Depart"));
                 Assert.Contains("label: Harbor Cafe", departed);
                 Assert.Contains("toast: Success: Depart: Calro Depot", departed);
                 Assert.Equal("Yes", Read(s => Str(Stop(s, Act1002, 1), "Complete")));
-                // The second Depart is on the last stop: End leaves it.
-                Assert.Contains("toast: Error: Use End to leave the last stop.", DeviceRun.Last(output));
+                // The second Depart is on the last stop: End leaves it, so the phone keeps that stop open too.
+                var last = output.Substring(output.LastIndexOf("> tap Depart"));
+                Assert.Contains("toast: Error: Use End to leave the last stop.", last);
+                var lines = JsonNode.Parse(last.Substring(last.IndexOf("=> ") + 3).Split('\n')[0]).AsArray();
+                Assert.Equal(new[] { "Calro Depot|Yes", "Harbor Cafe|No" }, lines.Select(l => l["LocationName"] + "|" + l["Complete"]).Distinct());
                 Assert.Equal(1, Logged("Depart", Act1002));
             }
         }
