@@ -253,8 +253,8 @@ namespace CalroRa.ViewModels
                 {
                     // The current stop is the first stop by Sequence that has an arrival but no
                     // departure. Failing that, it is the first stop not yet departed. If every
-                    // stop has departed, it is the last stop by Sequence. For example, with stops 1 and 2 departed, stop 3 arrived
-                    // and stop 4 untouched, stop 3 is chosen.
+                    // stop has departed, it is the last stop by Sequence. For example, with stops
+                    // 1 and 2 departed, stop 3 arrived and stop 4 untouched, stop 3 is chosen.
                     var active = activityLineLogisticsLines.OrderBy(x => x.Sequence)
                                                            .Where(x => x.ArrivalDateTime != Constants.MinDate && x.DepartDateTime == Constants.MinDate)
                                                            .FirstOrDefault();
