@@ -37,8 +37,7 @@ namespace CalroRa.Pages
             listview.ItemsSource = arrivalLines;
             // The list is sized to hold every line at once: start height times line count.
             listview.HeightRequest = (AppHelper.GetActivityLineListStartHeight() * arrivalLines.Count);
-            var defaultValue = arrivalLines.OrderBy(l => l.Sequence).FirstOrDefault();
-            listview.SelectedItem = defaultValue;
+            listview.SelectedItem = arrivalLines.OrderBy(l => l.Sequence).FirstOrDefault();
             BindingContext = VM = new ActionArrivePopupViewModel();
         }
 

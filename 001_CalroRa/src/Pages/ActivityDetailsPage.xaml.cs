@@ -77,9 +77,9 @@ namespace CalroRa.Pages
                 blindUnloadBtn.BackgroundColor = Color.Transparent;
                 Action blindUnloadAction = async () =>
                 {
-                    var lhDTO = new BlindUnloadLOTypeViewModel();
-                    lhDTO.Activity = VM.Activity;
-                    await Navigation.PushAsync(new BlindUnloadLOTypePage(lhDTO));
+                    var viewModel = new BlindUnloadLOTypeViewModel();
+                    viewModel.Activity = VM.Activity;
+                    await Navigation.PushAsync(new BlindUnloadLOTypePage(viewModel));
                 };
                 QuickNavigationList.Add(blindUnloadBtn, blindUnloadAction);
 
@@ -134,9 +134,9 @@ namespace CalroRa.Pages
                         case "BlindUnload":
                             action = async () =>
                             {
-                                var lhDTO = new BlindUnloadLOTypeViewModel();
-                                lhDTO.Activity = VM.Activity;
-                                await Navigation.PushAsync(new BlindUnloadLOTypePage(lhDTO));
+                                var viewModel = new BlindUnloadLOTypeViewModel();
+                                viewModel.Activity = VM.Activity;
+                                await Navigation.PushAsync(new BlindUnloadLOTypePage(viewModel));
                             };
                             break;
                         case "Tasks":

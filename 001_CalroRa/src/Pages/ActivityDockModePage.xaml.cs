@@ -90,17 +90,17 @@ namespace CalroRa.Pages
 
             if (VM.ActivityList.Count == 1)
             {
-                var dockmode = VM.ActivityList.First();
-                await Navigation.PushAsync(new ActivityDetailsPage(dockmode));
+                var activity = VM.ActivityList.First();
+                await Navigation.PushAsync(new ActivityDetailsPage(activity));
             }
         }
 
         public async void OnItemSelected(object sender, SelectedItemChangedEventArgs arg)
         {
             // SelectedItem can be null or not an SYTATIAActivity, in which case nothing is pushed.
-            var dockMode = arg.SelectedItem as SYTATIAActivity;
-            if (dockMode == null) { return; }
-            await Navigation.PushAsync(new ActivityDetailsPage(dockMode));
+            var activity = arg.SelectedItem as SYTATIAActivity;
+            if (activity == null) { return; }
+            await Navigation.PushAsync(new ActivityDetailsPage(activity));
         }
 
         protected override async void OnAppearing()

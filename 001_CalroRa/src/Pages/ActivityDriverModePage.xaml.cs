@@ -51,10 +51,10 @@ namespace CalroRa.Pages
                 ToolbarItem toolbar_refresh = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Refresh"), new Command(() =>
                 {
                     //If list is empty
-                    var isInitialized = !VM.ActivityList.Any();
+                    var firstLoad = !VM.ActivityList.Any();
                     // The argument is true only when the list is empty, so a refresh with items
                     // already shown passes false.
-                    VM.LoadActivitiesCommand.Execute(isInitialized);
+                    VM.LoadActivitiesCommand.Execute(firstLoad);
                 }), ToolBarHelper.ToolbarSide.right, true);
 
                 this.ToolbarItems.Add(toolbar_refresh);

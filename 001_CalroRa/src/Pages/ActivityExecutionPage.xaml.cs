@@ -625,7 +625,7 @@ namespace CalroRa.Pages
                         int currentActivityLineLogisticsLineIndex = VM.ActivityLineLogisticsLineList.IndexOf(VM.CurrentActivityLineLogisticsLine);
                         // ElementAtOrDefault is given the current index itself, so this is the
                         // current line, and it is null when the current line is not in the list.
-                        SYTATIAActivityLineLogisticsLine nextActivityLineLogisticsLine = VM.ActivityLineLogisticsLineList.ElementAtOrDefault(currentActivityLineLogisticsLineIndex);
+                        SYTATIAActivityLineLogisticsLine currentActivityLineLogisticsLine = VM.ActivityLineLogisticsLineList.ElementAtOrDefault(currentActivityLineLogisticsLineIndex);
                         bool sendAction = true;
 
                         if (action.SYTATIAActionType == "Start")
@@ -662,7 +662,7 @@ namespace CalroRa.Pages
                             {
                                 // The current line is departed and completed in the cache before
                                 // the activity is marked Complete.
-                                VM.DepartCompleteActivityLineCache(nextActivityLineLogisticsLine);
+                                VM.DepartCompleteActivityLineCache(currentActivityLineLogisticsLine);
 
                                 VM.Activity.State = "Complete";
                                 App.Database.Update(VM.Activity);
@@ -678,12 +678,12 @@ namespace CalroRa.Pages
                         }
                         else if (action.SYTATIAActionType == "Depart")
                         {
-                            if (nextActivityLineLogisticsLine.DepartDateTime == Constants.MinDate)
+                            if (currentActivityLineLogisticsLine.DepartDateTime == Constants.MinDate)
                             {
                                 //This is to disable the depart button when all lines have departed
-                                SYTATIAActivityLineLogisticsLine onLastLogistiscLine = VM.ActivityLineLogisticsLineList.ElementAtOrDefault(currentActivityLineLogisticsLineIndex + 1);
+                                SYTATIAActivityLineLogisticsLine nextActivityLineLogisticsLine = VM.ActivityLineLogisticsLineList.ElementAtOrDefault(currentActivityLineLogisticsLineIndex + 1);
 
-                                if (onLastLogistiscLine == null)
+                                if (nextActivityLineLogisticsLine == null)
                                 {
                                     UserDialogs.Instance.HideLoading();
 
@@ -693,7 +693,7 @@ namespace CalroRa.Pages
                                     return;
                                 }
 
-                                VM.DepartCompleteActivityLineCache(nextActivityLineLogisticsLine);
+                                VM.DepartCompleteActivityLineCache(currentActivityLineLogisticsLine);
                             }
                             else
                             {
@@ -740,7 +740,7 @@ namespace CalroRa.Pages
                         // Auto-arrive follows a Start that was sent now, not one refused because the
                         // activity had already started.
                         if (action.SYTATIAActionType == "Start" && sendAction && VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped[0].SYTATIAAutoArriveOnStart == "Yes" && this.VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped[0].CollectionDataList.Count>0)
-                            await this.Navigation.PushAsync((Page)new ActivityCollectionDataPage(this.VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped.ToList<SYTATIAActivityLineLogisticsLine>(), this.VM));
+                            await this.Navigation.PushAsync(new ActivityCollectionDataPage(this.VM.CurrentActivityLineLogisticsLine.SYTATIAActivityLineLogisticsLineGrouped.ToList(), this.VM));
                         else
                             await this.VM.reloadActivityDataAfterAction();
                     }
@@ -924,7 +924,7 @@ namespace CalroRa.Pages
             }
             else if (activityOption == txtCollectionData)
             {
-                await this.Navigation.PushAsync((Page)new ActivityCollectionDataPage(activityLine.SYTATIAActivityLineLogisticsLineGrouped.ToList<SYTATIAActivityLineLogisticsLine>()));
+                await this.Navigation.PushAsync(new ActivityCollectionDataPage(activityLine.SYTATIAActivityLineLogisticsLineGrouped.ToList()));
             }
 
         //Deselect Item

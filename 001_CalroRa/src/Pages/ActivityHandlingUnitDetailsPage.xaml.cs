@@ -303,8 +303,8 @@ namespace CalroRa.Pages
 						// position.
 						if (CalroRa.App.TransferOperation == "Load")
 						{
-							var hcmWorker = await global::CalroRa.App.AXLEService.retrieveActiveAsset(externalDeviceDTO.HandlingUnitActivityId);
-							suggestedPosition = hcmWorker.SYTATIAAssetId;
+							var workerAsset = await global::CalroRa.App.AXLEService.retrieveActiveAsset(externalDeviceDTO.HandlingUnitActivityId);
+							suggestedPosition = workerAsset.SYTATIAAssetId;
 						} else
 						{
 							suggestedPosition = externalDeviceDTO.SuggestedPosition;

@@ -148,8 +148,7 @@ namespace CalroRa.Pages
 
                     // This page is taken out of the stack only after the mode page is pushed, so
                     // the stack is never empty and the back button does not return to sign-in.
-                    var navigationStack = Navigation.NavigationStack;
-                    foreach (Page page in navigationStack)
+                    foreach (Page page in Navigation.NavigationStack)
                     {
                         if (page.Id == this.Id)
                         {

@@ -15,8 +15,8 @@ namespace CalroRa.Pages
         public BlindUnloadLOTypePage(BlindUnloadLOTypeViewModel viewModel)
         {
             InitializeComponent();
-            ToolbarItem ti1 = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Options"), new Command(async () => await Navigation.PushPopupAsync(new QuickNavigationPopup(null, false))), ToolBarHelper.ToolbarSide.right, true);
-            ToolbarItems.Add(ti1);
+            ToolbarItem quickMenu = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Options"), new Command(async () => await Navigation.PushPopupAsync(new QuickNavigationPopup(null, false))), ToolBarHelper.ToolbarSide.right, true);
+            ToolbarItems.Add(quickMenu);
             // The view model is both the binding source and the source of Activity on selection.
             BindingContext = this.VM = viewModel;
         }

@@ -145,7 +145,6 @@ namespace CalroRa.Pages
         }
         public async void EndActionClicked(object sender, EventArgs e)
         {
-            SYTATIAActivity activity;
             try
             {
                 var btn = (FlexButton)sender;
@@ -168,7 +167,7 @@ namespace CalroRa.Pages
                     // hidden. Otherwise it stays queued and the button stays.
                     if (GenericObjectCacheDB.GetGenericObjectDBs(Enums.Enum.DBType.All).Find(act => act.Id == genericObjectDB.Id) == null)
                     {
-                        VM.Activity = activity = await App.AXLEService.GetSYTATIADockModeActivity(VM.Activity.ActivityRecId); // get latest activity master
+                        VM.Activity = await App.AXLEService.GetSYTATIADockModeActivity(VM.Activity.ActivityRecId); // get latest activity master
                         App.Database.InsertOrReplace(VM.Activity); // save activity master if activityAction is not queued for successfull sync.
 
                         VM.ShowEndButton = false;

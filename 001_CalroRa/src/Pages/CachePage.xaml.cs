@@ -91,12 +91,12 @@ namespace CalroRa.Pages
 
         async void listview_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var obj = e.Item as Models.Tables.GenericObjectCacheDB;
+            var cachedObject = e.Item as Models.Tables.GenericObjectCacheDB;
 
             string data = string.Empty;
-            if (!string.IsNullOrWhiteSpace(obj.ErrorMsg))
+            if (!string.IsNullOrWhiteSpace(cachedObject.ErrorMsg))
             {
-                data += AppHelper.getCurLngLbl("Error") + ": " + obj.ErrorMsg;
+                data += AppHelper.getCurLngLbl("Error") + ": " + cachedObject.ErrorMsg;
                 data += Environment.NewLine;
                 data += Environment.NewLine;
             }
@@ -104,19 +104,19 @@ namespace CalroRa.Pages
             // Image and signature documents have their image bytes blanked before display, so the
             // alert shows only the rest of the record. This changes the JSON on the tapped item in
             // memory, not in the database.
-            if (obj.DBType == Enums.Enum.DBType.ActivityDocumentRefActionDB)
+            if (cachedObject.DBType == Enums.Enum.DBType.ActivityDocumentRefActionDB)
             {
-                Models.DTOs.ActivityDocumentRefActionDTO docRefAction = JsonConvert.DeserializeObject<Models.DTOs.ActivityDocumentRefActionDTO>(obj.JSONObject);
+                Models.DTOs.ActivityDocumentRefActionDTO docRefAction = JsonConvert.DeserializeObject<Models.DTOs.ActivityDocumentRefActionDTO>(cachedObject.JSONObject);
 
                 Models.Tables.SYTATIAParameter sytaTiaParameter = await App.AXLEService.GetSYTATIAParameter();
                 if(docRefAction.DocumentType == sytaTiaParameter.SYTATIADocuTypeImage || docRefAction.DocumentType == sytaTiaParameter.SYTATIADocuTypeSignature)
                 {
                     docRefAction.Image = new byte[] { };
-                    obj.JSONObject = JsonConvert.SerializeObject(docRefAction);
+                    cachedObject.JSONObject = JsonConvert.SerializeObject(docRefAction);
                 }
             }
 
-            data += obj.JSONObject;
+            data += cachedObject.JSONObject;
 
             await DisplayAlert(AppHelper.getCurLngLbl("Data"), data, AppHelper.getCurLngLbl("Ok"));
         }

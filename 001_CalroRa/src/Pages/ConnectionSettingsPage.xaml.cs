@@ -76,7 +76,7 @@ namespace CalroRa.Pages
 
         private Dictionary<Button, Action> buildDeleteConnectionBtn(Dictionary<Button, Action> quickNavDict)
         {
-            var result = new Button()
+            var deleteConnectionOption = new Button()
             {
                 Text = AppHelper.getCurLngLbl("DeleteConnection"),
                 BackgroundColor = Color.Transparent
@@ -117,14 +117,14 @@ namespace CalroRa.Pages
                 }
             };
 
-            quickNavDict.Add(result, action);
+            quickNavDict.Add(deleteConnectionOption, action);
 
             return quickNavDict;
         }
 
         private Dictionary<Button, Action> buildCacheBtn(Dictionary<Button, Action> quickNavDict)
         {
-            var result = new Button()
+            var cacheOption = new Button()
             {
                 Text = AppHelper.getCurLngLbl("Cache"),
                 BackgroundColor = Color.Transparent
@@ -135,14 +135,14 @@ namespace CalroRa.Pages
                 await Navigation.PushModalAsync(new AXLENavigationPage(new CachePage()));
             };
 
-            quickNavDict.Add(result, action);
+            quickNavDict.Add(cacheOption, action);
 
             return quickNavDict;
         }
 
         private Dictionary<Button, Action> buildImportConnSettingsBtn(Dictionary<Button, Action> quickNavDict)
         {
-            var result = new Button()
+            var importConnSettingsOption = new Button()
             {
                 Text = AppHelper.getCurLngLbl("ImportConnSettings"),
                 BackgroundColor = Color.Transparent
@@ -153,7 +153,7 @@ namespace CalroRa.Pages
                 await ImportConnectionSettings();
             };
 
-            quickNavDict.Add(result, action);
+            quickNavDict.Add(importConnSettingsOption, action);
 
             return quickNavDict;
         }

@@ -92,16 +92,16 @@ namespace CalroRa.Pages
 
         private Dictionary<Button, Action> buildAboutBtn(Dictionary<Button, Action> quickNavDict)
         {
-            Button logoutOption = new Button
+            Button aboutOption = new Button
             {
                 Text = AppHelper.getCurLngLbl("About"),
                 BackgroundColor = Color.Transparent
             };
-            Action logoutOptionAction = new Action(async () =>
+            Action aboutOptionAction = new Action(async () =>
             {
                 await Navigation.PushModalAsync(new AttributionPage());
             });
-            quickNavDict.Add(logoutOption, logoutOptionAction);
+            quickNavDict.Add(aboutOption, aboutOptionAction);
             return quickNavDict;
         }
 

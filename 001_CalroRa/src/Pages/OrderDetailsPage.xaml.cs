@@ -21,7 +21,7 @@ namespace CalroRa.Pages
         {
             InitializeComponent();
 
-            var addHUButton = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Options"), new Command(async () =>
+            var optionsButton = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Options"), new Command(async () =>
             {
                 // The options are rebuilt on each tap, so the print permission is checked again
                 // every time the popup opens.
@@ -29,7 +29,7 @@ namespace CalroRa.Pages
             }), ToolBarHelper.ToolbarSide.right);
 
 
-            ToolbarItems.Add(addHUButton);
+            ToolbarItems.Add(optionsButton);
 
             // The view model is kept in VM and set as the binding context, so the XAML bindings
             // and the code-behind share the same instance.

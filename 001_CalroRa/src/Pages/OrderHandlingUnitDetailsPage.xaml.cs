@@ -329,8 +329,8 @@ namespace CalroRa.Pages
                 {
                     // Only the record id is sent, and HasError alone chooses the toast, so the
                     // server message is not shown here.
-                    var handlingUnitDTO = await App.AXLEService.printHandlingUnitLabel(VM.HandlingUnit.HandlingUnitRecId);
-                    if (!handlingUnitDTO.HasError)
+                    var printResult = await App.AXLEService.printHandlingUnitLabel(VM.HandlingUnit.HandlingUnitRecId);
+                    if (!printResult.HasError)
                     {
                         await ToastHelper.Success(AppHelper.getCurLngLbl("HULblPrintSuccessMsg"));
                     }

@@ -31,9 +31,9 @@ namespace CalroRa.Pages
             BindingContext = VM = positionSelectionViewModel;
             ParentDetailsVM = parentVM;
             VM.Title = VM.ExternalDeviceDTO.LogisticsId;
-            ToolbarItem saveButton = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Camera"), new Command(CaptureImageClicked), ToolBarHelper.ToolbarSide.right);
+            ToolbarItem cameraButton = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Camera"), new Command(CaptureImageClicked), ToolBarHelper.ToolbarSide.right);
 
-            ToolbarItems.Add(saveButton);
+            ToolbarItems.Add(cameraButton);
             ToolbarItem optionsButton = ToolBarHelper.GenerateToolbarButton(AppHelper.getCurLngLbl("Options"), new Command(OptionsClicked), ToolBarHelper.ToolbarSide.right);
 
             ToolbarItems.Add(optionsButton);

@@ -88,8 +88,8 @@ namespace CalroRa.Pages
 			
 
 			// Fraction for the bar, e.g. 30 of 120 gives 0.25.
-			var temp = (double)numberProcessing / (double)VM.MaxToProcess;
-			await styledProgressBar.ProgressTo(temp, 200, Easing.Linear);
+			var progress = (double)numberProcessing / (double)VM.MaxToProcess;
+			await styledProgressBar.ProgressTo(progress, 200, Easing.Linear);
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace CalroRa.Pages.Extended
         public AXLENavigationPage()
 		{
 			/// used for login page.
-			BarBackgroundColor = Color.FromHex("183c57");
+			BarBackgroundColor = Color.FromHex(Constants.DefaultThemeColor);
 			BarTextColor = Color.White;
 			// Same popped hook as the other constructor; keep the two in step.
 			Popped += (sender, e) =>
