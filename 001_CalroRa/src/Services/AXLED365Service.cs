@@ -313,9 +313,7 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var tags = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATagStackDTO>>(responseStr, serializerSettings)?.Value;
-
-                    tagStack = tags;
+                    tagStack = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATagStackDTO>>(responseStr, serializerSettings)?.Value;
                 }
             }
             catch (Exception ex)
@@ -341,9 +339,7 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var tags = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATagDTO>>(responseStr, serializerSettings)?.Value;
-
-                    tag = tags;
+                    tag = JsonConvert.DeserializeObject<DataEntityJson<SYTATIATagDTO>>(responseStr, serializerSettings)?.Value;
                 }
             }
             catch (Exception ex)
@@ -369,9 +365,7 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var objectTypes = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
-
-                    objectType = objectTypes;
+                    objectType = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
 
                 }
             }
@@ -398,9 +392,7 @@ namespace CalroRa.Services
                         ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                     };
 
-                    var objectTypes = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
-
-                    objectType = objectTypes;
+                    objectType = JsonConvert.DeserializeObject<DataEntityJson<SYTATIAObjectTypeDTO>>(responseStr, serializerSettings)?.Value;
 
                 }
             }
@@ -682,8 +674,7 @@ namespace CalroRa.Services
                                 }
                                 else
                                 {
-                                    var jsonString = e.Result;
-                                    result = JsonConvert.DeserializeObject<ValidActionsForActivityDTO>(jsonString);
+                                    result = JsonConvert.DeserializeObject<ValidActionsForActivityDTO>(e.Result);
 
                                     // AvailableActions is a comma-separated list of ids, so
                                     // "5,7,12" gives [5, 7, 12]. Blank entries are skipped, since a
@@ -712,8 +703,7 @@ namespace CalroRa.Services
 
                         client.getValidActionsForActivityAsync(_requestJSON);                        
                     }
-                    ValidActionsForActivityDTO data = await tcs.Task;
-                    result = data;
+                    result = await tcs.Task;
                 }
                 else
                 {
@@ -2081,11 +2071,9 @@ namespace CalroRa.Services
                     int start = responseStr.LastIndexOf('{');
                     int end = responseStr.LastIndexOf('}');
 
-                    string temp = responseStr.Substring(start, end - start + 1);
+                    string labelJson = responseStr.Substring(start, end - start + 1);
 
-                    Dictionary<string, string> langLblDict = new Dictionary<string, string>();
-
-                    langLblDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(temp);
+                    Dictionary<string, string> langLblDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(labelJson);
 
                     foreach (KeyValuePair<string, string> keyValuePair in langLblDict)
                     {
@@ -2151,10 +2139,9 @@ namespace CalroRa.Services
             cancellationToken.ThrowIfCancellationRequested();
 
             var jsonSubmissionData = GenericObjectCacheDB.GetGenericObjectDBs(dbType, activityRecId);
-            var ctt = jsonSubmissionData.Count;
             int numberProcessing = 1;
 
-            if (ctt > 0 && await AppHelper.IsConnected())
+            if (jsonSubmissionData.Count > 0 && await AppHelper.IsConnected())
             {
                 // The token is fetched only once per service instance, and only while the app is
                 // in the foreground. In the background, sync relies on VerifyAuthentication inside

@@ -53,9 +53,7 @@ namespace CalroRa.ViewModels
                     ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                 };
                 var activityCollectionJson = JsonConvert.DeserializeObject<SYTATIAActivityCollectionJson>(activity.CollectionData, jsonSerializerSettings);
-                var activityCollectionList = activityCollectionJson.CollectionData;
-
-                ActivityCollectionList = activityCollectionList;
+                ActivityCollectionList = activityCollectionJson.CollectionData;
             }
         }
 

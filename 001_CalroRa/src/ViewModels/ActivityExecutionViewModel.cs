@@ -195,8 +195,7 @@ namespace CalroRa.ViewModels
                             ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                         };
                         var collData = JsonConvert.DeserializeObject<SYTATIAActivityCollectionJson>(act.CollectionData, jsonSetting);
-                        var sytatiaActivityCollections = collData.CollectionData;
-                        ActivityCollectionList = sytatiaActivityCollections;
+                        ActivityCollectionList = collData.CollectionData;
                     }
                 }
             }
@@ -243,8 +242,7 @@ namespace CalroRa.ViewModels
                                 ContractResolver = new SubstituteNullWithWhiteSpaceContractResolver()
                             };
                             var collData = JsonConvert.DeserializeObject<SYTATIAActivityCollectionJson>(e.CollectionData, jsonSetting);
-                            var sytatiaActivityCollections = collData.CollectionData;
-                            e.CollectionDataList = sytatiaActivityCollections;
+                            e.CollectionDataList = collData.CollectionData;
                         }
                     }
                 }
@@ -307,15 +305,15 @@ namespace CalroRa.ViewModels
                 ValidActionsForActivityDTO vlaStates = new ValidActionsForActivityDTO();
                 vlaStates.SYTATIAActivityTableRefRecId = Activity.ActivityRecId;
                 vlaStates.HcmWorkerRecId = Settings.ActiveWorkerId;
-                var m = AppInfo.VersionString;
-                var mList = m.Split('.');
+                var version = AppInfo.VersionString;
+                var versionArr = version.Split('.');
                 // This needs at least three dot-separated numeric parts, or it throws and is
                 // logged below, leaving ActivityActions unchanged. For example, "1.4.12" gives 1,
                 // 4, 12, and SYTATIAVersion becomes 1412 by dropping the dots.
-                vlaStates.SYTATIAMajorVersion = Convert.ToInt32(mList[0]);
-                vlaStates.SYTATIAMinorVersion = Convert.ToInt32(mList[1]);
-                vlaStates.SYTATIABuildVersion = Convert.ToInt32(mList[2]);
-                vlaStates.SYTATIAVersion = Convert.ToInt32(m.Replace(".", ""));
+                vlaStates.SYTATIAMajorVersion = Convert.ToInt32(versionArr[0]);
+                vlaStates.SYTATIAMinorVersion = Convert.ToInt32(versionArr[1]);
+                vlaStates.SYTATIABuildVersion = Convert.ToInt32(versionArr[2]);
+                vlaStates.SYTATIAVersion = Convert.ToInt32(version.Replace(".", ""));
                 ValidActionsForActivityDTO validActivityActions = await App.AXLEService.GetNextActionIdsForActivity(JsonConvert.SerializeObject(vlaStates));
 
                 // With no valid actions, the previously loaded ActivityActions are kept and only a

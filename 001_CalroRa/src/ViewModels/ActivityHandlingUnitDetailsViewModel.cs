@@ -248,10 +248,7 @@ namespace CalroRa.ViewModels
 					// "1.10.3" gives 1103.
 					actInput.SYTATIAVersion = Convert.ToInt32(version.Replace(".", ""));
 
-					var strActInput = JsonConvert.SerializeObject(actInput);
-
-
-					var data = await App.AXLEService.GetNextActionIdsForActivity(strActInput);
+					var data = await App.AXLEService.GetNextActionIdsForActivity(JsonConvert.SerializeObject(actInput));
 					// If no action ids come back, ActivityActions keeps its previous contents.
 					if (data.AvailableActionIds.Count > 0)
 					{
@@ -283,10 +280,7 @@ namespace CalroRa.ViewModels
 					actInput.SYTATIABuildVersion = Convert.ToInt32(versionArr[2]);
 					actInput.SYTATIAVersion = Convert.ToInt32(version.Replace(".", ""));
 
-					var strActInput = JsonConvert.SerializeObject(actInput);
-
-
-					var data = await App.AXLEService.GetNextActionIdsForActivity(strActInput);
+					var data = await App.AXLEService.GetNextActionIdsForActivity(JsonConvert.SerializeObject(actInput));
 					if (data.AvailableActionIds.Count > 0)
 					{
 						var actions = (await App.AXLEService.GetSingleAction("End")).Where(x => data.AvailableActionIds.Contains(x.SYTATIAActionRecId)).ToList();

@@ -43,8 +43,7 @@ namespace CalroRa.ViewModels
             try
             {
                 UserDialogs.Instance.ShowLoading(AppHelper.getCurLngLbl("LoadingMsg"));
-                List<SYTATIAObjectTypeDTO> objectTypes = null;
-                objectTypes = await App.AXLEService.GetObjectTypeData();
+                List<SYTATIAObjectTypeDTO> objectTypes = await App.AXLEService.GetObjectTypeData();
                 // Null means the service call failed. A toast is shown and the list keeps its
                 // previous entries.
                 if (objectTypes == null)

@@ -299,18 +299,18 @@ namespace CalroRa.Models.Tables
 		/// <returns>List&lt;SYTATIAActivity&gt;.</returns>
 		public static List<SYTATIAActivity> GetSYTATIAActivities()
 		{
-			List<SYTATIAActivity> item = new List<SYTATIAActivity>();
+			List<SYTATIAActivity> items = new List<SYTATIAActivity>();
 
 			lock (App.Database.GetCollisionLock())
 			{
 				using (SQLiteConnection connection = new SQLiteConnection(App.Database.GetDBPath(), storeDateTimeAsTicks: true))
 				{
 					// Sorts by ActivityID as a string, so "10" sorts before "9".
-					item = connection.Table<SYTATIAActivity>().OrderBy(x => x.ActivityID).ToList();
+					items = connection.Table<SYTATIAActivity>().OrderBy(x => x.ActivityID).ToList();
 				}
 			}
 
-			return item;
+			return items;
 		}
 	}
 }
