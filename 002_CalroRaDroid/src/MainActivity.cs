@@ -117,8 +117,7 @@ namespace CalroRa.Droid
         [Java.Interop.Export("SetupMockCacheData")]
         public void SetupMockCacheData(int recordsToSeed)
         {
-            CacheMockData cacheControl = new CacheMockData();
-            cacheControl.seedCacheMockData(recordsToSeed);
+            new CacheMockData().seedCacheMockData(recordsToSeed);
         }
 
         [Java.Interop.Export("ChangeConnectionState")]
@@ -129,9 +128,7 @@ namespace CalroRa.Droid
         [Java.Interop.Export("GetCacheData")]
         public string GetCacheData()
         {
-            List<GenericObjectCacheDB> controls;
-            controls = App.Database.GetData<GenericObjectCacheDB>();
-            return JsonConvert.SerializeObject(controls);
+            return JsonConvert.SerializeObject(App.Database.GetData<GenericObjectCacheDB>());
 
         }
         [Java.Interop.Export("GetActivityLines")]
@@ -157,14 +154,9 @@ namespace CalroRa.Droid
 
         public override void OnBackPressed()
         {
-            // SendBackPressed returns true when a popup consumed the press and closed the top
-            // popup; otherwise it has already fallen back to the base handler.
-            if (Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed))
-            {
-            }
-            else
-            {
-            }
+            // SendBackPressed closes the top popup when one is open; otherwise it falls back to the
+            // base handler.
+            Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed);
         }
     }
 }

@@ -21,9 +21,8 @@ namespace CalroRa.Droid
             RequestedOrientation = ScreenOrientation.Portrait;
             
             //start MainActivity
-            var mainActivity = new Intent(this, typeof(MainActivity));
             // The splash theme shows until this activity yields to the main screen.
-            StartActivity(mainActivity);
+            StartActivity(new Intent(this, typeof(MainActivity)));
         }
     }
 }
